@@ -1,0 +1,13 @@
+namespace TorveTor.IModuleServices.CookbookOrder.Models
+{
+    /// <summary>
+    /// 日志类型
+    /// </summary>
+    public enum LogType
+    {
+        /// <summary>
+        /// Rest服务记录的日志
+        /// </summary>
+        Rest,
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TorveTor.Core.Enums;
+using TorveTor.DataAccess.CookbookOrder;
+using TorveTor.IModuleServices.CookbookOrder.Models;
+using TorveTor.IModuleServices.CookbookOrder;
+
+namespace TorveTor.Modules.CookbookOrder.Repositories
+{
+    /// <summary>
+    ///  用户
+    /// </summary>
+    public class UserRepository
+    {
+        /// <summary>
+        /// 验证员工信息
+        /// </summary>
+        public User GetUserInfo(User user)
+        {
+            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            {
+                return uselessContext.UserTable.Where(p => p.UserName == user.UserName && p.Password == user.Password).
+                   Select(p => new User()
+                    {
+                        Account = p.Account,
+                        CreateTime = p.CreateTime,
+                        TId = p.TId,
+                        ModifyDate = p.ModifyDate,
+                        Password = p.Password,
+                        Name = p.Name,
+                        PosGroupID = p.PosGroupID,
+                        UserName = p.UserName,
+                        WareHouseID = p.WareHouseID
+                    }).FirstOrDefault();
+            }
+        }
+        /// <summary>
+        /// 根据用户名获取用户信息
+        /// </summary>
+        /// <param name="usernames"></param>
+        /// <returns></returns>
+        public List<User> GetUserByUserName(params string[] usernames)
+        {
+            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            {
+                return uselessContext.UserTable.Where(p => (usernames.Contains(p.UserName))).
+                   Select(p => new User()
+                   {
+                       Account = p.Account,
+                       CreateTime = p.CreateTime,
+                       TId = p.TId,
+                       ModifyDate = p.ModifyDate,
+                       Password = p.Password,
+                       Name = p.Name,
+                       PosGroupID = p.PosGroupID,
+                       UserName = p.UserName,
+                       WareHouseID = p.WareHouseID
+                   }).ToList();
+            }
+
+        }
+        /// <summary>
+        ///   删除所有的user
+        /// </summary>
+        /// <returns>是否删除成功</returns>
+        public bool RemoveAllData()
+        {
+            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            {
+                var users = uselessContext.UserTable.Where(a=>a.Id!=0);
+                uselessContext.UserTable.RemoveRange(users);
+                return uselessContext.SaveChanges() > 0;
+            }
+        }
+
+        /// <summary>
+        ///  获取用户下载的包编号 最大值 ，默认为0 时下载所有用户
+        /// </summary>
+        /// <returns>用户下载的包编号</returns>
+        public int GetUserPackageId()
+        {
+            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            {
+                var entity = uselessContext.UserTable.OrderByDescending(p => p.TId).FirstOrDefault();
+                return entity == null ? 0 : entity.TId;
+            }
+        }
+
+        /// <summary>
+        /// 批量插入User
+        /// </summary>
+        /// <param name="users">用户列表</param>
+        /// <returns></returns>
+        public bool AddUser(List<User> users)
+        {
+            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            {
+                uselessContext.UserTable.AddRange(users.Select(p => new DataAccess.CookbookOrder.Entities.User()
+                {
+                    Account = p.Account,
+                    CreateTime = p.CreateTime,
+                    TId = p.TId,
+                    ModifyDate = p.ModifyDate,
+                    Password = p.Password,
+                    PosGroupID = p.PosGroupID,
+                    UserName = p.UserName,
+                    Name = p.Name,
+                    WareHouseID=p.WareHouseID,
+                }));
+                return uselessContext.SaveChanges() > 0;
+            }
+        }
+    }
+}

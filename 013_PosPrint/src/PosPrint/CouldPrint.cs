@@ -1,0 +1,13 @@
+namespace PosPrint
+{
+    /// <summary>
+    /// Placeholder for printing; it has no members yet.
+    /// </summary>
+    public class CouldPrint
+    {
+        public CouldPrint()
+        {
+
+        }
+    }
+}

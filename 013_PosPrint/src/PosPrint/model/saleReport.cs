@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+namespace PosPrint.model
+{
+	/// <summary>
+	/// No constructor, so Statistics and Data are null until assigned. Statistics.Amt is text while
+	/// Data.Amt is decimal.
+	/// </summary>
+	public class saleReport
+	{
+		public Statistics Statistics { get; set; }
+		public List<Data> Data { get; set; }
+	}
+
+	public class Statistics
+	{
+		public decimal Qty { get; set; }
+		public string Amt { get; set; }
+		public decimal Proportion { get; set; }
+	}
+	public class Data
+	{
+		public string Pluno { get; set; }
+		public string PluName { get; set; }
+		public decimal Qty { get; set; }
+		public decimal Amt { get; set; }
+		public decimal Proportion { get; set; }
+	}
+
+}
