@@ -30,6 +30,11 @@ namespace CyvaVel.Core.Logger
             }
         }
 
+        public static void Write(string message)
+        {
+            Log.Write(message, MessageType.Info);
+        }
+
         public static void Write(string message, MessageType messageType)
         {
             Log.Write(message, messageType, Type.GetType("System.Object"), null);
@@ -47,10 +52,15 @@ namespace CyvaVel.Core.Logger
             switch (messageType)
             {
                 case MessageType.Debug:
+                case MessageType.DEBUG:
                     if (log.IsDebugEnabled)
                         log.Debug(message, ex);
                     break;
                 case MessageType.Info:
+                case MessageType.INFO:
+                case MessageType.INFORM:
+                case MessageType.Normal:
+                case MessageType.Accessory_Logs:
                     if (log.IsInfoEnabled)
                         log.Info(message);
                     break;
@@ -61,6 +71,8 @@ namespace CyvaVel.Core.Logger
                     break;
 
                 case MessageType.Error:
+                case MessageType.ERROR:
+                case MessageType.EX:
                     if (log.IsErrorEnabled)
                     {
                         log.Error(message, ex);
@@ -81,5 +93,5 @@ namespace CyvaVel.Core.Logger
             }
         }
     }
-    public enum MessageType { Info = 1, Error, Warn, Debug, Fatal };
+    public enum MessageType { Info = 1, Error, Warn, Debug, Fatal, DEBUG, INFO, INFORM, ERROR, EX, Normal, Accessory_Logs };
 }

@@ -33,7 +33,7 @@ namespace TorveTor.Core.Common.Pay.Model
             var arrStr = saasDog.Split('-');
             if (arrStr.Length == 2)
             {
-                tAccount = arrStr[0].ConvertToInt();
+                tAccount = arrStr[0].ConvertToInt(0);
                 warehouseId = arrStr[1];
                 return true;
             }

@@ -10,7 +10,8 @@ namespace MELMEMEX.SuperMarket.control
 {
     public class smsSend
     {
-        private static string url = "http://service.winic.org/sys_port/gateway/?";//gb2312编码  
+        private static readonly string gatewayUrl = System.Configuration.ConfigurationManager.AppSettings["SmsGatewayUrl"] ?? "http://service.winic.org/sys_port/gateway/?";
+        private static string url = gatewayUrl;//gb2312编码  
         private static string strUid = "id=";
         private static string strKey = "&pwd=";
         private static string strMob = "&to=";
@@ -29,7 +30,7 @@ namespace MELMEMEX.SuperMarket.control
             Content = Content.Replace("x", "").Replace("X", "");
 
 
-            url = "http://service.winic.org/sys_port/gateway/?"
+            url = gatewayUrl
                 + strUid + EncodeQueryValue(webSmsUser)
                  + strKey + EncodeQueryValue(webSmsUserPass)
                  + strMob + EncodeQueryValue(mobile)

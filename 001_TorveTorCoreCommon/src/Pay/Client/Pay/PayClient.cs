@@ -151,7 +151,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("cuid", clientTradeNo)
                 .AddData("report", report)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     // A transport failure is only recorded here; the method checks it after the
                     // call returns instead of throwing.
@@ -305,7 +305,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("cuidold", queryClientTradeNo)
                 .AddData("cuid", clientTradeNo)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -391,7 +391,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("openId", openId)
                 .AddData("subapp", subapp)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -487,7 +487,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("openId", openId)
                 .AddData("subapp", subapp)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -583,7 +583,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("redirUrl", redirUrl)
                 .AddData("original", original ? "y" : "n")
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -660,7 +660,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("biz_no", bizCode)
                 .AddData("redirUrl", redirUrl)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -751,7 +751,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("openId", openId)
                 .AddData("subapp", subapp)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -895,7 +895,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("posNo", posNo)
                 .AddData("type", saobeiType)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -1051,7 +1051,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("xml", xml)
                 .AddData("report", report)
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });
@@ -1202,7 +1202,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 .AddData("report", report)
 
                 .AddData("sign", MD5Helper.ComputeMD5Hash(PayClientUtils.GenSignLink(parameters, dogNo, DEFAULT_SIGNKEY)))
-                , timeout: DEFAULT_TIMEOUT, setError: (httpError) =>
+                , timeout: DEFAULT_TIMEOUT, whenError: (httpError) =>
                 {
                     error = httpError.ErrorMessage;
                 });

@@ -10,9 +10,9 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
     /// </summary>
     public class PayClientRouter
     {
-        private const string defaultPayHost = "pay.vendor.example";
+        private static readonly string defaultPayHost = System.Configuration.ConfigurationManager.AppSettings["PayGatewayHost"] ?? "pay.vendor.example";
         private const string routeHandlerHttp = "https://{0}/handler/RouteHandler.ashx";
-        private const string routeHandlerWeb = "master.vendor.example";
+        private static readonly string routeHandlerWeb = System.Configuration.ConfigurationManager.AppSettings["PayMasterHost"] ?? "master.vendor.example";
         private const string payClientHttp = "http://{0}/pay/";
 
         public string RouteHost { get; private set; }
@@ -20,7 +20,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
 
         public PayClient GetPayClient(int tAccount)
         {
-            var rsltHost = MasterSvrClient.GetSaaSPayConfigDomainName(string.Format(routeHandlerHttp, routeHandlerWeb), tAccount.ToString());
+            var rsltHost = MasterSvrClient.GetSaaSPayConfigDomainName(System.Configuration.ConfigurationManager.AppSettings["PayMasterRouteUrl"] ?? string.Format(routeHandlerHttp, routeHandlerWeb), tAccount.ToString());
             // Used whenever the lookup fails, so a client is always returned.
             var domainName = defaultPayHost;
             if (rsltHost.IsDefaultBizSuccess)

@@ -12,18 +12,18 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
     /// </summary>
     public static class PayConfigTester
     {
-        private const string HOST_DALLERIA = "www.shop-one.example";
-        private const string HOST_DALLERIA_TEST = "test.shop-one.example";
+        private static readonly string HOST_DALLERIA = System.Configuration.ConfigurationManager.AppSettings["PayTestHostDalleria"] ?? "www.shop-one.example";
+        private static readonly string HOST_DALLERIA_TEST = System.Configuration.ConfigurationManager.AppSettings["PayTestHostDalleriaTest"] ?? "test.shop-one.example";
 
-        private const string HOST_SOLMEREL = "www.shop-two.example";
-        private const string HOST_SOLMEREL_TEST = "test.shop-two.example";
+        private static readonly string HOST_SOLMEREL = System.Configuration.ConfigurationManager.AppSettings["PayTestHostSolmerel"] ?? "www.shop-two.example";
+        private static readonly string HOST_SOLMEREL_TEST = System.Configuration.ConfigurationManager.AppSettings["PayTestHostSolmerelTest"] ?? "test.shop-two.example";
 
-        private const string HOST_PAY_SOLMEREL = "pay.shop-two.example";
-        private const string HOST_PAY_SOLMEREL_TEST = "paytest.shop-two.example";
+        private static readonly string HOST_PAY_SOLMEREL = System.Configuration.ConfigurationManager.AppSettings["PayTestHostPaySolmerel"] ?? "pay.shop-two.example";
+        private static readonly string HOST_PAY_SOLMEREL_TEST = System.Configuration.ConfigurationManager.AppSettings["PayTestHostPaySolmerelTest"] ?? "paytest.shop-two.example";
 
-        private const string HOST_GALNEVAN = "www.shop-three.example";
-        private const string HOST_PAY_GALNEVAN = "pay.shop-three.example";
-        private const string HOST_PAY_GALNEVAN_TEST = "paytest.shop-three.example";
+        private static readonly string HOST_GALNEVAN = System.Configuration.ConfigurationManager.AppSettings["PayTestHostGalnevan"] ?? "www.shop-three.example";
+        private static readonly string HOST_PAY_GALNEVAN = System.Configuration.ConfigurationManager.AppSettings["PayTestHostPayGalnevan"] ?? "pay.shop-three.example";
+        private static readonly string HOST_PAY_GALNEVAN_TEST = System.Configuration.ConfigurationManager.AppSettings["PayTestHostPayGalnevanTest"] ?? "paytest.shop-three.example";
 
         #region const
 

@@ -18,7 +18,7 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Extension
 		/// <summary>
 		/// CurrencyDesc: 0.00
 		/// </summary>
-		public static string CurrencyDesc(this decimal? val, string defaultVal)
+		public static string CurrencyDesc(this decimal? val, string defaultVal = "")
 		{
             return FormatDecimal(val, 2, defaultVal);
 		}

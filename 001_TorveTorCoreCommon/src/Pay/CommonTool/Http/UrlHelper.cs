@@ -19,7 +19,7 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Http {
         public static string AppendQueryString(string url, string key, string val) {
             // Everything after the first '?' is taken as the query; a fragment after it is not
             // handled separately.
-            string queryStr = url.SafeSubStringExclusiveFrom("?");  // 获取查询字符串
+            string queryStr = url.SafeSubStringExclusiveFrom("?", string.Empty);  // 获取查询字符串
             NameValueCollection dic = HttpUtility.ParseQueryString(queryStr);
             // Removes a trailing '?', so both "a" and "a?" become "a?k=v".
             url = url.TrimEnd('?');

@@ -2,7 +2,7 @@ using System;
 
 namespace CalraRel.Core.Common.Extensions
 {
-    public class RoundExtension
+    public static class RoundExtension
     {
        public static double ChineseRound(double dblnum, int numberprecision)
        {
@@ -13,7 +13,7 @@ namespace CalraRel.Core.Common.Extensions
            return (Math.Truncate((Math.Truncate(dblnum * Math.Pow(10, numberprecision + 1)) + intplus) / 10) / Math.Pow(10, numberprecision));
        }
 
-       public static decimal ChineseRound2(object objnum, int numberprecision)
+       public static decimal ChineseRound2(this object objnum, int numberprecision)
        {
            double result = 0;
            // Null or unparsable input leaves the result at 0.
@@ -37,7 +37,7 @@ namespace CalraRel.Core.Common.Extensions
        /// 保留一位小数
        /// </summary>
        /// <param name="objnum"></param>
-       public static decimal RemoveCent(object objnum)
+       public static decimal RemoveCent(this object objnum)
        {
            return decimal.Parse(double.Parse(objnum.ToString()).ToString("#0.0"));
        }
@@ -46,7 +46,7 @@ namespace CalraRel.Core.Common.Extensions
        /// 向下取整，0到1之间取1
        /// </summary>
        /// <param name="objnum"></param>
-       public static decimal RemoveDime(object objnum)
+       public static decimal RemoveDime(this object objnum)
        {
            var result = decimal.Parse(objnum.ToString());
            if (result <= decimal.One && result >= decimal.Zero)
@@ -60,7 +60,7 @@ namespace CalraRel.Core.Common.Extensions
        /// 整10
        /// </summary>
        /// <param name="objnum"></param>
-       public static decimal RoundIntoTen(object objnum)
+       public static decimal RoundIntoTen(this object objnum)
        {
            // Scaling by 100 and keeping one decimal rounds to the nearest ten, e.g. 1235 gives
            // 12.35, then 12.4, then 1240.
@@ -72,7 +72,7 @@ namespace CalraRel.Core.Common.Extensions
        /// 入十
        /// </summary>
        /// <param name="objnum"></param>
-       public static decimal IntoTen(object objnum)
+       public static decimal IntoTen(this object objnum)
        {
            // Always moves up a full ten, even from a multiple: 120 gives 130. The cast needs a
            // boxed decimal.

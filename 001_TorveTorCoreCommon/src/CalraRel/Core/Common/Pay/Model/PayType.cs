@@ -8,5 +8,14 @@ namespace CalraRel.Core.Common.Pay.Model
         AliPay = 0,
 
         WeChat = 1,
+
+        // Other names callers use for the same two values.
+        Alipay = AliPay,
+
+        WxPay = WeChat,
+
+        WeChatPay = WeChat,
+
+        Weixin = WeChat,
     }
 }

@@ -1,0 +1,17 @@
+using System;
+
+namespace CalraRel.Core.Common.ServicesException
+{
+    /// <summary>A call to another terminal or server could not be completed.</summary>
+    [Serializable]
+    public class CommunicateException : Exception
+    {
+        public CommunicateException()
+        {
+        }
+
+        public CommunicateException(string message) : base(message)
+        {
+        }
+    }
+}
