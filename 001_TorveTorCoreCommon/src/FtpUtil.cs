@@ -445,9 +445,9 @@ public class FtpUtil
             Login();
         }
         SendCommand("MKD " + iDirName);
-        // Only a 250 reply counts as created here; any other reply returns false and no exception
-        // is thrown.
-        if (mRetValue != 250)
+        // Only a 257 reply (RFC 959 "PATHNAME created") counts as created here; any other reply
+        // returns false and no exception is thrown.
+        if (mRetValue != 257)
         {
             bCreated = false;
         }
@@ -464,7 +464,7 @@ public class FtpUtil
         {
             Login();
         }
-        SendCommand("RMDA " + iDirName);
+        SendCommand("RMD " + iDirName);
         if (mRetValue != 250)
         {
             throw (new IOException(mReply.Substring(4)));

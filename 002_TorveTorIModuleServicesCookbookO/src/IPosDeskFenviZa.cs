@@ -11,7 +11,7 @@ namespace TorveTor.IModuleServices.CookbookOrder
     /// <summary>
     /// 席位信息
     /// </summary>
-    [ServiceBundle("api/{Service}/{Method}")]
+    [HttpServerHost.Implementation.ServiceBundle("api/{Service}/{Method}")]
     [SocketClient.Internal.Implementation.ServiceBundle("api/{Service}/{Method}", IsNodeCache = false)]
     public interface IPosDeskFenviZa 
     {

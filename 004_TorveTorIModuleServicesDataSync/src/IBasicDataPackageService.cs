@@ -14,6 +14,8 @@ using FoodSuit = TorveTor.IModuleServices.CookbookOrder.Models.FoodSuit;
 using FoodSuitExt = TorveTor.IModuleServices.CookbookOrder.Models.FoodSuitExt;
 using FoodTaste = TorveTor.IModuleServices.CookbookOrder.Models.FoodTaste;
 using KitPrtInfo = TorveTor.IModuleServices.CookbookOrder.Models.KitPrtInfo;
+using MbCardFlow = TorveTor.IModuleServices.DataSync.Models.MbCardFlow;
+using MbInfoLog = TorveTor.IModuleServices.DataSync.Models.MbInfoLog;
 using MbCard = TorveTor.IModuleServices.CookbookOrder.Models.MbCard;
 using MbType = TorveTor.IModuleServices.CookbookOrder.Models.MbType;
 using Payment = TorveTor.IModuleServices.CookbookOrder.Models.Payment;
@@ -23,6 +25,8 @@ using PosDeskInfo = TorveTor.IModuleServices.CookbookOrder.Models.PosDeskInfo;
 using PosFoodPicDef = TorveTor.IModuleServices.CookbookOrder.Models.PosFoodPicDef;
 using PosMbInfo = TorveTor.IModuleServices.CookbookOrder.Models.PosMbInfo;
 using PosRoomInfo = TorveTor.IModuleServices.CookbookOrder.Models.PosRoomInfo;
+using PosTranflow = TorveTor.IModuleServices.DataSync.Models.PosTranflow;
+using PosTranPay = TorveTor.IModuleServices.DataSync.Models.PosTranPay;
 using ScInfo = TorveTor.IModuleServices.CookbookOrder.Models.ScInfo;
 using SoluDetail = TorveTor.IModuleServices.CookbookOrder.Models.SoluDetail;
 using SpPrice = TorveTor.IModuleServices.CookbookOrder.Models.SpPrice;
@@ -109,7 +113,7 @@ namespace TorveTor.IModuleServices.DataSync
         /// UseCoupon and ReturnCoupon take the same coupon barcode, sale flow number and checkDev
         /// arguments.
         /// </summary>
-        ServiceResult<string> UseCoupon(string cpBarcode,string tranFlowNo,int checkDev);
+        ServiceResult<string> UseCoupon(string cpBarcode,string tranFlowNo,int checkDev = 1);
         ServiceResult<string> ReturnCoupon(string cpBarcode, string tranFlowNo, int checkDev);
 
         /// <summary>

@@ -76,6 +76,7 @@ namespace TorveTor.DataAccess.CookbookOrder
             // Table names follow the class name without an added plural, which matches the Table
             // attributes on the entities.
             modelBuilder.Conventions.Remove<PluralizingTableNameConvention>();
+            modelBuilder.Configurations.AddFromAssembly(typeof(SQLiteDataContext).Assembly);
         }
 
         static SQLiteDataContext()

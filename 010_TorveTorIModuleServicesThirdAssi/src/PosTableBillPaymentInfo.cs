@@ -1,4 +1,3 @@
-using TorveTor.Core.Common.DB;
 
 namespace TorveTor.IModuleServices.ThirdAssistant.Models
 {

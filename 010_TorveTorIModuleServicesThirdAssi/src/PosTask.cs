@@ -1,4 +1,3 @@
-using TorveTor.Core.Common.DB;
 using System;
 using System.Collections.Generic;
 

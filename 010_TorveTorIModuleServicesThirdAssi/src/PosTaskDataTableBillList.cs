@@ -1,4 +1,3 @@
-using TorveTor.Core.Common.DB;
 using System.Collections.Generic;
 
 namespace TorveTor.IModuleServices.ThirdAssistant.Models

@@ -9,5 +9,10 @@ namespace TorveTor.IModuleServices.CookbookOrder.Models
         /// Rest服务记录的日志
         /// </summary>
         Rest,
+
+        /// <summary>
+        /// Pos主机(HttpServerHost)记录的日志
+        /// </summary>
+        PosControlHost,
     }
 }

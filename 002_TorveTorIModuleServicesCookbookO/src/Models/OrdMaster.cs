@@ -58,5 +58,14 @@ namespace TorveTor.IModuleServices.CookbookOrder.Models
         public string InvoiceTitle { get; set; }
 
         public string TaxpayerId { get; set; }
+
+        /// <summary>
+        /// StateFlag values: 1 confirmed (normal), -1 cancelled.
+        /// </summary>
+        public enum OrdMasterState
+        {
+            Cancel = -1,
+            Normal = 1
+        }
     }
 }

@@ -38,6 +38,17 @@ namespace TorveTor.IModuleServices.CookbookOrder.Models
         /// <summary>
         ///  花费明细保留整数，总花费取整到10
         /// </summary>
-        IntoTen = 6
+        IntoTen = 6,
+
+        /// <summary>
+        /// The names the rounding settings are read under (FormEvents GetFoodRoundAmt), same values.
+        /// </summary>
+        NotRound = Normal,
+        TruncateFen = CentRound,
+        TruncateJiao = DimeRound,
+        TruncateCent = CentRemove,
+        TruncateDime = DimeRemove,
+        RoundUpJiao = RoundIntoTen,
+        UpJiao = IntoTen
     }
 }

@@ -4,7 +4,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TorveTor.Core.Common;
 using TorveTor.IModuleServices.DataSync.Models;
-using TorveTor.IModuleServices.CookbookOrder.Models;
+using FoodItemSize = TorveTor.IModuleServices.CookbookOrder.Models.FoodItemSize;
+using FoodTaste = TorveTor.IModuleServices.CookbookOrder.Models.FoodTaste;
 using TorveTor.IModuleServices.ThirdAssistant.Models;
 
 namespace TorveTor.IModuleServices.DataSync.Extensions

@@ -11,7 +11,7 @@ namespace TorveTor.DataAccess.CookbookOrder.Entities
     /// <summary>
     /// One row per size of a menu item, with a price set per size.
     /// </summary>
-    [Table("FoodInfo")]
+    [Table("FoodItemSize")]
     public class FoodItemSize
     {
         /// <summary>

@@ -1,7 +1,6 @@
 using TorveTor.Core.Common.Pay.Client.Pay;
 using TorveTor.Core.Common.Pay.BaseModel;
 using WelbeRex.IModuleServices.Basic;
-using TorveTor.Core.Common.Pay.Constant;
 
 
 namespace TorveTor.Modules.CookbookOrder.Domain

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
-using TorveTor.Core.Logger;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.Modules.CookbookOrder.Repositories;

@@ -2,7 +2,6 @@ using HttpServerHost;
 using HttpServerHost.Implementation;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.Core.Common;
-using TorveTor.Core.Extension;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 
 namespace TorveTor.Modules.CookbookOrder.Extensions

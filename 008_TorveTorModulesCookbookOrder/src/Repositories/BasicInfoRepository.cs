@@ -1,4 +1,3 @@
-using TorveTor.Core.Logger;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.DataAccess.CookbookOrder.Entities;
 using TorveTor.IModuleServices.CookbookOrder.Models;

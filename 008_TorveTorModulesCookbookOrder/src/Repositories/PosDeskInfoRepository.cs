@@ -58,6 +58,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     TranFlowno = p.TranFlowno,
                     WxptDeskQrCode = p.WxptDeskQrCode,
                     RoomNo = p.RoomNo,
+                    Remark = p.Remark,
                     WarehouseId=p.WarehouseId
                 }));
                 // SaveChanges returns the number of rows written, so true means at least one row
@@ -662,6 +663,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     TranFlowno = p.TranFlowno,
                     WxptDeskQrCode = p.WxptDeskQrCode,
                     RoomNo = p.RoomNo,
+                    Remark = p.Remark,
                     WarehouseId = p.WarehouseId
                 }));
                 return db.SaveChanges() > 0;

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.Modules.CookbookOrder.Mappers;
 using System.Data.Entity;
 using System.Linq.Expressions;
 using TorveTor.DataAccess.CookbookOrder.Entities;
 using TorveTor.Core.Common.FormatModel;
-using TorveTor.Core.Common.Extensions;
 
 namespace TorveTor.Modules.CookbookOrder.Repositories
 {

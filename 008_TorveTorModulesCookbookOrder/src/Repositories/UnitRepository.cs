@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TorveTor.Core.Enums;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using System.Data.Entity;

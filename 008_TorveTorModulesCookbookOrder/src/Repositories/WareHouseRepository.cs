@@ -1,5 +1,4 @@
 using System.Linq;
-using TorveTor.Core.Enums;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.CookbookOrder;

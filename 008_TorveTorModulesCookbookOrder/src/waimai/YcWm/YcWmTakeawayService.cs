@@ -11,8 +11,13 @@ namespace TorveTor.Modules.CookbookOrder.waimai.YcWm
     {
         private readonly ISysFenviZa _sysFenviZa;
 
-        private readonly string YcWmNewOrderUrl = "http://waimai.example/api/api/YcWm/NewOrder?cert={0}&cmd={1}";
-        private readonly string YcWmOrderUrl = "http://waimai.example/api/api/YcWm/Order?cert={0}&cmd={1}&id={2}";
+        /// <summary>
+        /// The takeaway relay; appSettings "YcWmTakeawayHost" overrides the built-in host.
+        /// </summary>
+        private static readonly string YcWmHost = System.Configuration.ConfigurationManager.AppSettings["YcWmTakeawayHost"] ?? "http://waimai.example";
+
+        private readonly string YcWmNewOrderUrl = YcWmHost + "/api/api/YcWm/NewOrder?cert={0}&cmd={1}";
+        private readonly string YcWmOrderUrl = YcWmHost + "/api/api/YcWm/Order?cert={0}&cmd={1}&id={2}";
 
         public YcWmTakeawayService(ISysFenviZa sysFenviZa)
         {

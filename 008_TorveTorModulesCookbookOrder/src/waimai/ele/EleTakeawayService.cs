@@ -16,16 +16,21 @@ namespace TorveTor.Modules.CookbookOrder.waimai.ele
         private readonly ISysFenviZa _sysFenviZa;
 
         /// <summary>
+        /// The takeaway relay; appSettings "EleTakeawayHost" overrides the built-in host.
+        /// </summary>
+        private static readonly string EleHost = System.Configuration.ConfigurationManager.AppSettings["EleTakeawayHost"] ?? "http://waimai.takeaway.example";
+
+        /// <summary>
         /// Placeholders are cert, then cmd; used for list queries that carry no order id (new,
         /// cancel, allcanceled).
         /// </summary>
-        private readonly string EleNewOrderUrl = "http://waimai.takeaway.example/api/api/ele/NewOrder?cert={0}&cmd={1}";
+        private readonly string EleNewOrderUrl = EleHost + "/api/api/ele/NewOrder?cert={0}&cmd={1}";
 
         /// <summary>
         /// Placeholders are cert, cmd, then the order id; used for every decision on a single
         /// order.
         /// </summary>
-        private readonly string EleOrderUrl = "http://waimai.takeaway.example/api/api/ele/Order?cert={0}&cmd={1}&id={2}";
+        private readonly string EleOrderUrl = EleHost + "/api/api/ele/Order?cert={0}&cmd={1}&id={2}";
 
 
         public EleTakeawayService(ISysFenviZa sysFenviZa)

@@ -11,8 +11,13 @@ namespace TorveTor.Modules.CookbookOrder.waimai.meituan
     {
         private readonly ISysFenviZa _sysFenviZa;
 
-        private readonly string MeituanNewOrderUrl = "http://waimai.example/api/api/meituan/NewOrder?cert={0}&cmd={1}";       
-        private readonly string MeituanOrderUrl = "http://waimai.example/api/api/meituan/Order?cert={0}&cmd={1}&id={2}";
+        /// <summary>
+        /// The takeaway relay; appSettings "MeituanTakeawayHost" overrides the built-in host.
+        /// </summary>
+        private static readonly string MeituanHost = System.Configuration.ConfigurationManager.AppSettings["MeituanTakeawayHost"] ?? "http://waimai.example";
+
+        private readonly string MeituanNewOrderUrl = MeituanHost + "/api/api/meituan/NewOrder?cert={0}&cmd={1}";       
+        private readonly string MeituanOrderUrl = MeituanHost + "/api/api/meituan/Order?cert={0}&cmd={1}&id={2}";
 
         public MeituanTakeawayService(ISysFenviZa sysFenviZa)
         {

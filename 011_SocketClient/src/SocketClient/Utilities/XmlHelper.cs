@@ -48,7 +48,8 @@ namespace SocketClient.Utilities
                     requestWriter.Indent = false;
                     XmlSerializerNamespaces xsn = new XmlSerializerNamespaces();
                     xsn.Add(String.Empty, String.Empty);
-                    XmlWriter writer = XmlWriter.Create(msForRequest, requestWriter);
+                    // Written through a StreamWriter: Mono's XmlWriter fails flushing a gb2312 encoder itself ("Conversion buffer overflow").
+                    XmlWriter writer = XmlWriter.Create(new StreamWriter(msForRequest, Encoding.GetEncoding(encodingName)), requestWriter);
                     xmlser.Serialize(writer, obj, xsn);
                     msForRequest.Position = 0;
                     using (StreamReader sr = new StreamReader(msForRequest, Encoding.GetEncoding(encodingName)))

@@ -1,6 +1,5 @@
 using SocketClient.Message;
 using SocketClient.Internal.Implementation;
-using TorveTor.Core.Common.Order.SocketServiceData;
 
 namespace TorveTor.IModuleServices.ThirdAssistant
 {

@@ -46,7 +46,6 @@ namespace SocketClient.Transport.Implementation
 
 	    private readonly WlanClient _wlanClient;
 
-        private readonly TcpClient client = new TcpClient("203.0.113.10", 80);
 
         public bool IsValid { get; set; }
 

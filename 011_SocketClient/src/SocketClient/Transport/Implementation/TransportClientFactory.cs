@@ -23,7 +23,6 @@ namespace SocketClient.Transport.Implementation
         private EndPoint _endPoint;
         private Thread _thread;
 
-        private readonly TcpClient client = new TcpClient("203.0.113.10", 80);
 
         public TransportClientFactory(IServiceEntryLocate serviceEntryLocate)
         {
@@ -124,7 +123,7 @@ namespace SocketClient.Transport.Implementation
         {
             _transportClient.Dispose();
             _thread.Abort();
-            _thread.DisableComObjectEagerCleanup();
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) _thread.DisableComObjectEagerCleanup(); // COM only: Mono throws PlatformNotSupportedException
             _thread = null;
         }
     }

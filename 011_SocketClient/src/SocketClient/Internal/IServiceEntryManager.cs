@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace SocketClient.Internal
+{
+    public interface IServiceEntryManager
+    {
+        IEnumerable<ServiceEntry> GetAllEntries();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Reflection;
+
+namespace SocketClient.Internal
+{
+    public interface IServiceIdGenerator
+    {
+        string GenerateServiceId(MethodInfo method);
+    }
+}
