@@ -474,6 +474,7 @@ namespace TorveTor.Modules.DataSync.Domain
                     TranFlowno = p.TranFlowno,
                     WxptDeskQrCode = p.WxptDeskQrCode,
                     RoomNo = p.RoomNo,
+                    Remark = p.Remark,
                     WarehouseId = p.WarehouseId
                 }).ToList();
                 if (action == null)
@@ -1877,7 +1878,8 @@ namespace TorveTor.Modules.DataSync.Domain
                     UpCardMoney = p.UpCardMoney,
                     WeekNum = p.WeekNum,
                     WeekStr = p.WeekStr,
-                    WxCardSetId = p.wxCardSetId
+                    WxCardSetId = p.wxCardSetId,
+                    WarehouseID = p.WarehouseID
                 }).ToList();
                 if (action == null)
                 {
@@ -2630,7 +2632,7 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.FoodSuitExt>>> GetFoodSuitExtPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodSuitExt>> action = null)
         {
-            var tabletID = tid ?? _foodSuitService.GetFoodSuitPackageId();
+            var tabletID = tid ?? _foodSuitExtService.GetFoodSuitPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();

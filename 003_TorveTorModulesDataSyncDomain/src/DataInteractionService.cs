@@ -2,7 +2,6 @@ using TorveTor.Core.Common;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.IModuleServices.ThirdAssistant;
-using TorveTor.Core.Logger;
 using Newtonsoft.Json;
 
 namespace TorveTor.Modules.DataSync.Domain

@@ -2179,8 +2179,8 @@ namespace TorveTor.Modules.DataSync.Domain
                         , result.Message), MessageType.Error);
                     continue;
                 }
-                // Marks the id through the member-log service, not the member service.
-                _mbInfoLogService.SetUpPloadById(r);
+                // The member is marked uploaded (it was marked through the member-log service, a slip).
+                _mbFenviZa.SetUpPloadById(r);
             }
         }
 

@@ -4,7 +4,6 @@ using TorveTor.Core.Common.FormatModel;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.IModuleServices.DataSync.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,32 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Common.Utility;
-using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
+using WebUI.Core.Mvc;
 using Newtonsoft.Json.Linq;
 using TorveTor.Core.Common;
 using TorveTor.Core.Common.FormatModel;
-using TorveTor.Core.System.DeviceInvoker;
-using TorveTor.Core.System.EventBus;
-using TorveTor.Core.WebUi;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using WebUI.Core.Common;
-using WebUI.Core.Mvc;
 
 namespace TorveTor.Events
 {
     /// <summary>
-    /// Ajax handlers for the ordering page. The three static fields are shared by every call, so
-    /// the table, its order lines and the takeaway flow number last held here apply to all later
-    /// requests.
+    /// Ajax handlers for the ordering page.
     /// </summary>
-    public class FormEvents
+    public partial class FormEvents
     {
-        private static PosDeskInfo _currentPosDeskInfo = null;//餐台信息
-        static List<PosTranFlowHD> _posTranFlowHDs = null;//该餐台点菜明细
-        private static string _quickFlowNo = null;//当前流水号
 
         /// <summary>
         /// 分页查询菜品

@@ -1,31 +1,19 @@
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.Helper;
-using TorveTor.Core.Common.Schemas;
-using TorveTor.Core.ComponentModel;
-using TorveTor.Core.DisplayEntity;
-using TorveTor.Core.Logger;
 using TorveTor.Core.System;
 using TorveTor.IModuleServices;
-using TorveTor.IModuleServices.AuthorityManage;
-using TorveTor.IModuleServices.BasicData;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.IModuleServices.DataSync.Models;
-using TorveTor.IModuleServices.SupportSrv;
-using TorveTor.WebUI.EventBind.Attributes;
-using TorveTor.WebUI.EventBind.Models;
+using Coupon = TorveTor.IModuleServices.DataSync.Models.Coupon;
+using CouponInfo = TorveTor.IModuleServices.DataSync.Models.CouponInfo;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Data.Common;
-using Microsoft.Practices.ServiceLocation;
 using TorveTor.DataAccess.CookbookOrder;
 using PosPrint;
-using PosPrint.Helper;
-using TorveTor.Core.Common.PrintAndCashDraw;
 
 namespace TorveTor.Events
 {
@@ -201,7 +189,7 @@ namespace TorveTor.Events
         {
             // Lists the current member's coupons. The zero passed in is the amount argument of
             // GetCouponsListByMbNo.
-            var result = ServiceBase.StaticGetService<IBasicDataPackageService>().GetCouponsListByMbNo(_currentMbInfo.MbNo, (decimal)0.0);
+            var result = ServiceBase.StaticGetService<IBasicDataPackageService>().GetCouponsListByMbNo(_currentMbInfo.MbNo, 0);
             var foodInfos = ServiceBase.StaticGetService<IFoodFenviZa>().GetFoodInfoByNos(result.Entity.Select(p => p.CouponInfo.cpFoodNo)?.ToList());
             if (result.Entity != null)
             {

@@ -7,27 +7,14 @@ using CalraRel.Core.Common.ServicesException;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PosPrint;
-using PosPrint.SMCP;
 using TorveTor.Core.Common;
 using TorveTor.Core.Common.Pay.BaseModel;
 using TorveTor.Core.Common.Pay.Client.Pay;
 using TorveTor.Core.Common.Pay.Model;
-using TorveTor.Core.Common.Printer;
-using TorveTor.Core.Common.QRCode;
-using TorveTor.Core.Common.Socket;
-using TorveTor.Core.Common.Socket.DataOperate;
-using TorveTor.Core.Common.Utils.Time;
-using TorveTor.DataAccess.CookbookOrder.Attributes;
-using TorveTor.DataAccess.CookbookOrder.CookbookOrder;
-using TorveTor.DataAccess.DataSync;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.WebUI;
-using SocketImpl;
-using MELMEMEX.SuperMarket.WxOrderService;
-using ZtgECR.FormECR;
-using TorveTor.Core.Common.SponsorBarrage;
 
 namespace TorveTor.Events
 {

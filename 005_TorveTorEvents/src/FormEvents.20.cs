@@ -1,11 +1,11 @@
 using CefSharp;
 using CalraRel.Core.Common.ServicesException;
 using TorveTor.Core.Common;
-using TorveTor.DataAccess.CookbookOrder.Entity;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.IModuleServices.DataSync.Models;
+using Coupon = TorveTor.IModuleServices.DataSync.Models.Coupon;
+using CouponInfo = TorveTor.IModuleServices.DataSync.Models.CouponInfo;
 using TorveTor.WebUI;
 using System;
 using System.Collections.Generic;

@@ -1,25 +1,12 @@
-using DeviceDriverProvider;
 using CalraRel.Core.Common.ServicesException;
 using HttpServerHost;
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
 using TorveTor.Core.Common.FormatModel;
-using TorveTor.Core.Logger.Writer;
 using TorveTor.Core.System;
 using TorveTor.IModuleServices.CookbookOrder;
-using TorveTor.IModuleServices.CookbookOrder.ErpIntegrate;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.IModuleServices.CookbookOrder.Operator;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.Modules.CookbookOrder.CookbookFormPrint;
-using TorveTor.Modules.CookbookOrder.Views.Debtor;
-using TorveTor.Modules.CookbookOrder.Views.DebtorManage;
-using TorveTor.Modules.CookbookOrder.Views.Order;
-using TorveTor.Modules.CookbookOrder.Views.PosDesk;
-using TorveTor.Modules.CookbookOrder.Views.PosDeskList;
-using TorveTor.Modules.CookbookOrder.Views.Stock;
-using PosScanner;
-using PosScanner.Scanners;
 using SocketClient.Transport;
 using SocketClient.Transport.Implementation;
 using log4net;
@@ -31,22 +18,8 @@ using System.Windows.Forms;
 using System.Net;
 using SocketClient;
 using TorveTor.Models;
-using CyvaVel.Core.Logger.Writer;
-using TorveTor.Core.Other;
-using TangPrint;
-using TorveTor.Modules.CookbookOrder.Views.Other;
-using DeviceDriverProvider.Models;
-using TorveTor.Modules.CookbookOrder.Views.Dialogs;
-using TorveTor.Modules.CookbookOrder.Views.ReserveMealTime;
-using TorveTor.Modules.CookbookOrder.Views.Vip;
-using TorveTor.Modules.CookbookOrder.Prints;
-using TorveTor.IModuleServices.CookbookOrder.Models.NoKitchenPrintModels;
-using TorveTor.IModuleServices.CookbookOrder.Models.ModelEnum;
-using TorveTor.IModuleServices.CookbookOrder.Plu;
-using TorveTor.IModuleServices.CookbookOrder.Models.RequestModel;
 using CyvaVel.Core.Logger;
 using System.Media;
-using TorveTor.Controls.Dialog;
 
 namespace TorveTor.Events
 {
@@ -167,7 +140,7 @@ namespace TorveTor.Events
                     // Status is reset to 0 on the first flow line before it is handed to
                     // KitPrintCore as a desk-change slip.
                     posTranFlowHDs.Status = 0;
-                    ServiceBase.StaticGetServiceByKey<IPrintService>(serviceKey).KitPrintCore(new List<PosTranFlowHD>() { posTranFlowHDs }, tranFlowNos: _currentPosDeskInfo.TranFlowno, loginUser: LoginUser, boh: false, print: false, pacName: "", voucherType: "桌台更换单", voucherTypeMeans: $"桌台({sourceDesk.DeskName})的菜已换到桌台({targetDesk.DeskName})", reason: "", tranType: "");
+                    ServiceBase.StaticGetServiceByKey<IPrintService>(serviceKey).KitPrintCore(new List<PosTranFlowHD>() { posTranFlowHDs }, key: serviceKey, flowNo: _currentPosDeskInfo.TranFlowno, LoginUser: LoginUser, isWM: false, isRtn: false, paiHao: "", typeName: "桌台更换单", content: $"桌台({sourceDesk.DeskName})的菜已换到桌台({targetDesk.DeskName})", rtnReasons: "", deskName: "");
                 });
                 #endregion
             }
@@ -311,7 +284,7 @@ namespace TorveTor.Events
                 if (posInfo.IpAddress == GetInternalIP() || posInfo.IpAddress == "127.0.0.1")
                 {
                     var client = clientFactory
-                        .CreateClientAsync(new IPEndPoint(IPAddress.Parse("203.0.113.10"), 8032));
+                        .CreateClientAsync(new IPEndPoint(IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["RelayHost"] ?? "203.0.113.10"), int.Parse(System.Configuration.ConfigurationManager.AppSettings["RelayPort"] ?? "8032")));
                     // Init is waited on synchronously so Receive starts only after the store has
                     // registered.
                     client.Init(new UserValidModel

@@ -1,15 +1,9 @@
 using CefSharp;
 using CalraRel.Core.Common;
-using CalraRel.Core.Common.GuestShowed;
-using CalraRel.Core.Common.ServicesException.Enum;
-using CalraRel.Core.Util;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using TorveTor.Core.Common;
-using TorveTor.Core.Model.ParamModels;
-using TorveTor.Core.Model.Validation;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;

@@ -1,38 +1,25 @@
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.Net;
-using TorveTor.Core.System.Constants;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.IModuleServices.CookbookOrder.Params;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.WebUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalraRel.Core.Common.ServicesException;
-using CalraRel.Core.Security;
 using System.Threading.Tasks;
-using TorveTor.Core.Common.Events;
-using TorveTor.Core.Common.Net.ClientProvider;
-using TorveTor.Core.SystemCode;
 using System.IO.Ports;
-using CoreBase = TorveTor.Core.Common.CoreBase;
-using ProtocolType = TorveTor.Core.Common.Net.ProtocolType;
-using TorveTor.IModuleServices.FamilyRoom;
 using System.Security.Cryptography;
 using TorveTor.DataAccess.CookbookOrder;
 using log4net;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using TorveTor.Core.Logger;
 using Microsoft.Win32;
 using TorveTor.Print;
 using System.CodeDom.Compiler;
 using System.Windows.Forms;
-using Microsoft.CSharp.RuntimeBinder;
 using System.Runtime.CompilerServices;
-using TorveTor.Helpers;
 using CefSharp;
 
 namespace TorveTor.Events

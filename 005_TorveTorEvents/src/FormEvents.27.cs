@@ -1,13 +1,7 @@
 using CefSharp;
 using CyvaVel.Core.Logger;
-using CalraRel.Core.Common.GuestShowed;
-using CalraRel.Core.Common.HttpHelper;
-using CalraRel.Core.Common.QueueHelper;
-using CalraRel.Core.Share.WebServece;
-using CalraRel.Core.Share.WebServece.DataModel;
 using Newtonsoft.Json.Linq;
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.Log4Net;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;

@@ -7,7 +7,6 @@ using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.Modules.CookbookOrder.KitchenPrint;
 using TorveTor.Print;
 using TorveTor.WebUI;
 using System.Collections.Generic;

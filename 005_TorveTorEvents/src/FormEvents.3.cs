@@ -7,22 +7,19 @@ using System.Windows.Forms;
 using CalraRel.Core.Common.ServicesException;
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
-using TorveTor.Core.Logger;
-using TorveTor.DataAccess.Common;
-using TorveTor.HttpApi.Web.Controllers;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.Models;
 using TorveTor.Modules.CookbookOrder;
 using TorveTor.Print;
-using TorveTor.Services.Models;
-using WebSocketSharp;
+using PrintCommon = TorveTor.Print.PrintCommon;
 
 namespace TorveTor.Events
 {
     public partial class FormEvents
     {
+        private readonly PrintProvider _printProvider = new PrintProvider();
 
 
         #region 菜品扩展类
@@ -174,7 +171,7 @@ namespace TorveTor.Events
                                 return item;
                             }).ToList();
                             sendHD.Items = (List<SendPosTranFlowHD>)sends;
-                            _printProvider.PrintTran("QPMIK004003004002", tranFlowNo, LoginUser.GroupId).PrintHandle(printCommon, user, tsPosInfoItems, quickflowno, sendHD, !isFastFood);
+                            _printProvider.PrintTran("QPMIK004003004002", tranFlowNo, LoginUser.PosGroupID).PrintHandle(printCommon, user, tsPosInfoItems, quickflowno, sendHD, !isFastFood);
                         });
                         // The pending order and payment headers are removed once settled so the
                         // flow cannot be paid again.

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using CalraRel.Core.Common.Helpers;
 using log4net;
 using Newtonsoft.Json;
 using TorveTor.Core.Common;
-using TorveTor.Core.Logger;
 using TorveTor.DataAccess.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
@@ -18,19 +16,8 @@ using System.Linq;
 using System.Security.Policy;
 using System.Text;
 using CefSharp;
-using DeviceDriverProvider.SmartDiskProvider;
 using HttpServerHost;
-using TorveTor.Core.Common.UpdateSoftBase;
-using TorveTor.IModuleServices.Share;
-using TorveTor.IModuleServices.ZtytModules;
-using DeviceDriverProvider;
 using SocketClient;
-using ZTYTSocketClient;
-using TorveTor.IModuleServices.MemberManagement;
-using TorveTor.IModuleServices.MemberManagement.Models;
-using TorveTor.DataAccess.Converters.CookbookOrder;
-using TorveTor.IModuleServices.CookbookOrder.RequestModels.CookbookOrder;
-using TorveTor.DataAccess.Converters.Base;
 
 namespace TorveTor.Events
 {

@@ -16,7 +16,7 @@ namespace TorveTor.Events
         /// 获取账单总额，减免总额，实际金额等
         /// </summary>
         /// <returns>新总额，减免，应收金额</returns>
-        private object GetOrderTotal(bool isFastFood = false)
+        private TorveTor.Models.OrderTotal GetOrderTotal(bool isFastFood = false)
         {
             // Member discount rates are whole percentages, so dividing by 100 turns a rate of 90
             // into 0.9 of the list price.
@@ -271,16 +271,16 @@ namespace TorveTor.Events
             CyvaVel.Core.Logger.Log.Write("减免：" + (specWay?.SpDiscAmt ?? 0), MessageType.Debug);
 
             //特殊优惠减免
-            return new
+            return new TorveTor.Models.OrderTotal
             {
                 MemberDisc = memberDisc,
                 SpDiscAmt = (specWay?.SpDiscAmt ?? 0).ToString("#0.00"),
                 ReductionAmount = reduction.ToString("#0.00"),
-                ActualAmount = subTotal(sumAmount.ToString("#0.00")),
-                Quantity = _posTranFlowHDs.Where(p => p.SellWay == "A").Sum(p => p.SaleQty),
-                TotalStr = totalStr,
-                PaiHaoInfo = paiHaoList.ContainsKey(tranFlowNo) ? paiHaoList[tranFlowNo] : tranFlowNo.Substring(tranFlowNo.Length - 4),
-                DiscPrice = discPrice
+                ActualSaleAmt = subTotal(sumAmount.ToString("#0.00")),
+                QtyTotal = _posTranFlowHDs.Where(p => p.SellWay == "A").Sum(p => p.SaleQty).GetValueOrDefault(),
+                SaleAmt = totalStr,
+                Paihao = paiHaoList.ContainsKey(tranFlowNo) ? paiHaoList[tranFlowNo] : tranFlowNo.Substring(tranFlowNo.Length - 4),
+                maLing = discPrice
             };
 
         }

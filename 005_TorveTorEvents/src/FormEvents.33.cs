@@ -10,6 +10,7 @@ using CefSharp;
 using CyvaVel.Core.Logger;
 using System.Threading;
 using TorveTor.Core.Common;
+using TorveTor.WebUI;
 
 namespace TorveTor.Events
 {

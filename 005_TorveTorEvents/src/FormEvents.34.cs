@@ -5,21 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using TorveTor.Controls;
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.Extensions;
-using TorveTor.Core.Common.Helper;
-using TorveTor.Core.System.Exceptions;
-using TorveTor.Core.System.MessageProcessing.Processor;
-using TorveTor.Frame;
-using TorveTor.Frame.Common.Constants;
-using TorveTor.Frame.Common.Extensions;
-using TorveTor.Frame.Common.Helper;
-using TorveTor.IdentityClient;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.Models;
-using TorveTor.Udp;
 using TorveTor.WebUI;
 
 namespace TorveTor.Events

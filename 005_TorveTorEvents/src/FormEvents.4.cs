@@ -8,14 +8,12 @@ using Newtonsoft.Json.Linq;
 using Autofac;
 using CefSharp;
 using CefSharp.WinForms;
-using CalraRel.Core.Common.PosServices;
 using TorveTor.WebUI;
 using TorveTor.Core.Common;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.DataAccess.CookbookOrder;
-using TorveTor.Core.Logger;
 using CalraRel.Core.Common.ServicesException;
 
 namespace TorveTor.Events

@@ -3,7 +3,7 @@ using TorveTor.Core.Common;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.DataSync;
-using TorveTor.IModuleServices.DataSync.Models;
+using PosBindDef = TorveTor.IModuleServices.DataSync.Models.PosBindDef;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using TorveTor.Core.Common;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.Core.System.Events;
-using TorveTor.Core.Logger;
 using TorveTor.Core.System;
 
 namespace TorveTor.Events
@@ -49,7 +47,7 @@ namespace TorveTor.Events
                 // Header flows are converted into bill rows for this flow number and shift before
                 // printing.
                 var posflows = ConvertPosTranflows(flows, flowNo, shiftNo);
-                var user = ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).GetLoginUser();
+                var user = LoginUser;
                 // Only the PrinterType entry is passed as printer settings, and the linked desk
                 // name is printed on the bill.
                 ServiceBase.StaticGetServiceByKey<IPrintService>(key).PosPrintCore(posflows, posTranPay, null, user, new List<TsPosInfo> { tsPosInfoItems }, posinfo.PosNo, isFastFood, "结账单", _LinkDeskName, flows);
@@ -61,7 +59,7 @@ namespace TorveTor.Events
         /// </summary>
         public void TakeAwaySubmit(List<PosTranFlowHD> flows, List<PosTranPay> posTranPay, List<PosTranflow> posTranflow, PosInfo posinfo, string key, string quickflowno)
         {
-            var user = ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).GetLoginUser();
+            var user = LoginUser;
             var tsPosInfoItems = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("PrinterType");
             //因为自助收银都是外卖 所以外卖无论是否打印结账单都要打印厨通单
             if (tsPosInfoItems.ParaValue != "无")
@@ -78,7 +76,7 @@ namespace TorveTor.Events
         /// </summary>
         public void SelfCheckOutSubmit(List<PosTranFlowHD> flows, List<PosTranPay> posTranPay, List<PosTranflow> posTranflow, PosInfo posinfo, string key, string quickflowno)
         {
-            var user = ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).GetLoginUser();
+            var user = LoginUser;
             var tsPosInfoItems = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("PrinterType");
             //因为自助收银都是外卖 所以外卖无论是否打印结账单都要打印厨通单
             if (tsPosInfoItems.ParaValue != "无")

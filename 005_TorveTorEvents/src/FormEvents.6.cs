@@ -9,11 +9,8 @@ using Newtonsoft.Json;
 
 
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.ContainerManager;
-using TorveTor.Core.Logger;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.Modules.CookbookOrder.Enum;
 using TorveTor.Print;
 using TorveTor.WebUI;
 
@@ -270,7 +267,7 @@ namespace TorveTor.Events
                                 .AddPosTranflow(ConvertPosTranflows(flows, flowNo, shiftNo));
 
                             //快呼单是支付完了再写入数据库的
-                            AddFastFoodTranPay(payWay: "D", sellWay :"A", amt:amt,remark: "",shiftNo: shiftNo,flowNo: flowNo,IsDirectDiss: "N",canHave: "Y",treatyInvoiceNo: "",cardNo: cardNo);
+                            AddFastFoodTranPay(payNo: "D", sellWay :"A", payAmt:amt,outTradeNo: "",shiftFlowNo: shiftNo,flowNo: flowNo,canModify: "N",isScanCode: "Y",vipNo: "",cardNo: cardNo);
 
 
                             var tranflow = ServiceBase.StaticGetService<IPosTranflowService>().GetPosTranFlowByFlowNo(flowNo);

@@ -249,7 +249,7 @@ namespace TorveTor.Events
                     _timeWait = 0;
                     Task.Factory.StartNew(() =>
                     {
-                        posTranflow.PosTranFlowHDList = flows;
+                        print.posPrintCore(posTranflow, posTranPay, key, user, tsPosInfoItems, posinfo.PosNo, true);
                     });
                 }
                 return JsonConvert.SerializeObject(result);

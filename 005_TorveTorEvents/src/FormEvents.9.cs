@@ -1,15 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.ServiceLocation;
 using TorveTor.Core.Common;
-using TorveTor.Core.Common.ErrorCode;
 using TorveTor.Core.Common.FormatModel;
-using TorveTor.Core.Common.Pay.Model.Change;
-using TorveTor.Core.Common.Pay.Model.Enum;
-using TorveTor.Core.Common.Pay.Model.PayStatus;
 using TorveTor.Core.Common.Pay.Model.ServerResult;
-using TorveTor.Core.Common.Pay.QJG;
-using TorveTor.Core.Logger;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.Modules.CookbookOrder.waimai;
@@ -20,7 +13,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using TorveTor.Print;
 using HttpServerHost;
-using TorveTor.IModuleServices.CookbookOrder.Requests;
 using TorveTor.Core.Common.ServicesException;
 using TorveTor.Core.System;
 

@@ -1,12 +1,9 @@
 using Autofac;
 using CefSharp;
-using ZalteNo.Events.Data.Model;
 using TorveTor.Core.Common;
 using TorveTor.Core.System;
-using TorveTor.IModuleServices.DataSync.Models;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
-using TorveTor.IModuleServices.CookbookOrder.Models.Request;
 using TorveTor.IModuleServices.DataSync;
 using TorveTor.WebUI;
 using SocketClient.Transport;
@@ -29,12 +26,12 @@ using System.Windows.Forms;
 using Application = System.Windows.Forms.Application;
 using Config = SocketClient.Config.Config;
 using User = TorveTor.IModuleServices.CookbookOrder.Models.User;
+using AuthorizedUser = TorveTor.IModuleServices.DataSync.Models.AuthorizedUser;
 using CyvaVel.Core.Logger;
 using Microsoft.Practices.EnterpriseLibrary.Common.Utility;
 using Newtonsoft.Json;
 using SocketClient.Config;
 using PosPrint;
-using PosPrint.Model;
 using log4net;
 
 namespace TorveTor.Events
@@ -61,8 +58,8 @@ namespace TorveTor.Events
         private System.Threading.Thread _icThread;
         private int _timeWait;
         private System.Threading.Thread _autoThread;
-        private const string CONFIRMORDERURL = "http://master.orderhost.example/handler/SaasClientHandler.ashx?act=SubmitDeskOrder&mode=0&t={0}&ids={1}&uid={2}&upwd={3}&deskNo={4}&dpwd=";
-        private const string DELCONFIRMORDERURL = "http://master.orderhost.example/handler/SaasClientHandler.ashx?act=DeleteDeskOrder&mode=0&t={0}&ids={1}";
+        private static readonly string CONFIRMORDERURL = (System.Configuration.ConfigurationManager.AppSettings["OrderFeedHost"] ?? "http://master.orderhost.example") + "/handler/SaasClientHandler.ashx?act=SubmitDeskOrder&mode=0&t={0}&ids={1}&uid={2}&upwd={3}&deskNo={4}&dpwd=";
+        private static readonly string DELCONFIRMORDERURL = (System.Configuration.ConfigurationManager.AppSettings["OrderFeedHost"] ?? "http://master.orderhost.example") + "/handler/SaasClientHandler.ashx?act=DeleteDeskOrder&mode=0&t={0}&ids={1}";
         private static List<PosTranFlowHD> _posTranFlowHDs;
         private static Tuple<List<PosTranPayHD>, DateTime> _posTranPayHD;
         private List<Unit> _units;
@@ -185,7 +182,7 @@ namespace TorveTor.Events
                         {
                             Log.Write("CreateClientAsyncStart", MessageType.DEBUG);
                             var client =
-                                   clientFactory.CreateClientAsync(new IPEndPoint(IPAddress.Parse("203.0.113.10"), 8032));
+                                   clientFactory.CreateClientAsync(new IPEndPoint(IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["RelayHost"] ?? "203.0.113.10"), int.Parse(System.Configuration.ConfigurationManager.AppSettings["RelayPort"] ?? "8032")));
                             client.Init(new UserValidModel()
                                                 {
                                                     CltDogNo = $"{wareHouse.Account}-{wareHouse.WareHouseID}",

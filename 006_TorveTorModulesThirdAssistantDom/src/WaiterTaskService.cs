@@ -121,7 +121,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     PrintNameKC = foodinfo.PrinterNameExt2,
                     Status = 1
                 });
-                _foodDisableService.ModifySingleQty(posdeskinfo.TranFlowno, decimal.Parse(orderDetail.SaleQty));
+                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, decimal.Parse(orderDetail.SaleQty));
             }
             var result = _posTranFlowHDService.AddPosTranFlowHD(posTranFlowHDs);
             var flows = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(posdeskinfo.TranFlowno);
@@ -191,7 +191,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     PrintNameKC = foodinfo.PrinterNameExt2,
                     Status = 1
                 });
-                _foodDisableService.ModifySingleQty(posdeskinfo.TranFlowno, decimal.Parse(orderDetail.SaleQty));
+                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, decimal.Parse(orderDetail.SaleQty));
             }
             var result = _posTranFlowHDService.AddPosTranFlowHD(posTranFlowHDs);
             var flows = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(posdeskinfo.TranFlowno);
@@ -273,7 +273,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     tran.SaleQty = -tran.SaleQty;
                     tran.Status = 0;
                 }
-                _printCommon.KitPrintCore(tranFlowHDs, devNo, posdeskinfo.TranFlowno, user, isAdd: false, isRefund: true, cause: "");
+                _printCommon.KitPrintCore(tranFlowHDs, devNo, posdeskinfo.TranFlowno, user, isWM: false, isRtn: true, title: "");
             }
             return resultflag;
         }
@@ -520,7 +520,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             var posdeskinfo = _posDeskFenviZa.GetPosDeskInfoByNo(postask.TableNo);
             var tranFlowHDs = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(posdeskinfo.TranFlowno);
             string devNo = _posinfo.HkSvrFlag == "Y" ? "Secondary" : null;//备机环境区分
-            _printCommon.KitPrintCore(tranFlowHDs, devNo, posdeskinfo.TranFlowno, user, isAdd: false, isRefund: false, cause: "催菜");
+            _printCommon.KitPrintCore(tranFlowHDs, devNo, posdeskinfo.TranFlowno, user, isWM: false, isRtn: false, title: "催菜");
             return true;
         }
 
@@ -540,7 +540,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
         {
             var postask = JsonConvert.DeserializeObject<PosTaskDataQiCai>(posTask.TaskData);
             var posdeskinfo = _posDeskFenviZa.GetPosDeskInfoByNo(postask.TableNo);
-            return _posTranFlowHDService.SetWaitByFlowNo(posdeskinfo.DeskNo);
+            return _posTranFlowHDService.SetWaitByFlowNo(posdeskinfo.TranFlowno);
         }
 
         #region private fuction

@@ -10,7 +10,6 @@ using SocketClient.Message;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MELMEMEX.Common.Client.PosPrintCommon;
 using MELMEMEX.Common.Client.PosServer;
 using MELMEMEX.Common.Client.PosServer.Entity;
 

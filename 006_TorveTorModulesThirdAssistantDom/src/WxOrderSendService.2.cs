@@ -17,11 +17,11 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
     {
 
         /// <summary>
-        /// Builds the anonymous money summary for one order from its item lines (SellWay "A" adds,
+        /// Builds the money summary (OrderTotal) for one order from its item lines (SellWay "A" adds,
         /// "B" and "D" subtract) and its payment lines. The posTranFlowHDs argument is not read;
         /// both sets of lines are fetched again by flowNo.
         /// </summary>
-        private object GetOrderTotal(List<PosTranFlowHD> posTranFlowHDs, string flowNo)
+        private OrderTotal GetOrderTotal(List<PosTranFlowHD> posTranFlowHDs, string flowNo)
         {
             //方便计算设置的扩大倍数
             int expands = 100;
@@ -351,24 +351,37 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             #endregion
 
             //返回结果
-            return new
+            return new OrderTotal
             {
-                shishouTotal = shishouTotal,
-                zhekoujine = zhekoujine,
-                youhui2jiage = youhui2jiage,
-                shishou = shishou,
-                zaojiage = zaojiage,
-                zongdanshu = liushuiInfo.Where(p => p.SellWay == "A").Sum(p => p.SaleQty),
-                yuanjia = yuanjia,
-                jinbijine = (youhuihoujine - ybTotal).ToString("#0.00"),
-                junhao = flowNo.Substring(flowNo.Length - 4),
-                pandu = dangcijine
+                PayedAmt = youhui2jiage,
+                DiscSaleAmt = shishou,
+                ActualSaleAmt = zaojiage,
+                QtyTotal = liushuiInfo.Where(p => p.SellWay == "A").Sum(p => p.SaleQty) ?? 0,
+                SaleAmt = yuanjia,
+                PayAmt = (youhuihoujine - ybTotal).ToString("#0.00"),
+                Paihao = flowNo.Substring(flowNo.Length - 4)
             };
 
 
         }
 
-
+        /// <summary>
+        /// The bill's money summary as its callers read it (amounts as two-decimal text): SaleAmt the
+        /// original-price total, ActualSaleAmt the payable after discounts and the store's rounding
+        /// (subTotal), DiscSaleAmt the original total minus the payable, PayedAmt what the "A" payment
+        /// lines already hold, PayAmt the payable minus that, QtyTotal the quantity of the "A" lines,
+        /// Paihao the pickup number (the flow number's last four digits).
+        /// </summary>
+        private class OrderTotal
+        {
+            public string SaleAmt { get; set; }
+            public string ActualSaleAmt { get; set; }
+            public string DiscSaleAmt { get; set; }
+            public string PayedAmt { get; set; }
+            public string PayAmt { get; set; }
+            public decimal QtyTotal { get; set; }
+            public string Paihao { get; set; }
+        }
     }
 
 }

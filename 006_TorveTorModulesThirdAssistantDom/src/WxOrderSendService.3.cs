@@ -210,7 +210,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 {
                     PluNo = tg.PluNo,
                     PluName = tg.PluName,
-                    PayQty = tg.SaleQty.ToString()
+                    SaleQty = tg.SaleQty.ToString()
                 };
             }).ToList();
 

@@ -3,7 +3,6 @@ using TorveTor.Core.Common;
 using TorveTor.IModuleServices.CookbookOrder;
 using TorveTor.IModuleServices.CookbookOrder.Models;
 using TorveTor.IModuleServices.ThirdAssistant;
-using SocketClient.Entity;
 using SocketClient.Internal.Implementation;
 using SocketClient.Message;
 using System;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using MELMEMEX.Common.Client.PosServer.Entity;
-using MELMEMEX.Common.Message;
 namespace TorveTor.Modules.ThirdAssistant.Domain
 {
     public partial class WxOrderSendService : IWxOrderSendService
@@ -252,8 +250,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                         var tranFlowHD1s = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(flowNo);
                         var user = ServiceBase.StaticGetService<IUserService>().GetUserInfo(new IModuleServices.CookbookOrder.Models.User() { UserName = clientcommand.UserID });
                         string errTranNo;
-                        var tranPaies = ConvertPosTranPays(tranPayHDItems, tranFlowHD1s, out errTranNo, user);
-                        var flow1 = ConvertPosTranflows(tranFlowHD1s, errTranNo, shiftFlowNo, user);
+                        var tranPaies = ConvertPosTranPays(tranPayHDItems, tranFlowHD1s, out errTranNo, user, deskInfo);
+                        var flow1 = ConvertPosTranflows(tranFlowHD1s, errTranNo, shiftFlowNo, user, deskInfo);
                         bool response = ServiceBase.StaticGetService<IPosTranflowService>().AddPosTranflow(flow1);
                         if (response)
                         {

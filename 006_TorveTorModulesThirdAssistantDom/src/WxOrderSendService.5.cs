@@ -148,44 +148,44 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             switch (payNo)
             {
                 case "ALI":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Alipay).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "Alipay" || p.NetPay == "AliBarcode").FirstOrDefault();
                     break;
                 case "WX":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Wechat).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "WxPay" || p.NetPay == "WxBarcode").FirstOrDefault();
                     break;
                 case "MC":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Membership).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "D").FirstOrDefault();
                     break;
                 case "SCA":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Cash).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "A").FirstOrDefault();
                     break;
                 case "DLB":
                     string[] paies = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payment = payments.Where(p => paies.Contains(p.PayNoSrc)).FirstOrDefault();
+                    payment = payments.Where(p => paies.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "LCSB":   // 来客
                     string[] lcpaies = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payment = payments.Where(p => lcpaies.Contains(p.PayNoSrc)).FirstOrDefault();
+                    payment = payments.Where(p => lcpaies.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "LS":
                     string[] lspaies = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payment = payments.Where(p => lspaies.Contains(p.PayNoSrc)).FirstOrDefault();
+                    payment = payments.Where(p => lspaies.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "SXF":
                     string[] sxfpaies = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payment = payments.Where(p => sxfpaies.Contains(p.PayNoSrc)).FirstOrDefault();
+                    payment = payments.Where(p => sxfpaies.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "SCD":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Card).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "D").FirstOrDefault();
                     break;
                 case "CP":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Voucher).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "yccp").FirstOrDefault();
                     break;
                 case "ELE":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Elem).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "EleWm").FirstOrDefault();
                     break;
                 case "MT":
-                    payment = payments.Where(p => p.PayNoSrc == ((int)PayType.Micmsg).ToString()).FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "MtWm").FirstOrDefault();
                     break;
             }
             return payment;

@@ -16,7 +16,6 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
 {
     public partial class WxOrderSendService : IWxOrderSendService
     {
-        private const string baseSoundPath = "\\Sound\\{0}";
         /// <summary>
         /// Builds at most one extra payment line for the table, never one per input row. The
         /// returned list is empty unless the guard below holds. flowNo is always assigned: it is
@@ -67,15 +66,11 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                         flowNo1 = p.Flowno;
 
                     }
-                    if (p.SellWay == "A")
-                    {
-                        amt += p.PayAmt;
-                    }
                 });
                 var shopPhdList = posTranPayHDs.Where(p => p.SellWay == "A").ToList();
                 decimal payTotal = shopPhdList.Sum(p => p.PayAmt);
-                // amt and payTotal both add PayAmt over the same SellWay "A" rows, so this test
-                // cannot pass and the list comes back empty.
+                // amt stays 0 (as in FormEvents' ConvertPosTranPays), so the line is added once the
+                // "A" payments sum to more than 0.
                 if (payTotal > amt)
                 {
                     // Only the first SellWay "A" row supplies the account, coin, operator and

@@ -226,7 +226,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 SessionId = clientcommand.SessionId
             };
 
-            _posTranFlowHDService.SetWaitByFlowNo(clientcommand.DeskNo);
+            _posTranFlowHDService.SetWaitByFlowNo(_posDeskFenviZa.GetPosDeskInfoByNo(clientcommand.DeskNo).TranFlowno);
             returnResult.ReturnMsg = "叫起成功！桌台(" + clientcommand.DeskNo + ") 叫起记录(0)";
 
             return returnResult;

@@ -23,7 +23,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
         private readonly ConcurrentDictionary<string, string> _dic = new ConcurrentDictionary<string, string>();
 
         private const string baseSoundPath = @"\Sound\{0}";
-        private const string ORDERURL = "http://master.orders.example/handler/SaasClientHandler.ashx?act=GetUnConfirmOrder&mode=0&t={0}";
+        private static readonly string ORDERURL = (System.Configuration.ConfigurationManager.AppSettings["OrderFeedHost"] ?? "http://master.orders.example") + "/handler/SaasClientHandler.ashx?act=GetUnConfirmOrder&mode=0&t={0}";
 
         private readonly IPosDeskFenviZa _posDeskFenviZa;
         private readonly IPosTranFlowHDService _posTranFlowHDService;

@@ -8,7 +8,7 @@ using TorveTor.DataAccess.CookbookOrder.Entities;
 
 namespace TorveTor.DataAccess.CookbookOrder
 {
-    public class SQLiteDataContext : DbContext, IDisposable
+    public partial class SQLiteDataContext : DbContext, IDisposable
     {
         /// <summary>
         /// Static, so one lock is shared by every context in the process. Instance takes writer

@@ -42,7 +42,7 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
                     addressHeader.Add("posNo", posinfo.PosNo);
                     return ServiceStatic.AddPosDeskInfo(posinfo.IpAddress, addressHeader, JsonConvert.SerializeObject(new
                     {
-                        stateInfos = users
+                        users = users
                     })).Entity;
                 
             }
@@ -564,11 +564,11 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
 namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
 {
     /// <summary>
-    /// The exception is internal to this assembly. Code elsewhere can catch it only as a plain
-    /// Exception.
+    /// The exception is internal to this assembly. Code elsewhere catches it as the
+    /// CalraRel.Core.Common.ServicesException.CommunicateException it derives from.
     /// </summary>
     [Serializable]
-    class CommunicateException : Exception
+    class CommunicateException : CalraRel.Core.Common.ServicesException.CommunicateException
     {
         public CommunicateException()
         {

@@ -27,10 +27,10 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
                 Dictionary<string, string> param = new Dictionary<string, string>();
                 // The dictionary is new on each call, so Add cannot meet a duplicate "posNo" key.
                 param.Add("posNo", posInfo.PosNo);
-                // The list goes under the JSON key "entity", so the body looks like
-                // {"entity":[...]}. The main terminal reads the lines from that key, so renaming
+                // The list goes under the JSON key "posTranFlowHDs", so the body looks like
+                // {"posTranFlowHDs":[...]}. The main terminal reads the lines from that key, so renaming
                 // the anonymous property changes the request.
-                return ServiceStatic.AddPosTranFlowHD(posInfo.IpAddress, param, JsonConvert.SerializeObject(new {entity = posTranFlowHDs})).Entity;
+                return ServiceStatic.AddPosTranFlowHD(posInfo.IpAddress, param, JsonConvert.SerializeObject(new {posTranFlowHDs = posTranFlowHDs})).Entity;
             }
             catch (System.Exception)
             {
@@ -661,6 +661,21 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
                 // This sends an array of flow numbers in one request, unlike
                 // GetPosTranFlowHDByFlowNo, which takes only one.
                 return ServiceStatic.GetPosTranFlowHDByFlowNos(posInfo.IpAddress, param, JsonConvert.SerializeObject(new { flowNos = flowNos })).Entity;
+            }
+            catch (System.Exception)
+            {
+                throw new CommunicateException();
+            }
+        }
+
+        public bool DeletePosTranFlowHDByUnconfirmed(params int[] tids)
+        {
+            try
+            {
+                var posInfo = GetService<IPosFenviZa>().GetPosInfo();
+                Dictionary<string, string> param = new Dictionary<string, string>();
+                param.Add("posNo", posInfo.PosNo);
+                return ServiceStatic.DeletePosTranFlowHDByUnconfirmed(posInfo.IpAddress, param, JsonConvert.SerializeObject(new { tids = tids })).Entity;
             }
             catch (System.Exception)
             {

@@ -284,6 +284,23 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
             }
         }
 
+        public List<PosTranPayHD> GetPosTranPayHDs()
+        {
+            try
+            {
+                PosInfo posInfo = GetService<IPosFenviZa>().GetPosInfo();
+
+                var dic = new Dictionary<string, string>();
+                dic.Add("posNo", posInfo.PosNo);
+                return posInfo.IpAddress.GetPosTranPayHDs(dic, JsonConvert.SerializeObject(new { })).Entity;
+            }
+            catch (Exception)
+            {
+
+                throw new CommunicateException();
+            }
+        }
+
         /// <summary>
         /// 取得套餐id（折扣使用）
         /// </summary>

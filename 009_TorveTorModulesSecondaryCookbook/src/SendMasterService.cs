@@ -24,7 +24,7 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
 
                 var dic = new Dictionary<string, string>();
                 dic.Add("posNo", posInfo.PosNo);
-                return posInfo.IpAddress.AddSendDetail(dic, JsonConvert.SerializeObject(new
+                return posInfo.IpAddress.AddSendMaster(dic, JsonConvert.SerializeObject(new
                 {
                     sendMaster = sendMaster
                 })).Entity;

@@ -65,7 +65,12 @@ namespace TorveTor.IModuleServices.ThirdAssistant.Models
         /// <summary>
         /// 微信公众号或小程序的数据来源标识
         /// </summary>
-        WxMp=2
+        WxMp=2,
+
+        /// <summary>
+        /// 点菜机服务器（本收银端）生成的数据：餐台、账单、结账信息任务
+        /// </summary>
+        Server = 3
     }
 
     /// <summary>

@@ -130,7 +130,7 @@ namespace TorveTor.Tests
         }
 
         /// <summary>The relay's side of Init; returns the registration text the client sent.</summary>
-        private static string Register(NetworkStream stream, string answer)
+        internal static string Register(NetworkStream stream, string answer)
         {
             Assert.Equal((int)TransportStatusEnum.Version, ReadInt(stream));
             Assert.Equal((int)TransportStatusEnum.Partition, ReadInt(stream));
@@ -161,7 +161,7 @@ namespace TorveTor.Tests
         }
 
         /// <summary>zlib format (RFC 1950): header, deflate body, Adler-32.</summary>
-        private static byte[] ZlibPack(byte[] data)
+        internal static byte[] ZlibPack(byte[] data)
         {
             var output = new MemoryStream();
             output.WriteByte(0x78);
@@ -180,17 +180,17 @@ namespace TorveTor.Tests
             return output.ToArray();
         }
 
-        private static int ReadInt(NetworkStream stream)
+        internal static int ReadInt(NetworkStream stream)
         {
             return IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ReadBytes(stream, 4), 0));
         }
 
-        private static void WriteInt(NetworkStream stream, int value)
+        internal static void WriteInt(NetworkStream stream, int value)
         {
             stream.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(value)), 0, 4);
         }
 
-        private static byte[] ReadBytes(NetworkStream stream, int count)
+        internal static byte[] ReadBytes(NetworkStream stream, int count)
         {
             var bytes = new byte[count];
             for (var read = 0; read < count;)

@@ -12,6 +12,11 @@ namespace TorveTor.IModuleServices.CookbookOrder.Models
 
         OpenDesk = 21,
 
+        /// <summary>
+        /// 开台使用（客人占用餐台）: the relay's KaiTai and ChangeDesk commands check it; the same right as OpenDesk.
+        /// </summary>
+        AtObUseGuest = OpenDesk,
+
         ChangeDesk = 23,
 
         EditDesk = 51

@@ -83,6 +83,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     WeekNum = p.WeekNum,
                     WeekStr = p.WeekStr,
                     WxCardSetId = p.WxCardSetId,
+                    WarehouseID = p.WarehouseID,
                 }));
                 // Any save that writes at least one row counts as success. A failing insert throws
                 // out of this method instead of returning false.

@@ -1237,7 +1237,7 @@ namespace TorveTor.Print
                 );
             // Entries are read dynamically through lable.Value and amt.Value, as on Json.NET
             // tokens. A missing member fails at runtime with a binder exception.
-            foreach (dynamic item in ct.payWayDic)
+            foreach (dynamic item in (dynamic)ct.payWayDic)
             {
                 customizeModels.Add(
                 new PosPrint.model.CustomizeList { label = item.lable.Value, value = item.amt.Value.ToString() }

@@ -1,7 +1,10 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using log4net.Config;
+using TorveTor.Core.Common;
 using TorveTor.Core.System.Module;
+using TorveTor.IModuleServices.DataSync;
 
 namespace TorveTor.WebUI
 {
@@ -13,6 +16,10 @@ namespace TorveTor.WebUI
             KeepAppConfig();
             XmlConfigurator.Configure();
             ModuleLoader.Load();
+            // The head-office sync workers (part 003) are endless loops: each on its own background thread.
+            var sync = ServiceBase.StaticGetService<IDownloadDataService>();
+            foreach (var worker in new ThreadStart[] { sync.UpPayRecord, sync.UpMbCardFlow, sync.UpShiftRecord, sync.ExecWaiterTask, sync.DownPic })
+                new Thread(worker) { IsBackground = true, Name = worker.Method.Name }.Start();
             Application.EnableVisualStyles();
             Application.Run(new Form1());
         }

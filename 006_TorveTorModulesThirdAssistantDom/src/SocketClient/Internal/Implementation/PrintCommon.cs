@@ -5,10 +5,10 @@ using PosPrint.model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core = TorveTor.Core;
 
 namespace SocketClient.Internal.Implementation
 {
+    using Core = TorveTor.Core; // inside the namespace: 011 has a top-level namespace Core (Core.Util)
     public class PrintCommon
     {
         /// <summary>

@@ -13,5 +13,13 @@ namespace CalraRel.Core.Common.ServicesException
         public CommunicateException(string message) : base(message)
         {
         }
+
+        public CommunicateException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+
+        protected CommunicateException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
     /// <summary>
     /// cookbook到pos远程设备通讯的静态类
     /// </summary>
-    internal class ServiceStatic
+    internal static class ServiceStatic
     {
         #region 常量
 
@@ -81,7 +81,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 新增已发送
         /// </summary>
-        public static ServiceResult<bool> AddSendMaster(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> AddSendMaster(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, SendMasterName, "AddSendMaster");
@@ -96,7 +96,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 获取已发送订单列表
         /// </summary>
-        public static ServiceResult<Page<SendMaster>> GetSendMasterPaging(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<Page<SendMaster>> GetSendMasterPaging(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, SendMasterName, "GetSendMasterPaging");
@@ -108,7 +108,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 新增已发送明细
         /// </summary>
-        public static ServiceResult<bool> AddSendDetail(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> AddSendDetail(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, SendDetailName, "AddSendDetail");
@@ -150,7 +150,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <param name="headers">请求头</param>
         /// <param name="pParam">请求参数</param>
         /// <returns></returns>
-        public static ServiceResult<bool> KitPrintCore(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> KitPrintCore(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PrintName, "KitPrintCore");
@@ -166,7 +166,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <param name="headers">请求头</param>
         /// <param name="pParam">请求参数</param>
         /// <returns></returns>
-        public static ServiceResult<bool> PosPrintCore(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> PosPrintCore(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PrintName, "PosPrintCore");
@@ -315,7 +315,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据单头Flowno查询已发送订单明细信息
         /// </summary>
-        public static ServiceResult<List<SendDetail>> GetSendDetailByFlowNo(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<List<SendDetail>> GetSendDetailByFlowNo(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, SendDetailName, "GetSendDetailByFlowNo");
@@ -327,7 +327,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 分页获取订单明细
         /// </summary>
-        public static ServiceResult<Page<SendDetail>> GetSendDetailPaging(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<Page<SendDetail>> GetSendDetailPaging(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, SendDetailName, "GetSendDetailPaging");
@@ -612,7 +612,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 批量添加多个购物车菜品订单
         /// </summary>
-        public static ServiceResult<bool> AddPosTranOrders(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> AddPosTranOrders(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "AddPosTranOrders");
@@ -624,7 +624,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 桌台下单
         /// </summary>
-        public static ServiceResult<bool> PlaceOrder(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> PlaceOrder(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "PlaceOrder");
@@ -636,7 +636,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 设置整单备注
         /// </summary>
-        public static ServiceResult<bool> SetTranOrderWholeRemark(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> SetTranOrderWholeRemark(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             // The action name "SetWholeRemark" also exists under PosDeskInfo. The PosTranOrder
@@ -651,7 +651,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 外卖下单(0-内部点菜即时出单 1-外部点菜预点模式)
         /// </summary>
-        public static ServiceResult<bool> TakeOrder(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> TakeOrder(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "TakeOrder");
@@ -665,7 +665,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据单头Flowno删除指定下单菜品
         /// </summary>
-        public static ServiceResult<bool> RemovePosTranOrderByFlowNo(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> RemovePosTranOrderByFlowNo(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "RemovePosTranOrderByFlowNo");
@@ -677,7 +677,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 批量查询菜品订单
         /// </summary>
-        public static ServiceResult<List<PosTranOrder>> GetPosTranOrders(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<List<PosTranOrder>> GetPosTranOrders(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "GetPosTranOrders");
@@ -689,7 +689,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据条件查询下单数量
         /// </summary>
-        public static ServiceResult<int> GetPosTranOrderCount(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<int> GetPosTranOrderCount(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "GetPosTranOrderCount");
@@ -703,7 +703,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据单FlowNO查询菜品订单
         /// </summary>
-        public static ServiceResult<PosTranOrder> GetPosTranOrdersByFlowNo(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<PosTranOrder> GetPosTranOrdersByFlowNo(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranOrderName, "GetPosTranOrdersByFlowNo");
@@ -970,6 +970,18 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         }
         #endregion
 
+        #region 删除未确认的POS单头表
+        /// <summary>
+        /// 删除未确认的POS单头表
+        /// </summary>
+        public static ServiceResult<bool> DeletePosTranFlowHDByUnconfirmed(string ip, Dictionary<string, string> headers, string pParam)
+        {
+            string baseUrl = string.Format(BaseUrl, ip);
+            var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranFlowHDName, "DeletePosTranFlowHDByUnconfirmed");
+            return HttpProvider.PostData<ServiceResult<bool>>(pParam, url, headers);
+        }
+        #endregion
+
         #region 根据Flowno或Stats查询POS单头表
         /// <summary>
         /// 根据Flowno或Stats查询POS单头表
@@ -1151,7 +1163,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 新增POS付款单头表(CreState =1 PosTranFlowHD点菜成功)
         /// </summary>
-        public static ServiceResult<bool> AddPosTranPayHD(string ip,Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> AddPosTranPayHD(this string ip,Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "AddPosTranPayHD");
@@ -1165,7 +1177,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 新增POS付款单头表(CreState =1 PosTranFlowHD点菜成功,返回当前POS付款单单号对应的单头表列表最新的一条记录的流水ID)
         /// </summary>
-        public static ServiceResult<int> AddSinglePosTranPayHD(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<int> AddSinglePosTranPayHD(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "AddSinglePosTranPayHD");
@@ -1179,7 +1191,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据单号删除POS付款单头表
         /// </summary>
-        public static ServiceResult<bool> DelPosTranPayHDByFlowNo(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> DelPosTranPayHDByFlowNo(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDByFlowNo");
@@ -1191,10 +1203,10 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 折扣付款
         /// </summary>
-        public static ServiceResult<bool> DelPosTranPayHDByDisCountAmt(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> DelPosTranPayHDByDisCountAmt(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
-            var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDByFlowNo");
+            var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDByDisCountAmt");
             return HttpProvider.PostData<ServiceResult<bool>>(pParam, url, headers);
         }
         #endregion
@@ -1203,7 +1215,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 按折扣率打折类型
         /// </summary>
-        public static ServiceResult<bool> DelPosTranPayHDByDisCount(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> DelPosTranPayHDByDisCount(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDByDisCount");
@@ -1217,7 +1229,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 取消按照优惠类型[折扣/金额]
         /// </summary>
-        public static ServiceResult<bool> CanelDiscToAmt(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> CanelDiscToAmt(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "CanelDiscToAmt");
@@ -1229,7 +1241,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 会员折扣类型
         /// </summary>
-        public static ServiceResult<bool> DelPosTranPayHDByMemberDisCount(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> DelPosTranPayHDByMemberDisCount(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDByMemberDisCount");
@@ -1241,7 +1253,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据Id删除POS付款单头表
         /// </summary>
-        public static ServiceResult<bool> DelPosTranPayHDById(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> DelPosTranPayHDById(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "DelPosTranPayHDById");
@@ -1253,10 +1265,22 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据单FlowNO查询POS付款单头表
         /// </summary>
-        public static ServiceResult<List<PosTranPayHD>> GetPosTranPayHDByFlowNo(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<List<PosTranPayHD>> GetPosTranPayHDByFlowNo(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "GetPosTranPayHDByFlowNo");
+            return HttpProvider.PostData<ServiceResult<List<PosTranPayHD>>>(pParam, url, headers);
+        }
+        #endregion
+
+        #region 查询所有POS付款单头表
+        /// <summary>
+        /// 查询所有POS付款单头表
+        /// </summary>
+        public static ServiceResult<List<PosTranPayHD>> GetPosTranPayHDs(this string ip, Dictionary<string, string> headers, string pParam)
+        {
+            string baseUrl = string.Format(BaseUrl, ip);
+            var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "GetPosTranPayHDs");
             return HttpProvider.PostData<ServiceResult<List<PosTranPayHD>>>(pParam, url, headers);
         }
         #endregion
@@ -1265,7 +1289,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 根据条件查询获取POS付款单头信息
         /// </summary>
-        public static ServiceResult<PosTranPayHD> GetPosTranPayHDById(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<PosTranPayHD> GetPosTranPayHDById(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "GetPosTranPayHDById");
@@ -1277,7 +1301,7 @@ namespace TorveTor.Modules.ACookbookOrder.Extensions
         /// <summary>
         /// 修改POS付款单头表
         /// </summary>
-        public static ServiceResult<bool> ModifyPosTranPayHDById(string ip, Dictionary<string, string> headers, string pParam)
+        public static ServiceResult<bool> ModifyPosTranPayHDById(this string ip, Dictionary<string, string> headers, string pParam)
         {
             string baseUrl = string.Format(BaseUrl, ip);
             var url = string.Format("{0}/api/{1}/{2}", baseUrl, PosTranPayHDName, "ModifyPosTranPayHDById");
