@@ -43,13 +43,87 @@ namespace TorveTor.Events
                 decimal.TryParse(total.SaleAmt, out decimal saleAmt1);
                 var spAmt             = posTranPayHDs.FirstOrDefault(p => p.SellWay == "A" && p.SpDiscAmt > 0 && p.DiscStrCn != null)?.SpDiscAmt;
                 
-                posTranPayHDs.ForEach(p =>
+                // One payment line per payment (the body as FormEvents.44.cs has it): with a given bill number every
+                // payment, else the positive ones without a discount string; the first line carries the bill's amounts.
+                posTranPayHDs.Where(p => p.PayAmt > 0 && string.IsNullOrEmpty(p.DiscStr) == true || string.IsNullOrEmpty(tranflowNo) == false).ToList().ForEach(p =>
                 {
+                    index++;
+                    decimal SaleAmt = 0;//销售金额=计费金额-抹零金额
+                    decimal grosalAmt = 0; //交易毛额:优惠前总金额
+                    decimal DiscAmt = 0; //优惠金额
+                    if (index == 1)
+                    {
+                        decimal.TryParse(total.SaleAmt, out SaleAmt);
+                        if (total.SaleAmt != total.ActualSaleAmt)
+                        {
+                            decimal.TryParse(total.ActualSaleAmt, out SaleAmt);
+                            SaleAmt = SaleAmt + Convert.ToDecimal(total.maLing);
+                        }
+                        decimal.TryParse(total.SaleAmt, out grosalAmt);
+                        if (discount != null)
+                        {
+                            decimal.TryParse(total.ReductionAmount, out DiscAmt);
+                        }
+                        saleAmt1 = amt = SaleAmt;
+                    }
+                    else
+                    {
+                        discount = new PosTranPayHD();
+                        member = new PosTranPayHD();
+                    }
+                    posTranFlows.Add(new PosTranPay
+                    {
+                        Account         = p.Account,
+                        ADiscAuthId     = p.ADiscAuthId,
+                        AfterDiscAmt    = discount?.AfterDiscAmt,
+                        CardNo          = p.CardNo ?? member?.CardNo,
+                        DiscAmt         = DiscAmt,
+                        CoinNo          = p.CoinNo,
+                        CoinRate        = p.CoinRate,
+                        SaleQty         = total.QtyTotal,
+                        PrePayFlag      = "N",
+                        GiveAmt         = giveAmt,
+                        GrosalAmt       = grosalAmt,
+                        AccDate         = GetAccDate().ToString("yyyy-MM-dd"),
+                        DeskNo          = isFastFood ? null : _currentPosDeskInfo?.DeskNo,
+                        CustWoManNumber = _currentPosDeskInfo?.CustWoManNumber,
+                        CustChildNumber = _currentPosDeskInfo?.CustChildNumber,
+                        CustManNumber   = _currentPosDeskInfo?.CustManNumber,
+                        CustNumber      = _currentPosDeskInfo?.CustNumber,
+                        CustType        = _currentPosDeskInfo?.CustType,
+                        DeskProperty    = _currentPosDeskInfo?.DeskProperty,
+                        DeskRemark      = _currentPosDeskInfo?.DeskRemark,
+                        DiscStr         = discount?.DiscStr ?? "",
+                        DiscStrCn       = discount?.DiscStrCn ?? "",
+                        SaleAmt         = SaleAmt,
+                        Flowno          = flowNo1,
+                        ShiftFlowNo     = shiftNo,
+                        IsInRoom        = "Y",
+                        IsDirectDisc    = p.IsDirectDisc,
+                        OpenDeskDate    = _currentPosDeskInfo?.OpenDeskTime,
+                        OutTradeNo      = p.OutTradeNo,
+                        OperDate        = p.OperDate,
+                        OperId          = p.OperId ?? LoginUser.UserName,
+                        PayWay          = p.PayWay,
+                        Itemseq         = index,
+                        UploadFlag      = "N",
+                        PayAmt          = p.PayAmt,
+                        PaiHao          = total.Paihao,
+                        RoomNo          = _currentPosDeskInfo?.RoomNo,
+                        Remark          = p.Remark,
+                        SaleMan         = _currentPosDeskInfo?.SalesMan,
+                        SpDiscAmt       = spAmt ?? 0,
+                        VipNo           = member?.VipNo,
+                        VoucherNo       = p.VoucherNo,
+                        WarehouseID     = p.WarehouseID,
+                        SellWay         = p.SellWay,
+                        TId             = p.TId
+                    });
                 });
                 var data = posTranPayHDs.Where(p => p.SellWay == "A").ToList();
                 var i = data.Sum(p => p.PayAmt);
-                // amt stays 0 here, so a row is added once the "A" payments sum to more than minus
-                // the total's maLing value.
+                // amt is the first line's sale amount (0 with no line), so a row is added once the "A"
+                // payments sum to more than it minus the total's maLing value: the change.
                 if (i > amt - Convert.ToDecimal(total.maLing))
                 {
                     var m = data.FirstOrDefault();

@@ -387,11 +387,19 @@ namespace StandIns
             return Stored(count);
         }
 
-        /// <summary>MbTranFlow: a stored-value movement with the card, its flows, the member and the log line.</summary>
+        /// <summary>
+        /// MbTranFlow: a stored-value movement with the card as it stood before it, its flows, the member and the
+        /// log line; the flows' amounts (addAmt) move the card's balances, as the till moves its own copy.
+        /// </summary>
         private object MbTranFlow(Session s, JObject data)
         {
-            var count = Upsert("pos_mbCard", s, Obj(data, "mbCard"), "CardID");
-            foreach (JObject flow in (data.GetValue("cardFlowList", StringComparison.OrdinalIgnoreCase) as JArray) ?? new JArray())
+            var flows = ((data.GetValue("cardFlowList", StringComparison.OrdinalIgnoreCase) as JArray) ?? new JArray()).Cast<JObject>().ToList();
+            var card = (JObject)Obj(data, "mbCard")?.DeepClone();
+            if (card != null)
+                foreach (var field in new[] { "CardCurrAmt", "CardAddAmt", "CardAmt_b" })
+                    Set(card, field, Dec(card, field) + flows.Sum(f => Dec(f, "addAmt")));
+            var count = Upsert("pos_mbCard", s, card, "CardID");
+            foreach (var flow in flows)
                 count += Upsert("pos_mbCardFlow", s, flow, "cardId", "tranFlowNo", "AddType");
             count += Upsert("pos_mbInfo", s, Obj(data, "mbinfo"), "mbNo");
             count += Upsert("pos_mbInfo_log", s, Obj(data, "mbLog"), "mbno", "mbState", "operdate");
@@ -559,6 +567,12 @@ namespace StandIns
         private static int Int(JToken row, string name)
         {
             int.TryParse(Str(row, name), out var value);
+            return value;
+        }
+
+        private static decimal Dec(JToken row, string name)
+        {
+            decimal.TryParse(Str(row, name), NumberStyles.Number, CultureInfo.InvariantCulture, out var value);
             return value;
         }
 

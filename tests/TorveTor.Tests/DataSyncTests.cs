@@ -238,7 +238,7 @@ namespace TorveTor.Tests
 
             Assert.True(coupons.IsSucceed, coupons.Message);
             Assert.NotEqual("expired", auth.Token);
-            Assert.Equal(new[] { "CP80010001", "CP80010002" }, coupons.Entity.Select(c => c.BarCode));
+            Assert.Equal(new[] { "CP80010001", "CP80010002", "CP80019001" }, coupons.Entity.Select(c => c.BarCode));
             Assert.Equal(20m, coupons.Entity.First().CouponInfo.cpAmt);
             var member = headOffice.Rows("pos_mbInfo").Single(m => (string)m["mbNo"] == "M0002");
             var remote = data.GetMbInfoData((int)member["TId"]);
@@ -246,7 +246,7 @@ namespace TorveTor.Tests
 
             Assert.True(data.UseCoupon("CP80010001", "0102403050007").IsSucceed);
             Assert.False(data.UseCoupon("CP80010001", "0102403050008").IsSucceed);
-            Assert.Equal(new[] { "CP80010002" }, data.GetCouponsListByMbNo("M0001", 0).Entity.Select(c => c.BarCode));
+            Assert.Equal(new[] { "CP80010002", "CP80019001" }, data.GetCouponsListByMbNo("M0001", 0).Entity.Select(c => c.BarCode));
             Assert.True(data.ReturnCoupon("CP80010001", "0102403050007", 1).IsSucceed);
             Assert.Equal(0, (int)headOffice.Rows("pos_mbCoupon").Single(c => (string)c["cpBarcode"] == "CP80010001")["UsedState"]);
         }

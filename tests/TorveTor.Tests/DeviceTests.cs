@@ -38,11 +38,6 @@ namespace TorveTor.Tests
         public DeviceTests(OutsideServers till)
         {
             this.till = till;
-            Settings(new Dictionary<string, string>
-            {
-                ["WeightDevCom"] = scale.Link, ["WeightDevRate"] = "9600", ["WtDevRoundOp"] = "0.000",
-                ["GuestShowType"] = "VT-LED8C", ["GuestShowCom"] = display.Link, ["GuestShowRate"] = "2400",
-            });
         }
 
         public void Dispose()
@@ -87,7 +82,6 @@ namespace TorveTor.Tests
         [Fact]
         public void CardPaymentDebitsTheCardAndClosesTheBill()
         {
-            UseIcCards();
             var balance = LocalBalance();
             IcCard.Issue(CardFile, CardNo, Key, balance);
             var line = AddDish("F101");
@@ -113,7 +107,6 @@ namespace TorveTor.Tests
         [Fact]
         public void RechargeCreditsTheCard()
         {
-            UseIcCards();
             var balance = LocalBalance();
             IcCard.Issue(CardFile, CardNo, Key, balance);
             var member = Get<IMbFenviZa>().GetMbInfoByCardNo(CardNo);
@@ -155,8 +148,8 @@ namespace TorveTor.Tests
         [Fact]
         public void BillPrintsOnTheComPrinter()
         {
-            var previous = new[] { "PrinterPort", "ComPrtRate" }.ToDictionary(n => n, Setting);
-            Settings(new Dictionary<string, string> { ["PrinterPort"] = comPrinter.Link, ["ComPrtRate"] = "BR9600" });
+            var previous = new[] { "PrinterPort" }.ToDictionary(n => n, Setting);
+            Settings(new Dictionary<string, string> { ["PrinterPort"] = comPrinter.Link });
             try
             {
                 // The cashier's shift is open (a second opening is refused, which is fine here).
@@ -230,16 +223,6 @@ namespace TorveTor.Tests
         }
 
         static List<PosTranFlowHD> QuickLines() => Get<IPosTranFlowHDService>().GetPosTranFlowHDByQuickFlag();
-
-        /// <summary>The store's IC cards in use: head office's setting "icCard_using" = 2, as a download brings it.</summary>
-        static void UseIcCards()
-        {
-            using (var ctx = new SQLiteDataContext())
-            {
-                ctx.TSSysInfoTable.Single(p => p.PName == "icCard_using").PValue = "2";
-                ctx.SaveChanges();
-            }
-        }
 
         static string Key => Get<ITSSysFenviZa>().GetTSSysInfoByName("icCardPrivateKey").PValue;
 

@@ -50,44 +50,6 @@ namespace TorveTor.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            // What this store sets up beyond the sample: the platforms' payment methods (K: ele, L: meituan, which
-            // the takeaway orders are paid by), coupons taken as payment E ("yccp"), a cash coupon for member
-            // M0001, and the recharge SMS to members.
-            Edit("tbl_payment", rows =>
-            {
-                ((JObject)rows.Single(r => (string)r["payno"] == "E"))["NetPay"] = "yccp";
-                foreach (var pay in new[] { new[] { "K", "饿了么" }, new[] { "L", "美团" } })
-                {
-                    var row = (JObject)rows.First().DeepClone();
-                    row["TId"] = row["TId_local"] = rows.Count + 1;
-                    row["payno"] = pay[0];
-                    row["payname"] = pay[1];
-                    row["FlagGroup"] = "NNNNN";
-                    rows.Add(row);
-                }
-            });
-            Edit("tbl_couponInfo", rows =>
-            {
-                var info = (JObject)rows.Single(r => (int)r["cpNo"] == 2).DeepClone();
-                info["TId"] = info["TId_local"] = info["cpNo"] = 3;
-                info["cpName"] = info["cpShortHint"] = "20元代金券";
-                info["cpType"] = "N";
-                info["cpAmt"] = 20;
-                rows.Add(info);
-            });
-            Edit("pos_mbCoupon", rows =>
-            {
-                var coupon = (JObject)rows.First().DeepClone();
-                coupon["TId"] = rows.Count + 1;
-                coupon["cpBarcode"] = Coupon;
-                coupon["cpNo"] = 3;
-                rows.Add(coupon);
-            });
-            Edit("ts_sysinfo", rows =>
-            {
-                ((JObject)rows.Single(r => (string)r["PName"] == "icCardSendSmsAddAmt"))["PValue"] = "Y";
-                ((JObject)rows.Single(r => (string)r["PName"] == "icCardSmsTmpSaleAmt"))["PValue"] = "尊敬的{MbName}，您的会员卡充值{AddAmt}元，余额{LeftAmt}元。{StoreName}";
-            });
             HeadOffice = new HeadOffice(PortOf("ServiceUrl"), store);
             using (var ctx = new SQLiteDataContext())
             {
@@ -107,14 +69,6 @@ namespace TorveTor.Tests
             Assert.True(((ServiceResult)login).IsSucceed, ((ServiceResult)login).Message);
             Call("formEvents.GetLoginUser()");
             Call("formEvents.GetPayments()");
-        }
-
-        void Edit(string table, Action<JArray> edit)
-        {
-            var file = Path.Combine(store, table + ".json");
-            var rows = JArray.Parse(File.ReadAllText(file, Encoding.UTF8));
-            edit(rows);
-            File.WriteAllText(file, rows.ToString(), Encoding.UTF8);
         }
 
         /// <summary>A call of the page's script; fails the test when the script fails.</summary>
@@ -226,14 +180,7 @@ namespace TorveTor.Tests
             var tids = till.PhoneOrders.AddOrder(till.Dog, "A02",
                 new CloudOrderFeed.Line { FoodNo = "F102", FoodName = "红烧肉", SaleQty = 1, SalePrice = 48, CustomerName = "张先生" },
                 new CloudOrderFeed.Line { FoodNo = "F302", FoodName = "可乐", SaleQty = 2, SalePrice = 6, CustomerName = "张先生" });
-            try
-            {
-                Get<TorveTor.IModuleServices.ThirdAssistant.IWxOrderSendService>().WxOrderNotify(new SocketClient.Message.ClientCommand { Command = "WxOrderNotify", DeskNo = "A02", OrdRemarkManual = "", SessionId = Guid.NewGuid() });
-            }
-            catch (System.Net.WebException ex) when (ex.Message.Contains("WxCustOrder.wav"))
-            {
-                // The chime's sound file isn't in this tree; it is played after the lines are stored.
-            }
+            Get<TorveTor.IModuleServices.ThirdAssistant.IWxOrderSendService>().WxOrderNotify(new SocketClient.Message.ClientCommand { Command = "WxOrderNotify", DeskNo = "A02", OrdRemarkManual = "", SessionId = Guid.NewGuid() });
             var flow = Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("A02").TranFlowno;
             var lines = Get<IPosTranFlowHDService>().GetPosTranFlowHDByFlowNo(flow).Where(l => l.Status == 2).OrderBy(l => l.TId).ToList();
             Assert.Equal(tids, lines.Select(l => l.TId));

@@ -87,6 +87,7 @@ namespace PosPrint
         /// NET, COM and LPT send the caller's raw bytes. DRV ignores commands and uses the native
         /// call instead. An empty list throws before the try block is entered.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] // the print state above is shared: one print at a time
         public static string OpenMony(List<tblkitPrtInfo> KitPrintInfoList, byte[] commands)
         {
             // Only the first entry counts. Other printers in the list are ignored.
@@ -162,6 +163,7 @@ namespace PosPrint
         /// printing, except on the LPT and DRV paths noted below. Errors are caught, shown and
         /// returned, never thrown.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] // the print state above is shared: one print at a time
         public static string Print(string jsonString, List<tblkitPrtInfo> KitPrintInfoList, WmSet WmSet = null, bool isString = false)
         {
             string message = "ok";
@@ -1429,6 +1431,7 @@ namespace PosPrint
         /// hands each copy to isOption, which decides how the dishes are split into tickets. Errors
         /// are caught, shown and returned.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] // the print state above is shared: one print at a time
         public static string KitPrint(string jsonString, List<tblkitPrtInfo> KitPrintInfoList, string scInfoList)
         {
             string message = "ok";
@@ -2834,6 +2837,7 @@ namespace PosPrint
         /// interface type is treated as network. The byte buffer must be empty beforehand, or
         /// leftover bytes print first.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] // the print state above is shared: one print at a time
         public static string diyPrint(PrintCustomizeModel model, List<tblkitPrtInfo> KitPrintInfoList)
         {
             kpi = KitPrintInfoList[0];

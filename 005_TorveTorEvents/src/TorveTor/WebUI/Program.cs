@@ -13,6 +13,12 @@ namespace TorveTor.WebUI
         [STAThread]
         public static void Main()
         {
+            Application.Run(Start());
+        }
+
+        /// <summary>The program's start up to its message loop: settings, log, services, sync workers; the main window.</summary>
+        public static Form1 Start()
+        {
             KeepAppConfig();
             XmlConfigurator.Configure();
             ModuleLoader.Load();
@@ -21,7 +27,7 @@ namespace TorveTor.WebUI
             foreach (var worker in new ThreadStart[] { sync.UpPayRecord, sync.UpMbCardFlow, sync.UpShiftRecord, sync.ExecWaiterTask, sync.DownPic })
                 new Thread(worker) { IsBackground = true, Name = worker.Method.Name }.Start();
             Application.EnableVisualStyles();
-            Application.Run(new Form1());
+            return new Form1();
         }
 
         /// <summary>
