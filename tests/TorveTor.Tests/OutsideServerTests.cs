@@ -35,6 +35,7 @@ namespace TorveTor.Tests
         public readonly TakeawayPlatforms Takeaway = new TakeawayPlatforms(PortOf("EleTakeawayHost"));
         public readonly CloudOrderFeed PhoneOrders = new CloudOrderFeed(PortOf("OrderFeedHost"));
         public readonly NetPrinter Printer = new NetPrinter(9100);
+        public readonly CloudRelay Relay = new CloudRelay(int.Parse(ConfigurationManager.AppSettings["RelayPort"]));
         public readonly Form1 Window;
         /// <summary>The store's "dog" text, as binding stored it.</summary>
         public readonly string Dog;
@@ -64,9 +65,19 @@ namespace TorveTor.Tests
             Assert.True(bound.IsSucceed, bound.Message);
             Assert.True(ServiceBase.StaticGetService<IDownloadDataService>().Download());
             Dog = ServiceBase.StaticGetService<ISysFenviZa>().GetSysInfosByNames("dog").Single().PValue;
+            // The page's state (current table, fast-food bill, cached lines and payments) lives in static fields
+            // for the life of the program; with a new database the page starts with none.
+            foreach (var name in new[] { "_currentPosDeskInfo", "_quickFlowNo", "_multipleTranflowNos", "_posTranFlowHDs", "_posTranPayHD", "_posDeskInfos", "_wareHouse" })
+                typeof(TorveTor.Events.FormEvents).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Window = new Form1();
-            var login = Call("formEvents.ValidateUserInfo('{\"UserName\":\"" + Cashier + "\",\"Password\":\"" + Password + "\"}')");
-            Assert.True(((ServiceResult)login).IsSucceed, ((ServiceResult)login).Message);
+            LogIn(Cashier, Password);
+        }
+
+        /// <summary>Logs in through the page's login form, as the page then reads the user and the payment methods.</summary>
+        public void LogIn(string user, string password)
+        {
+            var login = (ServiceResult)Call("formEvents.ValidateUserInfo('{\"UserName\":\"" + user + "\",\"Password\":\"" + password + "\"}')");
+            Assert.True(login.IsSucceed, login.Message);
             Call("formEvents.GetLoginUser()");
             Call("formEvents.GetPayments()");
         }
@@ -99,6 +110,7 @@ namespace TorveTor.Tests
             Takeaway.Dispose();
             PhoneOrders.Dispose();
             Printer.Dispose();
+            Relay.Dispose();
             HeadOffice.Dispose();
             database.Dispose();
             Directory.Delete(store, true);

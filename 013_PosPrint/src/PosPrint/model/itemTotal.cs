@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace PosPrint.model
 {
     /// <summary>
@@ -17,22 +19,27 @@ namespace PosPrint.model
         /// <summary>
         /// 实收额
         /// </summary>
+        [JsonProperty("SaleAmts")] // as GetPosTranPayByBeginTime names the figures
         public decimal SaleAmt { get; set; }
         /// <summary>
         /// 消费合计
         /// </summary>
+        [JsonProperty("SaleAmt")]
         public decimal GrosalAmt { get; set; }
         /// <summary>
         /// 已结账账单数
         /// </summary>
+        [JsonProperty("SaleMan")]
         public int TranCount { get; set; }
         /// <summary>
         /// 单ICT总额
         /// </summary>
+        [JsonProperty("orderPrice")]
         public decimal ItemAvgAmt {get; set;}
         /// <summary>
         /// 账单次数
         /// </summary>
+        [JsonProperty("customerPrice")]
         public decimal TranAmt{get; set;}
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace PosPrint.model
 {
@@ -8,7 +9,9 @@ namespace PosPrint.model
 	/// </summary>
 	public class saleReport
 	{
+		[JsonProperty("summaryData")] // as GetSaleStatisticsReport names it
 		public Statistics Statistics { get; set; }
+		[JsonProperty("noPayDatas")]
 		public List<Data> Data { get; set; }
 	}
 
