@@ -64,13 +64,13 @@ namespace TorveTor.Events
                             }
                             return new
                             {
-                                GrosalAmt = p.Sum(m => m.SaleAmt ?? 0).ToString("#0.00"),
+                                SalAmt = p.Sum(m => m.SaleAmt ?? 0).ToString("#0.00"),
                                 GiveAmt = p.Sum(m => m.GiveAmt ?? 0).ToString("#0.00"),
-                                DiscAmt = p.Sum(m => m.DiscAmt ?? 0).ToString("#0.00"),
-                                SaleAmt = p.Sum(m => m.SaleAmt ?? 0).ToString("#0.00"),
+                                DisAmt = p.Sum(m => m.DiscAmt ?? 0).ToString("#0.00"),
+                                AmtDisAmt = p.Sum(m => m.SaleAmt ?? 0).ToString("#0.00"),
                                 PayAmt = (p.Sum(m => m.PayAmt) - tranPayDs.Sum(m => m.PayAmt)).ToString("#0.00"),
                                 PayWay = p.Key,
-                                PayCount = p.Count(),
+                                PayNumber = p.Count(),
                             };
                         }).ToList();
 
@@ -114,49 +114,24 @@ namespace TorveTor.Events
                     SellTranOutgroomNumberAAA = tranD.Where(p => p.IsInRoom == "N").Count() - tranDD.Where(p => p.IsInRoom == "N").Count(),
                     #endregion
                 };
-                // The shift's own figures, under the names ConvertSingleShift reads (the report above names them for the page).
-                var shift = new
-                {
-                    BeginTime = model.OpenDeskDate?.ToString("yyyy-MM-dd HH:mm"),
-                    EndTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
-                    model.AccDate,
-                    model.TimeBand,
-                    UserName = user.Name,
-                    ShiftNo = model.ShiftFlowNo,
-                    CustNum = tranD.Sum(p => p.CustNumber) - tranDD.Sum(p => p.CustNumber),
-                    TranCnt = tranD.Count(),
-                    RtnAmt = "0.00",
-                    PaidInAmt = "0.00",
-                    PaidOutAmt = "0.00",
-                    NegICAddAmt = sendFee.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt).ToString("#0.00"),
-                    NegICAddCNT = sendFee.Count(p => p.PayAmt < 0),
-                    MemberRecharge = sendFee.Where(p => p.PayAmt > 0).Sum(p => p.PayAmt).ToString("#0.00"),
-                    BorrowChange = model.PayAmt.ToString("#0.00"),
-                    AntiCheckout = tranDD.Sum(p => p.PayAmt).ToString("#0.00"),
-                    DineAmt = "0.00",
-                    TakeawayAmt = "0.00",
-                    OverAmt = (tranD.Sum(p => p.OverAmt ?? 0) - tranDD.Sum(p => p.OverAmt ?? 0)).ToString("#0.00"),
-                    TranInCNT = 0,
-                    TranOutCNT = 0,
-                };
                 // Both branches make the same call; the running index tells ConvertSingleShift
                 // which entry it is building.
                 foreach (var paysource in OtherPayWays)
                 {
                     if (shiftCount == 0)
                     {
-                        shifts.Add(ConvertSingleShift(shift, paysource, shiftCount));
+                        shifts.Add(ConvertSingleShift(result.Entity, paysource, shiftCount));
                     }
                     else
                     {
-                        shifts.Add(ConvertSingleShift(shift, paysource, shiftCount));
+                        shifts.Add(ConvertSingleShift(result.Entity, paysource, shiftCount));
                     }
                     shiftCount++;
                 }
                 //加载默认交班方式
                 if (OtherPayWays.Count() == 0)
                 {
-                    shifts.Add(ConvertSingleShift(shift, null, shiftCount));
+                    shifts.Add(ConvertSingleShift(result.Entity, null, shiftCount));
                 }
                 // The entries are kept on the form for later use as well as being part of the
                 // returned report.

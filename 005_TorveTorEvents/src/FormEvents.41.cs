@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace TorveTor.Events
 {
@@ -15,44 +16,43 @@ namespace TorveTor.Events
             {
                 // Every payment figure falls back independently when posTranPay is null, so a
                 // shift with no payment total still yields a printable row with zero amounts.
-                var SummarySumB = posTranPay == null ? "0.00" : posTranPay.GrosalAmt;
+                var SummarySumB = posTranPay == null ? "0.00" : Field(posTranPay, "SalAmt", "SaleAmt");
                 var SummarySumD = posTranPay == null ? "0.00" : posTranPay.GiveAmt;
-                var SummarySumE = posTranPay == null ? "0.00" : posTranPay.DiscAmt;
-                var SummarySumF = posTranPay == null ? "0.00" : posTranPay.SaleAmt;
-                var SummarySumG = posTranPay == null ? "0.00" : posTranPay.PayAmt;
+                var SummarySumE = posTranPay == null ? "0.00" : Field(posTranPay, "DisAmt", "DiscAmt");
+                var SummarySumF = posTranPay == null ? "0.00" : Field(posTranPay, "AmtDisAmt", "SaleReceiveAmt");
+                var SummarySumG = posTranPay == null ? "0.00" : Field(posTranPay, "PayAmt", "ActAmt");
                 // The count falls back to the number 0 while the amounts fall back to the string
                 // "0.00", so the fields are not all of one type.
-                var SummarySumC = posTranPay == null ? 0 : posTranPay.PayCount;
-                var SummaryStartTime = shift.BeginTime;
-                var SummaryEndTime = shift.EndTime;
-                var SummaryAccDate = shift.AccDate;//工作日
-                var SummaryTimeBand = shift.TimeBand;//班次
-                var SummaryUser = shift.UserName;//操作员名
-                var SummaryNo = shift.ShiftNo;//班次编号
+                var SummarySumC = posTranPay == null ? 0 : Field(posTranPay, "PayNumber", "PayCnt");
+                var SummaryStartTime = Field(shift, "OpenTime", "OpenDeskTime");
+                var SummaryEndTime = Field(shift, "PrintTime", "OutAccTime");
+                var SummaryAccDate = Field(shift, "StartAccDate", "BegBusDate");//工作日
+                var SummaryTimeBand = Field(shift, "StartCashTime", "TimeBandName");//班次
+                var SummaryUser = Field(shift, "StartOperName", "OperName");//操作员名
+                var SummaryNo = Field(shift, "StartShiftNo", "ShiftFlowNo");//班次编号
                 // "A" is the pay-way code used when there is no payment total.
                 var PayId = posTranPay == null ? "A" : posTranPay.PayWay;
                 // Shift-wide figures go only on the row where i is 0; every other row carries 0 or
                 // "0.00", so adding the rows together counts each shift figure once. With three
                 // payment rows, the shift's CustNum appears on the first and 0 on the other two.
-                var SummaryStartCustnum = i == 0 ? shift.CustNum : 0;
-                var SummaryEndCustnum = i == 0 ? shift.TranCnt : 0;
-                var SummaryArrears = i == 0 ? shift.RtnAmt : "0.00";
-                var SummaryPaidInAmount = i == 0 ? shift.PaidInAmt : "0.00";
-                var SummaryPaidOutAmount = i == 0 ? shift.PaidOutAmt : "0.00";
-                var SummarySumAddYingShou = i == 0 ? shift.NegICAddAmt : "0.00";//应收增加金额
-                var SummarySumAddJiShu = i == 0 ? shift.NegICAddCNT : 0;//应收增加人数
-                var SummaryCuId = i == 0 ? shift.MemberRecharge : "0.00";
-                var SummarySumIcPay = i == 0 ? shift.BorrowChange : "0.00";
-                var SummarySumIcCancel = i == 0 ? shift.AntiCheckout : "0.00";
-                var DishPay_Deposit = i == 0 ? shift.DineAmt : "0.00";
-                var SummarySumDaiJinQuanXFJE = i == 0 ? shift.TakeawayAmt : "0.00";
-                var SummarySumFuWuFeiZWFJE = i == 0 ? shift.OverAmt : "0.00";
-                var SummarySumJinJiKOut = i == 0 ? shift.TranInCNT : 0;//流入次数
-                var SummarySumJinJiKOutCNT = i == 0 ? shift.TranOutCNT : 0;//流出次数
+                var SummaryStartCustnum = i == 0 ? Field(shift, "SellTranAspirationAmt", "CustNumber") : 0;
+                var SummaryEndCustnum = i == 0 ? Field(shift, "SellTranNum", "CustActNum") : 0;
+                var SummaryArrears = i == 0 ? Field(shift, "SellTranRecAmtX", "HandIncomeAmt") : "0.00";
+                var SummaryPaidInAmount = i == 0 ? Field(shift, "SellTranRecAmt", "GrantCheckAmt") : "0.00";
+                var SummaryPaidOutAmount = i == 0 ? Field(shift, "SellTranRecAmtA", "CardRealAmt") : "0.00";
+                var SummarySumAddYingShou = i == 0 ? Field(shift, "SellTranPayAmtAA", "NotActAmt") : "0.00";//应收增加金额
+                var SummarySumAddJiShu = i == 0 ? Field(shift, "SellTranPayNumberAA", "NotActNum") : 0;//应收增加人数
+                var SummaryCuId = i == 0 ? Field(shift, "SellTranPayAmtAAA", "CouponAmt") : "0.00";
+                var SummarySumIcPay = i == 0 ? Field(shift, "SellTranPayAmt", "PayAmt") : "0.00";
+                var SummarySumIcCancel = i == 0 ? Field(shift, "SellTranFavorAmt", "NoPayAmt") : "0.00";
+                var DishPay_Deposit = i == 0 ? Field(shift, "SellTranIngroomAmt", "RoomAmt") : "0.00";
+                var SummarySumDaiJinQuanXFJE = i == 0 ? Field(shift, "SellTranOutgroomAmt", "NotRoomAmt") : "0.00";
+                var SummarySumFuWuFeiZWFJE = i == 0 ? Field(shift, "SellTranOverAmt", "OverFeeAmt") : "0.00";
+                var SummarySumJinJiKOut = i == 0 ? Field(shift, "SellTranIngroomNumberAA", "RoomNum") : 0;//流入次数
+                var SummarySumJinJiKOutCNT = i == 0 ? Field(shift, "SellTranOutgroomNumberAAA", "NotRoomNum") : 0;//流出次数
 
                 // The anonymous object is returned as dynamic, so the caller finds each field by
                 // its property name, and renaming a field changes what the report reads.
-                // Its fields carry the names they were read under: PostShift reads them so.
                 return new
                 {
                     GrosalAmt = SummarySumB,
@@ -64,8 +64,8 @@ namespace TorveTor.Events
                     BeginTime = SummaryStartTime,
                     EndTime = SummaryEndTime,
                     AccDate = SummaryAccDate,
-                    TimeBand = SummaryTimeBand,
-                    UserName = SummaryUser,
+                    SummaryTimeBand,
+                    SummaryUser,
                     ShiftNo = SummaryNo,
                     PayWay = PayId,
                     CustNum = SummaryStartCustnum,
@@ -73,13 +73,13 @@ namespace TorveTor.Events
                     RtnAmt = SummaryArrears,
                     PaidInAmt = SummaryPaidInAmount,
                     PaidOutAmt = SummaryPaidOutAmount,
-                    NegICAddAmt = SummarySumAddYingShou,
+                    SummarySumAddYingShou,
                     MemberRecharge = SummaryCuId,
-                    NegICAddCNT = SummarySumAddJiShu,
+                    SummarySumAddJiShu,
                     BorrowChange = SummarySumIcPay,
-                    AntiCheckout = SummarySumIcCancel,
-                    DineAmt = DishPay_Deposit,
-                    TakeawayAmt = SummarySumDaiJinQuanXFJE,
+                    SummarySumIcCancel,
+                    DishPay_Deposit,
+                    SummarySumDaiJinQuanXFJE,
                     OverAmt = SummarySumFuWuFeiZWFJE,
                     TranInCNT = SummarySumJinJiKOut,
                     TranOutCNT = SummarySumJinJiKOutCNT
@@ -90,6 +90,15 @@ namespace TorveTor.Events
                 // Rethrowing with "throw ex" restarts the stack trace at this method.
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// The value of the first of names that obj has: GetEmployeeShiftReport and PrintShift hand this method
+        /// the same shift and payment figures under different names.
+        /// </summary>
+        private static object Field(object obj, params string[] names)
+        {
+            return names.Select(n => obj.GetType().GetProperty(n)).First(p => p != null).GetValue(obj, null);
         }
 
         #endregion

@@ -1,5 +1,9 @@
 using System;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using TorveTor.WebUI;
 using Xunit;
 
@@ -30,6 +34,36 @@ namespace TorveTor.Tests
             {
                 Assert.EndsWith("index.html", form.Browser.Address);
                 Assert.Contains(form.Browser, form.Controls.Cast<object>());
+            }
+        }
+
+        /// <summary>
+        /// J1: the program started as the README starts it (its own process, on the tests' display): the start
+        /// registers the services, whose first use creates the database, and the window's message loop keeps it up.
+        /// </summary>
+        [Fact]
+        public void ProgramStartsCreatesItsDatabaseAndStaysUp()
+        {
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var db = Path.Combine(bin, "pos.db");
+            File.Delete(db);
+            using (var program = Process.Start(new ProcessStartInfo("mono", "Program.exe") { WorkingDirectory = bin, UseShellExecute = false }))
+            {
+                try
+                {
+                    for (var i = 0; i < 600 && !File.Exists(db) && !program.HasExited; i++) Thread.Sleep(100);
+                    Thread.Sleep(3000);
+                    Assert.False(program.HasExited, "the program ended");
+                    using (var connection = new SQLiteConnection("Data Source=" + db))
+                    {
+                        connection.Open();
+                        Assert.Equal(1L, new SQLiteCommand("select count(*) from sqlite_master where name = 'PosInfo'", connection).ExecuteScalar());
+                    }
+                }
+                finally
+                {
+                    if (!program.HasExited) program.Kill();
+                }
             }
         }
     }

@@ -14,6 +14,8 @@ namespace TorveTor.WebUI
         public static void Main()
         {
             Application.Run(Start());
+            // Mono aborts the background threads at the end, and the sync workers restart themselves from their catch: end here.
+            Environment.Exit(0);
         }
 
         /// <summary>The program's start up to its message loop: settings, log, services, sync workers; the main window.</summary>
