@@ -116,7 +116,7 @@ namespace TorveTor.Events
             string strNumReport = GetNoPayReportStatistics();
 
             var saleResult = JsonConvert.DeserializeObject<ServiceResult<PosPrint.model.saleReport>>(strSaleReport);
-            var numResult = JsonConvert.DeserializeObject<ServiceResult<PosPrint.model.noPayTotal>>(strSaleReport);
+            var numResult = JsonConvert.DeserializeObject<ServiceResult<PosPrint.model.noPayTotal>>(strNumReport);
 
             if (saleResult.IsSucceed && numResult.IsSucceed)
             {

@@ -271,6 +271,20 @@ namespace TorveTor.Tests
             var report = till.Printed(printed, t => t.Contains("品项销售报表"), "no sales report");
             Assert.Contains("拍黄瓜", report);
             Assert.Contains("40.00", report);
+
+            printed = till.Printer.Tickets.Count;
+            till.Call($"formEvents.PrintBillReport({period}, 0)");
+            var bills = till.Printed(printed, t => t.Contains("收银报表"), "no cashier report");
+            Assert.Contains("40.00", bills.Substring(bills.IndexOf("营业毛额")));
+
+            till.OpenTable("A01", 3);
+            till.Order("F101");
+            Assert.Equal(28m, (decimal)till.Ok("formEvents.GetNoPayReportStatistics()")["Entity"]["totalAmt"]);
+            printed = till.Printer.Tickets.Count;
+            till.Call("formEvents.PrintNoPayReport()");
+            var open = till.Printed(printed, t => t.Contains("未结账交易报表"), "no open-tables report");
+            Assert.Contains("宫保鸡丁", open);
+            Assert.Matches(@"来 客 数\s+3", open);
         }
     }
 }

@@ -1235,12 +1235,12 @@ namespace TorveTor.Print
             customizeModels.Add(
                 new PosPrint.model.CustomizeList { label = "支付合计" }
                 );
-            // Entries are read dynamically through lable.Value and amt.Value, as on Json.NET
+            // Entries are read dynamically through k.Value and v.Value (as GetCashierReportByTime names them), as on Json.NET
             // tokens. A missing member fails at runtime with a binder exception.
             foreach (dynamic item in (dynamic)ct.payWayDic)
             {
                 customizeModels.Add(
-                new PosPrint.model.CustomizeList { label = item.lable.Value, value = item.amt.Value.ToString() }
+                new PosPrint.model.CustomizeList { label = item.k.Value, value = item.v.Value.ToString() }
                 );
             }
             customizeModels.Add(

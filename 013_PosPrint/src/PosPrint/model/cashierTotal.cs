@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace PosPrint.model
 {
     /// <summary>
@@ -9,22 +11,27 @@ namespace PosPrint.model
         /// <summary>
         /// 台数
         /// </summary>
+        [JsonProperty("orderCount")] // as GetCashierReportByTime names the figures
         public decimal TranNum { get; set; }
         /// <summary>
         /// 总人数
         /// </summary>
+        [JsonProperty("custNumber")]
         public decimal CustNumSum { get; set; }
         /// <summary>
         /// 单台消费SP
         /// </summary>
+        [JsonProperty("cross")]
         public string TranUnitPrice { get; set; }
         /// <summary>
         /// 客流量CP
         /// </summary>
+        [JsonProperty("danAmt")]
         public string CustUnitPrice { get; set; }
         /// <summary>
         /// 消费合计
         /// </summary>
+        [JsonProperty("saleAmt")]
         public string GrosalAmt { get; set; }
         /// <summary>
         /// 优惠赠送额
@@ -45,6 +52,7 @@ namespace PosPrint.model
         /// <summary>
         /// 加账合计（顾客存钱）
         /// </summary>
+        [JsonProperty("premiumNumbers")]
         public string PaidInAmt { get; set; }
         /// <summary>
         /// 退账合计（顾客退钱）
@@ -53,18 +61,22 @@ namespace PosPrint.model
         /// <summary>
         /// 优惠加账合计
         /// </summary>
+        [JsonProperty("payRefund")]
         public string NegICAddAmt { get; set; }
         /// <summary>
         /// 优惠加账次数
         /// </summary>
+        [JsonProperty("payRefundCount")]
         public decimal NegICAddCNT { get; set; }
         /// <summary>
         /// 反结账退回
         /// </summary>
+        [JsonProperty("breakageAmt")]
         public string AntiCheckout { get; set; }
         /// <summary>
         /// 反结帐退回
         /// </summary>
+        [JsonProperty("breakageCount")]
         public decimal AntiCheckoutCount { get; set; }
         /// <summary>
         /// 溢余合计
@@ -81,6 +93,7 @@ namespace PosPrint.model
         /// <summary>
         /// 借找零
         /// </summary>
+        [JsonProperty("appendAmt")]
         public decimal BorrowZero { get; set; }
         /// <summary>
         /// 正常交接金额
@@ -93,18 +106,22 @@ namespace PosPrint.model
         /// <summary>
         /// 应交班金额
         /// </summary>
+        [JsonProperty("xiaAmt")]
         public string DueMoney { get; set; }
         /// <summary>
         /// 退菜金额
         /// </summary>
+        [JsonProperty("cheapDecimal")]
         public decimal RtnFoodPrice { get; set; }
         /// <summary>
         /// This count is an int, while the other counts in this class are decimal.
         /// </summary>
+        [JsonProperty("fuhCount")]
         public int RtnFoodCnt { get; set; }
         /// <summary>
         /// 支付方式对象数组
         /// </summary>
+        [JsonProperty("list")]
         public object payWayDic { get; set; }
         
     }

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace PosPrint.model
 {
     /// <summary>
@@ -9,22 +11,27 @@ namespace PosPrint.model
         /// <summary>
         /// 开台数
         /// </summary>
+        [JsonProperty("tableUsed")] // as GetNoPayReportStatistics names the figures
         public decimal OpenDeskCount { get; set; }
         /// <summary>
         /// 客流量
         /// </summary>
+        [JsonProperty("custNumber")]
         public decimal CustNum { get; set; }
         /// <summary>
         /// 划价金额
         /// </summary>
+        [JsonProperty("totalAmt")]
         public decimal NopayAmt { get; set; }
         /// <summary>
         /// 单台消费
         /// </summary>
+        [JsonProperty("averageAmt")]
         public decimal TranUnitPrice { get; set; }
         /// <summary>
         /// 单人消费
         /// </summary>
+        [JsonProperty("averageTable")]
         public decimal CustUnitPrice{ get; set; }
         /// <summary>
         /// 门店

@@ -13,6 +13,8 @@ namespace PosPrint.model
 		public Statistics Statistics { get; set; }
 		[JsonProperty("noPayDatas")]
 		public List<Data> Data { get; set; }
+		[JsonProperty("tranFlowHDDetail")] // as GetNoPayReport names the rows
+		private List<Data> NoPayRows { set { Data = value; } }
 	}
 
 	public class Statistics
