@@ -5,7 +5,7 @@
 //                                    acceptcancel|acceptallcanceled&id=ORDERNO -> ServerResult XML
 // C is the store's "dog" text (GB2312, Base64 with '=' '/' '+' written '-' ')' '('). The orders come
 // from its data (a JSON file, or AddOrder in-process); guests' cancellations and refund requests from
-// GuestCancels / GuestAsksRefund. It keeps every answer the till gives (Answers).
+// GuestCancels / GuestAsksRefund (or, in the data, RefundWhenConfirmed). It keeps every answer the till gives (Answers).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,6 +46,8 @@ namespace StandIns
             public string State = "new";
             /// <summary>What the guest asks and the store hasn't answered: null, "cancel" or "refund".</summary>
             public string GuestRequest;
+            /// <summary>The guest asks for a refund once the store has confirmed (a data file's way of asking later).</summary>
+            public bool RefundWhenConfirmed;
         }
 
         /// <summary>One answer of the till: the command, the order, and whether the platform took it.</summary>
@@ -183,6 +185,7 @@ namespace StandIns
                 case "confirm":
                     if (order.State != "accepted") return "订单未接单";
                     order.State = "confirmed";
+                    if (order.RefundWhenConfirmed) order.GuestRequest = "refund";
                     return null;
                 case "cancel":
                     if (order.State != "new" && order.State != "accepted") return "订单不能取消";
