@@ -51,19 +51,34 @@ namespace TorveTor.Tests
             {
                 try
                 {
-                    for (var i = 0; i < 600 && !File.Exists(db) && !program.HasExited; i++) Thread.Sleep(100);
-                    Thread.Sleep(3000);
+                    for (var i = 0; i < 600 && !HasTable(db, "PosInfo") && !program.HasExited; i++) Thread.Sleep(100);
+                    Thread.Sleep(2000);
                     Assert.False(program.HasExited, "the program ended");
-                    using (var connection = new SQLiteConnection("Data Source=" + db))
-                    {
-                        connection.Open();
-                        Assert.Equal(1L, new SQLiteCommand("select count(*) from sqlite_master where name = 'PosInfo'", connection).ExecuteScalar());
-                    }
+                    Assert.True(HasTable(db, "PosInfo"), "no database");
                 }
                 finally
                 {
                     if (!program.HasExited) program.Kill();
                 }
+            }
+        }
+
+        static bool HasTable(string db, string table)
+        {
+            if (!File.Exists(db)) return false; // opening would create it
+            try
+            {
+                using (var connection = new SQLiteConnection("Data Source=" + db))
+                {
+                    connection.Open();
+                    var count = new SQLiteCommand("select count(*) from sqlite_master where name = @name", connection);
+                    count.Parameters.AddWithValue("@name", table);
+                    return (long)count.ExecuteScalar() == 1;
+                }
+            }
+            catch (SQLiteException)
+            {
+                return false; // the program is writing it
             }
         }
     }
