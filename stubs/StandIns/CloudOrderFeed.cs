@@ -9,6 +9,7 @@
 // (a JSON file, or AddOrder in-process).
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -81,7 +82,7 @@ namespace StandIns
             lock (lines) return lines.Where(l => l.Store == store && l.DeskNo == deskNo && l.State == "unconfirmed").ToList();
         }
 
-        protected override Reply Answer(string method, string path, string rawQuery, byte[] body)
+        protected override Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers)
         {
             if (!path.Equals("/handler/SaasClientHandler.ashx", StringComparison.OrdinalIgnoreCase))
             {

@@ -18,19 +18,18 @@
 // table, an array of rows as head office names their fields) and writes what it is sent back to them.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace StandIns
 {
-    public sealed class HeadOffice : IDisposable
+    public sealed class HeadOffice : HttpStandIn
     {
         /// <summary>The tables a terminal downloads through Crud/GetDowTable.</summary>
         public static readonly string[] DownloadTables =
@@ -50,7 +49,6 @@ namespace StandIns
             public DateTime Expires;
         }
 
-        private readonly HttpListener listener = new HttpListener();
         private readonly object sync = new object();
         private readonly Dictionary<string, JArray> tables = new Dictionary<string, JArray>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
@@ -61,16 +59,10 @@ namespace StandIns
         /// <summary>The folder with the store's files.</summary>
         public string DataFolder { get; }
 
-        public int Port { get; }
-
         /// <param name="dataFolder">the store's files; default data/headoffice next to the program</param>
-        public HeadOffice(int port, string dataFolder = null)
+        public HeadOffice(int port, string dataFolder = null) : base(port)
         {
-            Port = port;
             DataFolder = dataFolder ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "headoffice");
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            new Thread(Serve) { IsBackground = true, Name = "HeadOffice" }.Start();
         }
 
         /// <summary>A copy of a table's rows.</summary>
@@ -107,73 +99,38 @@ namespace StandIns
             return Add("pos_task", task);
         }
 
-        private void Serve()
+        protected override Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers)
         {
-            while (listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = listener.GetContext(); }
-                catch { return; }
-                ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
-            }
-        }
-
-        private void Handle(HttpListenerContext ctx)
-        {
-            int status = 200;
-            string type = "application/json; charset=utf-8";
-            byte[] reply;
-            var path = ctx.Request.Url.AbsolutePath;
+            Reply reply;
             try
             {
-                string body;
-                using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
-                    body = reader.ReadToEnd().TrimEnd('\0');
                 if (path.StartsWith("/pic/", StringComparison.OrdinalIgnoreCase))
                 {
                     var file = Picture(path);
-                    if (file == null)
+                    reply = file == null ? NotFound() : new Reply
                     {
-                        status = 404;
-                        reply = Encoding.UTF8.GetBytes("not found");
-                        type = "text/plain";
-                    }
-                    else
-                    {
-                        reply = File.ReadAllBytes(file);
-                        type = "image/" + Path.GetExtension(file).TrimStart('.').ToLowerInvariant().Replace("jpg", "jpeg");
-                    }
+                        ContentType = "image/" + Path.GetExtension(file).TrimStart('.').ToLowerInvariant().Replace("jpg", "jpeg"),
+                        Body = File.ReadAllBytes(file),
+                    };
                 }
                 else
                 {
-                    var query = ctx.Request.QueryString;
-                    var answer = Answer(path.TrimEnd('/').ToLowerInvariant(), q => query[q] ?? "", body, ctx.Request.Headers["Authorization"]);
-                    if (answer == null)
-                    {
-                        status = 404;
-                        answer = Result(false, "no such call: " + path);
-                    }
-                    reply = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer));
+                    string text;
+                    using (var reader = new StreamReader(new MemoryStream(body), Encoding.UTF8))
+                        text = reader.ReadToEnd().TrimEnd('\0');
+                    var query = Fields(rawQuery, Encoding.UTF8);
+                    var answer = Answer(path.TrimEnd('/').ToLowerInvariant(), q => Field(query, q), text, headers["Authorization"]);
+                    reply = Json(answer ?? Result(false, "no such call: " + path));
+                    if (answer == null) reply.Status = 404;
                 }
             }
             catch (Exception ex)
             {
-                status = 500;
-                reply = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Result(false, ex.Message)));
+                reply = Json(Result(false, ex.Message));
+                reply.Status = 500;
             }
-            Console.WriteLine("head office: {0} {1}{2} -> {3}", ctx.Request.HttpMethod, path, ctx.Request.Url.Query, status);
-            try
-            {
-                ctx.Response.StatusCode = status;
-                ctx.Response.ContentType = type;
-                ctx.Response.ContentLength64 = reply.Length;
-                ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                ctx.Response.Close();
-            }
-            catch (Exception)
-            {
-                // the caller has gone away
-            }
+            Console.WriteLine("head office: {0} {1}{2} -> {3}", method, path, rawQuery.Length == 0 ? "" : "?" + rawQuery, reply.Status);
+            return reply;
         }
 
         private object Answer(string path, Func<string, string> query, string body, string token)
@@ -592,11 +549,6 @@ namespace StandIns
         private static bool Same(string a, string b)
         {
             return string.Equals(a ?? "", b ?? "", StringComparison.OrdinalIgnoreCase);
-        }
-
-        public void Dispose()
-        {
-            listener.Close();
         }
     }
 }

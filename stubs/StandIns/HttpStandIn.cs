@@ -1,7 +1,8 @@
-// Common part of the stand-ins that answer HTTP (pay gateway, SMS gateway, takeaway platforms, cloud
-// order feed): one HttpListener on 127.0.0.1 and the given port, each request answered on a pool thread.
+// Common part of the stand-ins that answer HTTP (head office, pay gateway, SMS gateway, takeaway platforms,
+// cloud order feed): one HttpListener on 127.0.0.1 and the given port, each request answered on a pool thread.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -37,9 +38,9 @@ namespace StandIns
 
         /// <summary>
         /// Answers one request: the path (without the query), the query and form fields as sent (still
-        /// percent-encoded: decode them with Fields in the encoding the caller uses) and the body.
+        /// percent-encoded: decode them with Fields in the encoding the caller uses), the body and the headers.
         /// </summary>
-        protected abstract Reply Answer(string method, string path, string rawQuery, byte[] body);
+        protected abstract Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers);
 
         private void Serve()
         {
@@ -65,7 +66,7 @@ namespace StandIns
                 }
                 var raw = ctx.Request.RawUrl ?? "/";
                 var q = raw.IndexOf('?');
-                reply = Answer(ctx.Request.HttpMethod, q < 0 ? raw : raw.Substring(0, q), q < 0 ? "" : raw.Substring(q + 1), body);
+                reply = Answer(ctx.Request.HttpMethod, q < 0 ? raw : raw.Substring(0, q), q < 0 ? "" : raw.Substring(q + 1), body, ctx.Request.Headers);
             }
             catch (Exception ex)
             {

@@ -6,6 +6,7 @@
 // makes one paid.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
@@ -64,7 +65,7 @@ namespace StandIns
             }
         }
 
-        protected override Reply Answer(string method, string path, string rawQuery, byte[] body)
+        protected override Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers)
         {
             var form = Fields(Encoding.UTF8.GetString(body), Encoding.UTF8);
             if (path.Equals("/handler/RouteHandler.ashx", StringComparison.OrdinalIgnoreCase))

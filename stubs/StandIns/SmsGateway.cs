@@ -4,6 +4,7 @@
 // parameter, -05 mobile number, ...). It sends nothing: it keeps each message it accepts.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -38,7 +39,7 @@ namespace StandIns
             get { lock (messages) return messages.ToList(); }
         }
 
-        protected override Reply Answer(string method, string path, string rawQuery, byte[] body)
+        protected override Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers)
         {
             if (!path.TrimEnd('/').Equals("/sys_port/gateway", StringComparison.OrdinalIgnoreCase))
             {

@@ -8,6 +8,7 @@
 // GuestCancels / GuestAsksRefund (or, in the data, RefundWhenConfirmed). It keeps every answer the till gives (Answers).
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -128,7 +129,7 @@ namespace StandIns
             get { lock (answers) return answers.ToList(); }
         }
 
-        protected override Reply Answer(string method, string path, string rawQuery, byte[] body)
+        protected override Reply Answer(string method, string path, string rawQuery, byte[] body, NameValueCollection headers)
         {
             var parts = path.Trim('/').Split('/');
             if (parts.Length != 4 || parts[0] != "api" || parts[1] != "api" || !Platforms.Contains(parts[2].ToLowerInvariant()))
