@@ -126,17 +126,18 @@ namespace StandIns
             }
         }
 
-        private static int ReadInt(Stream stream)
+        /// <summary>The relay link's framing (a big-endian int, a length-prefixed block): the tests' own relays use it too.</summary>
+        public static int ReadInt(Stream stream)
         {
             return IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ReadBytes(stream, 4), 0));
         }
 
-        private static void WriteInt(Stream stream, int value)
+        public static void WriteInt(Stream stream, int value)
         {
             stream.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(value)), 0, 4);
         }
 
-        private static byte[] ReadBytes(Stream stream, int count)
+        public static byte[] ReadBytes(Stream stream, int count)
         {
             if (count < 0 || count > 1024 * 1024) throw new IOException("bad length " + count);
             var bytes = new byte[count];

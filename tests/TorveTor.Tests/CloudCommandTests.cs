@@ -522,7 +522,7 @@ namespace TorveTor.Tests
         /// <summary>Sends the command and returns the client's answer, decrypted XML.</summary>
         public string Send(ClientCommand command)
         {
-            SocketClientTests.WriteInt(stream, 13);
+            CloudRelay.WriteInt(stream, 13);
             Thread.Sleep(300); // the client reads the marker and the data frame separately
             var xml = XmlHelper.Serializer(typeof(ClientCommand), command, "gb2312", "");
             var payload = Gb2312.GetBytes(Convert.ToBase64String(SocketClientTests.ZlibPack(Gb2312.GetBytes(xml))));
@@ -532,9 +532,9 @@ namespace TorveTor.Tests
             stream.Write(frame.ToArray(), 0, (int)frame.Length);
 
             int marker;
-            while ((marker = SocketClientTests.ReadInt(stream)) == 1) { } // heartbeats
+            while ((marker = CloudRelay.ReadInt(stream)) == 1) { } // heartbeats
             Assert.Equal((int)TransportStatusEnum.GetData, marker);
-            var answer = SocketClientTests.ReadBytes(stream, SocketClientTests.ReadInt(stream));
+            var answer = CloudRelay.ReadBytes(stream, CloudRelay.ReadInt(stream));
             return NetConvertHelper.DecryptData(Encoding.ASCII.GetString(answer));
         }
 

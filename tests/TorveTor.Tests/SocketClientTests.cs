@@ -19,6 +19,7 @@ using TorveTor.Core.Common;
 using TorveTor.Core.System.Module;
 using TorveTor.Tests.IModuleServices;
 using Xunit;
+using static StandIns.CloudRelay;
 
 namespace TorveTor.Tests.IModuleServices
 {
@@ -178,28 +179,6 @@ namespace TorveTor.Tests
             }
             output.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder((int)((b << 16) | a))), 0, 4);
             return output.ToArray();
-        }
-
-        internal static int ReadInt(NetworkStream stream)
-        {
-            return IPAddress.NetworkToHostOrder(BitConverter.ToInt32(ReadBytes(stream, 4), 0));
-        }
-
-        internal static void WriteInt(NetworkStream stream, int value)
-        {
-            stream.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(value)), 0, 4);
-        }
-
-        internal static byte[] ReadBytes(NetworkStream stream, int count)
-        {
-            var bytes = new byte[count];
-            for (var read = 0; read < count;)
-            {
-                var n = stream.Read(bytes, read, count - read);
-                if (n == 0) throw new EndOfStreamException();
-                read += n;
-            }
-            return bytes;
         }
     }
 }
