@@ -32,18 +32,11 @@ namespace TorveTor.Tests
         static T Get<T>() => ProgramDatabase.Get<T>();
         static T Filled<T>(T row) => ProgramDatabase.Filled(row);
 
-        private readonly string store = Path.Combine(Path.GetTempPath(), "headoffice-" + Guid.NewGuid().ToString("N"));
+        private readonly string store = OutsideServers.CopyOfSampleStore();
         private readonly HeadOffice headOffice;
 
         public DataSyncTests()
         {
-            var sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "headoffice");
-            foreach (var file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
-            {
-                var copy = Path.Combine(store, file.Substring(sample.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
             headOffice = new HeadOffice(8090, store);
         }
 

@@ -28,7 +28,7 @@ namespace TorveTor.Tests
     {
         public const string Cashier = "1001", Password = "1001", Coupon = "CP80019001";
         readonly ProgramDatabase database = new ProgramDatabase();
-        readonly string store = Path.Combine(Path.GetTempPath(), "headoffice-" + Guid.NewGuid().ToString("N"));
+        readonly string store = CopyOfSampleStore();
         public readonly HeadOffice HeadOffice;
         public readonly PayGateway Pay = new PayGateway(PortOf("PayMasterRouteUrl"));
         public readonly SmsGateway Sms = new SmsGateway(PortOf("SmsGatewayUrl"), new Dictionary<string, string> { { "pos8001", "sms8001" } });
@@ -42,8 +42,10 @@ namespace TorveTor.Tests
 
         static int PortOf(string key) => new Uri(ConfigurationManager.AppSettings[key]).Port;
 
-        public OutsideServers()
+        /// <summary>A fresh copy of the head-office stand-in's sample store (data/headoffice) in a folder of its own.</summary>
+        public static string CopyOfSampleStore()
         {
+            var store = Path.Combine(Path.GetTempPath(), "headoffice-" + Guid.NewGuid().ToString("N"));
             var sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "headoffice");
             foreach (var file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
             {
@@ -51,6 +53,11 @@ namespace TorveTor.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
+            return store;
+        }
+
+        public OutsideServers()
+        {
             HeadOffice = new HeadOffice(PortOf("ServiceUrl"), store);
             using (var ctx = new SQLiteDataContext())
             {
