@@ -44,11 +44,15 @@ namespace CefSharp
             browser.ExecuteScriptAsync(script);
         }
 
-        /// <summary>Runs `name.Method(args)` against the object registered as name, off the calling thread.</summary>
+        /// <summary>
+        /// Runs `name.Method(args)` against the object registered as name, off the calling thread: a task on the
+        /// caller's task scheduler (the thread pool's unless the caller runs under another), so the tasks the method
+        /// starts in turn run there too.
+        /// </summary>
         public static Task<JavascriptResponse> EvaluateScriptAsync(this IWebBrowser browser, string script)
         {
             var repository = (JavascriptObjectRepository)browser.JavascriptObjectRepository;
-            return Task.Run(() => repository.Evaluate(script));
+            return Task.Factory.StartNew(() => repository.Evaluate(script));
         }
     }
 

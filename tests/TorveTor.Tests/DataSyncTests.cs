@@ -326,11 +326,12 @@ namespace TorveTor.Tests
 
         /// <summary>
         /// Runs an endless worker on its own thread, as the program's start does, until its first pass has done what it
-        /// is for; then stops it (it catches everything and sleeps in its catch: abort, and wake it).
+        /// is for; then stops it. It catches everything and sleeps in its catch, so it is woken (an interrupt lands only
+        /// in a wait, never in the middle of its work) until the interruption leaves its catch and ends the thread here.
         /// </summary>
         static void RunOnePass(ThreadStart worker, Func<bool> passed)
         {
-            var thread = new Thread(worker) { IsBackground = true };
+            var thread = new Thread(() => { try { worker(); } catch (ThreadInterruptedException) { } }) { IsBackground = true };
             thread.Start();
             try
             {
@@ -343,7 +344,6 @@ namespace TorveTor.Tests
             }
             finally
             {
-                thread.Abort();
                 while (!thread.Join(100)) thread.Interrupt();
             }
         }

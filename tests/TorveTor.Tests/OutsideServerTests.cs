@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using CefSharp;
 using Newtonsoft.Json.Linq;
 using StandIns;
@@ -89,12 +90,37 @@ namespace TorveTor.Tests
             Call("formEvents.GetPayments()");
         }
 
-        /// <summary>A call of the page's script; fails the test when the script fails.</summary>
+        /// <summary>
+        /// A call of the page's script; fails the test when the script fails. It returns once the work the call left
+        /// running in the background (FormEvents prints, sends and shows in tasks of its own) has ended too, so that
+        /// none of it outlives its test: it would print from the next test's database, or to stand-ins that are gone.
+        /// </summary>
         public object Call(string script)
         {
-            var response = Window.Browser.EvaluateScriptAsync(script).Result;
+            var response = Task.Factory.StartNew(() => Window.Browser.EvaluateScriptAsync(script), CancellationToken.None, TaskCreationOptions.None, work).Unwrap().Result;
+            Page.WaitFor(() => work.Running == 0, script + ": its background work did not end", 60);
             Assert.True(response.Success, script + ": " + response.Message);
             return response.Result;
+        }
+
+        readonly PageWork work = new PageWork();
+
+        /// <summary>Runs the page's calls on the thread pool and counts them with the tasks they start (which FormEvents starts on the current scheduler).</summary>
+        sealed class PageWork : TaskScheduler
+        {
+            int running;
+
+            public int Running => Volatile.Read(ref running);
+
+            protected override void QueueTask(Task task)
+            {
+                Interlocked.Increment(ref running);
+                ThreadPool.QueueUserWorkItem(_ => { try { TryExecuteTask(task); } finally { Interlocked.Decrement(ref running); } });
+            }
+
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => false;
+
+            protected override IEnumerable<Task> GetScheduledTasks() => null;
         }
 
         /// <summary>A call whose result is the JSON text of a ServiceResult.</summary>

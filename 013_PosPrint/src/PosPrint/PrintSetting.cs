@@ -79,6 +79,15 @@ namespace PosPrint
         static WmSet isWmSet = null;
         static float m_pageWidth = 60f;
         static float m_pageHeight = 40f;
+
+        /// <summary>
+        /// Shows a print error to the cashier on a thread of its own, so that the print (and the lock that keeps one
+        /// print at a time) does not wait for the dialog's OK.
+        /// </summary>
+        static void ShowError(string message)
+        {
+            new System.Threading.Thread(() => MessageBox.Show(message)) { IsBackground = true }.Start();
+        }
         #region 钱箱
         [DllImport("Drawcash.dll", EntryPoint = "OpenDriverCash2")]
         private static extern bool OpenDriverCash2(int code1, int code2, int code3, int code4, int code5, string printerName);
@@ -137,7 +146,7 @@ namespace PosPrint
                     }
                     else
                     {
-                        MessageBox.Show("开钱箱失败，打开端口号:" + kpi.prtPort + "失败");
+                        ShowError("开钱箱失败，打开端口号:" + kpi.prtPort + "失败");
                         return "开钱箱失败，打开端口号:" + kpi.prtPort + "失败";
                     }
                 }
@@ -148,9 +157,8 @@ namespace PosPrint
             }
             catch (Exception ex)
             {
-                // Every failure shows a dialog and also returns the message, so a headless caller
-                // will still block on the MessageBox.
-                MessageBox.Show(ex.Message);
+                // Every failure shows a dialog and also returns the message.
+                ShowError(ex.Message);
                 return ex.Message;
             }
         }
@@ -374,7 +382,7 @@ namespace PosPrint
                 // The error is logged, shown in a dialog, and returned as the message. A failure
                 // on one copy stops the remaining copies.
                 Log.Write("结账打印异常:  ", MessageType.ERROR, typeof(Exception), er);
-                MessageBox.Show(er.Message);
+                ShowError(er.Message);
                 message = er.Message;
             }
             return message;
@@ -1560,7 +1568,7 @@ namespace PosPrint
             catch (Exception er)
             {
                 Log.Write("厨打异常:  ", MessageType.ERROR, typeof(Exception), er);
-                MessageBox.Show(er.Message);
+                ShowError(er.Message);
                 message = er.Message;
             }
             return message;
