@@ -2,7 +2,6 @@
 # Builds every part and runs all tests under Mono (a virtual display for the windows: a till with a customer monitor).
 set -euo pipefail
 cd "$(dirname "$0")"
-bash stubs/devices/build.sh
 dotnet build Program.slnx -v q -nologo
 export MONO_IOMAP=all
 bash stubs/printer/setup.sh
