@@ -162,9 +162,8 @@ namespace CL.CommonTool.Extension
         /// <returns></returns>
         public static long CurrentTimeSecondsFrom1970()
         {
-            // Dividing in float loses precision at values this large, so the result can be off by
-            // a number of seconds.
-            var x = CurrentTimeMillisFrom1970() / 1000f;
+            // Integer division drops the fractional second.
+            var x = CurrentTimeMillisFrom1970() / 1000;
             return (long)x;
         }
 
@@ -225,7 +224,7 @@ namespace CL.CommonTool.Extension
                 {
                     return false;
                 }
-                return true;
+                return endhourtemp != currenthour || currentmin <= endmintemp;
             }
 
             if (endhourtemp == currenthour)
@@ -255,7 +254,7 @@ namespace CL.CommonTool.Extension
                 offsetSeconds = local.BaseUtcOffset.Seconds;
             }
             //根据时区产生1970年的时间戳基数
-            DateTime ret = new DateTime(1970, 1, 1, offsetHours, offsetMinutes, offsetSeconds, DateTimeKind.Utc);
+            DateTime ret = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddHours(offsetHours).AddMinutes(offsetMinutes).AddSeconds(offsetSeconds);
             //Ticks 的单位是100纳秒，1秒 = 10000000 Ticks
             seconds = seconds * 10000000L + ret.Ticks;
             //传入的时间戳（秒）* 精度 + 基数（当前时区时间戳基数，没有这个数字就是0时区时间了）
