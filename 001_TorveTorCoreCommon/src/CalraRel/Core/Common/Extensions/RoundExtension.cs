@@ -10,7 +10,7 @@ namespace CalraRel.Core.Common.Extensions
            int intplus = dblnum > 0 ? 5 : -5;
            // Truncates one digit past the precision, then adds five away from zero: 1.25 at
            // precision 1 gives 125, 130, 13, 1.3.
-           return (Math.Truncate((Math.Truncate(dblnum * Math.Pow(10, numberprecision + 1)) + intplus) / 10) / Math.Pow(10, numberprecision));
+           return (double)(Math.Truncate((Math.Truncate((decimal)dblnum * (decimal)Math.Pow(10, numberprecision + 1)) + intplus) / 10) / (decimal)Math.Pow(10, numberprecision));
        }
 
        public static decimal ChineseRound2(this object objnum, int numberprecision)
@@ -23,7 +23,7 @@ namespace CalraRel.Core.Common.Extensions
                {
                    double dblnum = double.Parse(objnum.ToString());
                    int intplus = dblnum > 0 ? 5 : -5;
-                   result =  (Math.Truncate((Math.Truncate(dblnum * Math.Pow(10, numberprecision + 1)) + intplus) / 10) / Math.Pow(10, numberprecision));
+                   result =  (double)(Math.Truncate((Math.Truncate((decimal)dblnum * (decimal)Math.Pow(10, numberprecision + 1)) + intplus) / 10) / (decimal)Math.Pow(10, numberprecision));
                }
                catch
                {
@@ -76,7 +76,7 @@ namespace CalraRel.Core.Common.Extensions
        {
            // Always moves up a full ten, even from a multiple: 120 gives 130. The cast needs a
            // boxed decimal.
-           return (RemoveDime((decimal) objnum/(decimal) 10) + 1) * 10;
+           return (Math.Floor((decimal) objnum/(decimal) 10) + 1) * 10;
        }
     }
 }
