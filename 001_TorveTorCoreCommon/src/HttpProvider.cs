@@ -115,10 +115,14 @@ namespace TorveTor.Core.Common
 			if (!responseMessage.IsSuccessStatusCode)
 			{
 				// With a non-success status, default(T) is returned, for example 0 when T is int.
+				responseMessage.Dispose();
+				httpClient.Dispose();
 				return result;
 			}
 
 			string postResult = responseMessage.Content.ReadAsStringAsync().Result;
+			responseMessage.Dispose();
+			httpClient.Dispose();
 
 			// For IConvertible types such as string or int, the raw body is converted rather than
 			// parsed as JSON. With T = string, the body is returned unchanged.
@@ -148,7 +152,7 @@ namespace TorveTor.Core.Common
 			}
 		
 			HttpContent httpContent = new StringContent(xmlString);
-			httpContent.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+			httpContent.Headers.ContentType = new MediaTypeHeaderValue("text/xml");
 			var responseMessage = httpClient.PostAsync(url, httpContent).Result;
 			if (!responseMessage.IsSuccessStatusCode)
 			{
@@ -185,9 +189,8 @@ namespace TorveTor.Core.Common
 			request.ServicePoint.UseNagleAlgorithm = false;
 			request.ServicePoint.ConnectionLimit = 65500;
 			request.ServicePoint.Expect100Continue = false;
-			// A trailing NUL byte is appended, so the body is one byte longer than the UTF-8 text.
-			// For example, "{}" becomes 3 bytes. The other overloads send no NUL byte.
-			byte[] paraBytes = System.Text.Encoding.GetEncoding("utf-8").GetBytes(RequestPara + '\0');
+			// The body is exactly the UTF-8 text, as in the other overloads.
+			byte[] paraBytes = System.Text.Encoding.GetEncoding("utf-8").GetBytes(RequestPara);
 			request.ContentType = "application/json";
 			request.ContentLength = paraBytes.Length;
 			request.Method = "POST";

@@ -117,7 +117,7 @@ namespace StandIns
                 {
                     string text;
                     using (var reader = new StreamReader(new MemoryStream(body), Encoding.UTF8))
-                        text = reader.ReadToEnd().TrimEnd('\0');
+                        text = reader.ReadToEnd();
                     var query = Fields(rawQuery, Encoding.UTF8);
                     var answer = Answer(path.TrimEnd('/').ToLowerInvariant(), q => Field(query, q), text, headers["Authorization"]);
                     reply = Json(answer ?? Result(false, "no such call: " + path));
