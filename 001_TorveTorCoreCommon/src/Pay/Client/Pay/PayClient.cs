@@ -214,8 +214,11 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 var response = XmlHelper.DeserializeObject<PayClientResponse>(value, (ex) => { error2 = ex.Message; });
                 if (error2.IsNullOrTrimEmpty())
                 {
-                    // On this branch success depends only on the XML parsing; ResultCode is not
-                    // examined.
+                    // After parsing, ResultCode 0 means failure, as on the JSON branch.
+                    if (response.ResultCode == 0)
+                    {
+                        return new Rslt<PayClientResponse>().BizErrorRslt(response.ResultMsg);
+                    }
                     return new Rslt<PayClientResponse>().BizSuccessRslt(response.ResultMsg, response);
                 }
                 return new Rslt<PayClientResponse>().BizErrorRslt(error2);
@@ -950,8 +953,11 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                     });
                 if (error2.IsNullOrTrimEmpty())
                 {
-                    // On the XML branch the result counts as success once parsing succeeds;
-                    // ResultCode is not examined.
+                    // After parsing, ResultCode 0 means failure, as on the JSON branch.
+                    if (response.ResultCode == 0)
+                    {
+                        return new Rslt<PayClientResponse>().BizErrorRslt(response.ResultMsg);
+                    }
                     return new Rslt<PayClientResponse>().BizSuccessRslt(response.ResultMsg, response);
                 }
                 return new Rslt<PayClientResponse>().BizErrorRslt(error2);
@@ -1105,8 +1111,11 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 var response = XmlHelper.DeserializeObject<PayClientResponse>(value, (ex)=> { error2 = ex.Message; });
                 if (error2.IsNullOrTrimEmpty())
                 {
-                    // On the XML branch success depends only on parsing; ResultCode is not
-                    // examined.
+                    // After parsing, ResultCode 0 means failure, as on the JSON branch.
+                    if (response.ResultCode == 0)
+                    {
+                        return new Rslt<PayClientResponse>().BizErrorRslt(response.ResultMsg);
+                    }
                     return new Rslt<PayClientResponse>().BizSuccessRslt(response.ResultMsg, response);
                 }
                 return new Rslt<PayClientResponse>().BizErrorRslt(error2);
@@ -1255,8 +1264,11 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 if (error2.IsNullOrTrimEmpty())
                 {
                     
-                    // On the XML branch success depends only on parsing; ResultCode is not
-                    // examined.
+                    // After parsing, ResultCode 0 means the refund failed, as on the JSON branch.
+                    if (response.ResultCode == 0)
+                    {
+                        return new Rslt<PayClientResponse>().BizErrorRslt(response.ResultMsg);
+                    }
                     return new Rslt<PayClientResponse>().BizSuccessRslt(response.ResultMsg, response);
                 }
                 else
