@@ -369,7 +369,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
 
                 // A query that worked but shows the payment as unpaid is not an error here; the
                 // loop simply polls again.
-                if (query2.IsDefaultBizSuccess && query2.Data.ResultVal.IsPaySuccess)
+                if (query2.IsDefaultBizSuccess && query2.Data.ResultVal?.IsPaySuccess == true)
                 {
                     resp?.Invoke(new Rslt<string>().BizSuccessRslt(query2.Message, null));
 
@@ -381,7 +381,7 @@ namespace TorveTor.Core.Common.Pay.Client.Pay
                 // retry-limit note.
                 if (i > 15)
                 {
-                    if (query2.IsDefaultBizSuccess && query2.Data.ResultVal.IsPaySuccess)
+                    if (query2.IsDefaultBizSuccess && query2.Data.ResultVal?.IsPaySuccess == true)
                     {
                         resp?.Invoke(new Rslt<string>().BizSuccessRslt(query2.Message, null));
 
