@@ -20,7 +20,7 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Extension
 
 		public static string ToHexColorString(this Color color)
 		{
-			return System.Drawing.ColorTranslator.ToHtml(color);
+			return string.Format("#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
 		}
 	}
 }
