@@ -368,6 +368,8 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Tool
                 if (val.IndexOf(NDot) == -1)
                 {
                     this.cacheIntegerPart = val.SafeSubString(0, maxInteger);
+                    this.cacheDecimalPart = string.Empty;
+                    this.cacheDot = string.Empty;
                 }
                 else
                 {
