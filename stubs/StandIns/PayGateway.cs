@@ -114,7 +114,7 @@ namespace StandIns
         /// <summary>Null when the signature is right, else the failed answer.</summary>
         private Reply Signed(Dictionary<string, string> form, string[] signedFields)
         {
-            var values = new SortedDictionary<string, string>();
+            var values = new SortedDictionary<string, string>(StringComparer.Ordinal);
             foreach (var name in signedFields)
             {
                 string value;

@@ -18,9 +18,9 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Tool
         /// <returns></returns>
         public static Dictionary<string, string> Sort(Dictionary<string, string> dict)
         {
-            // SortedDictionary uses the default string comparer, which is culture-sensitive, so
-            // the order may differ from a strict ordinal byte order for some keys.
-            var d = new SortedDictionary<string, string>(dict);
+            // SortedDictionary uses the ordinal string comparer, so keys follow a strict ordinal
+            // byte order.
+            var d = new SortedDictionary<string, string>(dict, StringComparer.Ordinal);
             // The result relies on Dictionary keeping insertion order when nothing has been
             // removed; that order is not guaranteed by the type, so callers that need a sorted
             // order depend on this behaviour.
@@ -126,7 +126,7 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Tool
             var sArray = link.Split('&');
             foreach (string temp in sArray)
             {
-                var strTemp = temp.Split('=');
+                var strTemp = temp.Split(new[] { '=' }, 2);
                 // Split always returns at least one element, so this branch is never taken.
                 if (strTemp.Length == 0)
                 {
@@ -149,8 +149,8 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Tool
                     }
                     else
                     {
-                        // Segments with more than one '=', e.g. "sign=ab==", split into three or
-                        // more parts and are dropped entirely.
+                        // Segments with more than one '=', e.g. "sign=ab==", split at the first
+                        // '=' only, so the rest stays in the value.
                         dict.Add(strTemp[0], strTemp[1]);
                     }
                 }
