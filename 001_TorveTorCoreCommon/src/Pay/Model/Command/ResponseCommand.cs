@@ -10,6 +10,7 @@ namespace TorveTor.Core.Common.Pay.Model.Command
     {
         private static string encoding = "GB2312";
         private static string XML_DECLARATION = "<?xml version=\"1.0\" encoding=\"" + encoding + "\"?>";
+        private string responseEncoding = encoding;
 
         public ResponseCommand()
         {
@@ -29,7 +30,7 @@ namespace TorveTor.Core.Common.Pay.Model.Command
             this.ReturnValue = string.Empty;
             this.ReturnCode = "-1";
             this.ReturnList = string.Empty;
-            ResponseCommand.encoding = encoding;
+            this.responseEncoding = encoding;
         }
 
         /// <summary>
@@ -69,7 +70,7 @@ namespace TorveTor.Core.Common.Pay.Model.Command
         /// </summary>
         public string GetResponseXml()
         {
-            return XML_DECLARATION + "<ServerResult>" +
+            return "<?xml version=\"1.0\" encoding=\"" + responseEncoding + "\"?>" + "<ServerResult>" +
                         "<ReturnCode>" + ReturnCode + "</ReturnCode>" +
                         "<ReturnValue>" + ReturnValue + "</ReturnValue>" +
                         "<ReturnMsg>" + ReturnMsg + "</ReturnMsg>" +
