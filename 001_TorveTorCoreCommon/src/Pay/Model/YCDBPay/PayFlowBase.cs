@@ -21,9 +21,10 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBPay
         {
             get
             {
-                // Only "9" gets a description. "1001" and any other code, or null, give an empty
+                // Only "9" and "1001" get a description. Any other code, or null, gives an empty
                 // string.
                 if (Biz_no == "9") return "默认";
+                if (Biz_no == _BIZ_SKZL) return "商口之连代收流水";
                 return string.Empty;
             }
         }
@@ -66,7 +67,7 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBPay
         private const string _BIZ_SKZL = "1001";
 
         /// <summary>
-        /// Exposes the code that Biz_noDesc recognises, so callers can compare with Biz_no without
+        /// Exposes a code that Biz_noDesc recognises, so callers can compare with Biz_no without
         /// repeating the literal.
         /// </summary>
         public static string BizDefault
@@ -74,7 +75,7 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBPay
             get { return _BIZ_DEFAULT; }
         }
         /// <summary>
-        /// Exposes the other business code. Biz_noDesc has no text for it.
+        /// Exposes the other business code. Biz_noDesc describes it as the collection flow.
         /// </summary>
         public static string BizSkzl
         {
