@@ -599,6 +599,7 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBWeb
                     if (detailF.TasteList != null)
                     {
                         detailFoodTotal = default(decimal);
+                        detailFoodSalePrice = default(decimal);
 
                         if (detailF.SalePrice1 != null)
                         {
