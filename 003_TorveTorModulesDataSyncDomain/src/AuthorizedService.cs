@@ -63,14 +63,14 @@ namespace TorveTor.Modules.DataSync.Domain
         public void RefreshToken()
         {
             var pos = _posFenviZa.GetPosInfo();
-            // Only the first user match is used; when none exists, the terminal's saved password
-            // is sent instead.
-            var user = _userService.GetUserByUserName(new[] { pos.UserID }).FirstOrDefault();
             if (User != null)
             {
                 pos.UserID = User.UserID;
-                pos.UserPass = User.UserID;
+                pos.UserPass = User.UserPass;
             }
+            // Only the first user match is used; when none exists, the terminal's saved password
+            // is sent instead.
+            var user = _userService.GetUserByUserName(new[] { pos.UserID }).FirstOrDefault();
             // The return value is ignored; the result shows up in Token.
             Verify(new AuthorizedUser()
             {

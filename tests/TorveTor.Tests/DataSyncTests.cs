@@ -242,6 +242,19 @@ namespace TorveTor.Tests
             Assert.Equal(new[] { "CP80010002", "CP80019001" }, data.GetCouponsListByMbNo("M0001", 0).Entity.Select(c => c.BarCode));
             Assert.True(data.ReturnCoupon("CP80010001", "0102403050007", 1).IsSucceed);
             Assert.Equal(0, (int)headOffice.Rows("pos_mbCoupon").Single(c => (string)c["cpBarcode"] == "CP80010001")["UsedState"]);
+
+            // With a cashier logged in, the token is refreshed with the cashier's own password.
+            auth.User = new TorveTor.IModuleServices.DataSync.Models.User { UserID = "1001", UserPass = Md5Provider.GetMD5(Account + "1001" + "1001").ToUpper() };
+            auth.Token = "expired";
+            try
+            {
+                Assert.True(data.GetCouponsListByMbNo("M0001", 0).IsSucceed);
+                Assert.NotEqual("expired", auth.Token);
+            }
+            finally
+            {
+                auth.User = null;
+            }
         }
 
         [Fact]
