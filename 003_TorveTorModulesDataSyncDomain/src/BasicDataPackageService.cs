@@ -1847,7 +1847,7 @@ namespace TorveTor.Modules.DataSync.Domain
                     LmtETime2 = p.LmtETime2,
                     LmtSpNum = p.LmtSpNum,
                     LmtSpNum1 = p.LmtSpNum1,
-                    LmtSpNum2 = p.LmtSpNum,
+                    LmtSpNum2 = p.LmtSpNum2,
                     LmtSpTime = p.LmtSpTime,
                     LmtSTime = p.LmtSTime,
                     LmtSTime1 = p.LmtSTime1,
