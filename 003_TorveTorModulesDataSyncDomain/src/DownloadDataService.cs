@@ -570,7 +570,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -616,7 +616,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -658,7 +658,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -702,7 +702,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -745,7 +745,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -788,7 +788,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -832,7 +832,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -873,7 +873,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -918,7 +918,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -961,7 +961,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1004,7 +1004,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1047,7 +1047,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1090,7 +1090,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1134,7 +1134,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1178,7 +1178,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1222,7 +1222,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1258,7 +1258,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1286,7 +1286,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1313,7 +1313,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1340,7 +1340,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1378,7 +1378,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1411,7 +1411,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1427,8 +1427,8 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns>是否成功</returns>
         public bool DownloadMbTypePackage()
         {
-            // The loop runs on true rather than on id, and paging is decided by a second call made
-            // with no offset and no callback. That second call's rows are not added to the list.
+            // The loop runs on true rather than on id. Paging is decided by the page's own LastId
+            // and row count.
             var result = true;
             decimal? id = 0;
             var models = new List<MbType>();
@@ -1443,16 +1443,16 @@ namespace TorveTor.Modules.DataSync.Domain
                     models.Clear();
                 }
                 id = serviceResult.Entity.LastId;
-                // Only this result's LastId and row count choose whether to fetch again. The first
-                // call's LastId only sets the next offset.
-                var checkResult = _basicDataPackageService.GetPosMbTypePackage(null, null);
+                // The page's LastId sets the next offset and, with its row count, chooses whether
+                // to fetch again.
+                var checkResult = serviceResult;
                 if (!checkResult.Entity.LastId.HasValue)
                 {
                     break;
                 }
                 if (checkResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (checkResult != null || checkResult.IsSucceed)
+                    if (checkResult != null && checkResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1496,7 +1496,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1540,7 +1540,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1582,7 +1582,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1615,7 +1615,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1653,7 +1653,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1696,7 +1696,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1739,7 +1739,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1781,7 +1781,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1823,7 +1823,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1867,7 +1867,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1910,7 +1910,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 }
                 if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (serviceResult != null || serviceResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
@@ -1963,10 +1963,8 @@ namespace TorveTor.Modules.DataSync.Domain
                     Fails.Push(flowNo);
                     Log.Write(string.Format("上传餐饮支付数据出错"), MessageType.Error, GetType(), exception);
                     System.Threading.Thread.Sleep(60*1000);
-                    // After a 60-second pause the worker restarts by calling itself, and the break
-                    // ends this frame's loop. Each failure adds one level to the call stack.
-                    UpPayRecord();
-                    break;
+                    // After a 60-second pause the loop starts the next round.
+                    continue;
                 }
             }
         }
@@ -2003,8 +2001,7 @@ namespace TorveTor.Modules.DataSync.Domain
                     cardFlows.Push(id);
                     Log.Write(string.Format("上传会员充值数据出错"), MessageType.Error, GetType(), exception);
                     System.Threading.Thread.Sleep(60*1000);
-                    UpMbCardFlow();
-                    break;
+                    continue;
                 }
             }
         }
@@ -2038,8 +2035,8 @@ namespace TorveTor.Modules.DataSync.Domain
         /// </summary>
         public void UpShiftRecord()
         {
-            // Shift worker. It uploads pending shifts every 120 seconds and restarts through
-            // recursion after a 60-second pause on error.
+            // Shift worker. It uploads pending shifts every 120 seconds and starts the next round
+            // after a 60-second pause on error.
             while (true)
             {
                 var flowNo = "";
@@ -2053,8 +2050,7 @@ namespace TorveTor.Modules.DataSync.Domain
                     ShiftFails.Push(flowNo);
                     Log.Write(string.Format("上传开交班数据出错"), MessageType.Error, GetType(), exception);
                     System.Threading.Thread.Sleep(60 * 1000);
-                    UpShiftRecord();
-                    break;
+                    continue;
                 }
             }
         }
@@ -2936,8 +2932,7 @@ namespace TorveTor.Modules.DataSync.Domain
                     cardFlows.Push(foodPicDefId);
                     Log.Write(string.Format("下载品项图片出错"), MessageType.Error, GetType(), exception);
                     System.Threading.Thread.Sleep(60*1000);
-                    DownPic();
-                    break;
+                    continue;
                 }
             }
         }
@@ -3104,7 +3099,7 @@ namespace TorveTor.Modules.DataSync.Domain
         public void ExecWaiterTask()
         {
             // Waiter-task worker that polls every 5 seconds. After an error it waits 10 seconds
-            // and restarts through recursion.
+            // and starts the next poll.
             while (true)
             {
                 try
@@ -3198,8 +3193,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 {
                     Log.Write(string.Format("执行服务员任务数据出错"), MessageType.Error, GetType(), exception);
                     System.Threading.Thread.Sleep(10* 1000);
-                    ExecWaiterTask();
-                    break;
+                    continue;
                 }
             }
         }
