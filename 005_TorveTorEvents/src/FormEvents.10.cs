@@ -201,11 +201,10 @@ namespace TorveTor.Events
                 }
                 else
                 {
-                    // replaceFoodInfo is dereferenced without a null check, so a missing
-                    // WmReplacePluNo dish makes this branch throw.
+                    // If no dish has the WmReplacePluNo number, FoodNo is left null.
                     orders.Add(new OrdDetail()
                     {
-                        FoodNo = replaceFoodInfo.FoodNo,
+                        FoodNo = replaceFoodInfo?.FoodNo,
                         SalePrice = string.IsNullOrEmpty(item.SalePrice) ? decimal.Zero : decimal.Parse(item.SalePrice),
                         WmFrom = wmFrom,
                         FoodName = item.FoodName,
@@ -375,7 +374,7 @@ namespace TorveTor.Events
 
             //美团
             var cancelOrder_Mt = ServiceBase.StaticGetServiceByKey<ITakeawayService>("meituan")
-                .GetNewOrder();
+                .GetCancelOrder();
             if (cancelOrder_Mt.ClientOrderDetail != null && cancelOrder_Mt.OrderPay.Count() > 0)
             {
                 var order = ServiceBase.StaticGetServiceByKey<IOrdMasterService>(ecode).GetOrdMasterByFlowNo
@@ -404,7 +403,7 @@ namespace TorveTor.Events
 
             //渝川外卖
             var cancelOrder_YcWm = ServiceBase.StaticGetServiceByKey<ITakeawayService>("ycwm")
-                .GetNewOrder();
+                .GetCancelOrder();
             if (cancelOrder_YcWm.ClientOrderDetail != null && cancelOrder_YcWm.OrderPay.Count() > 0)
             {
                 var order = ServiceBase.StaticGetServiceByKey<IOrdMasterService>(ecode).GetOrdMasterByFlowNo
