@@ -121,7 +121,7 @@ namespace TorveTor.Events
                 decimal saleQty = 0;
                 // The incoming pay codes are translated to the till's own PayNo values. If no
                 // Payment with that PayNo exists, FirstOrDefault leaves paymentModel null, and
-                // reading PayNo below throws.
+                // the line is booked as PayWay "A" with a null name.
                 switch (ordPayDetail.PayNo)
                 {
                     case "ALI":
@@ -177,8 +177,8 @@ namespace TorveTor.Events
                     WarehouseID = _wareHouse.WareHouseID,
                     CoinNo = "RMB", //人民币
                     PayAmt = ordPayDetail.PayAmt,
-                    PayWay = paymentModel.PayNo ?? "A",
-                    PayWayName = paymentModel.PayName,
+                    PayWay = paymentModel?.PayNo ?? "A",
+                    PayWayName = paymentModel?.PayName,
                     SellWay = "A",//正常消费
                     CoinRate = coinRate, // 汇率默认1
                     OperDate = DateTime.Now,
