@@ -136,9 +136,10 @@ namespace TorveTor.Events
             {
                 var soluDetail = ServiceBase.StaticGetService<ISoluDetailService>().GetSoluDetailBySoluNo(soluNo, "SLMbA")
                     .Where(t => t.StartAmt <= cardAmt && t.EndAmt >= cardAmt).FirstOrDefault();
-                // Here the tier's SoluAmt is always taken as a fixed sum, whatever its GiftType. A
-                // matched tier with no SoluAmt throws, because .Value is read directly.
-                grantAmt = soluDetail == null ? 0 : soluDetail.SoluAmt.Value;
+                // A percentage tier grants SoluAmt percent of the amount; any other tier grants
+                // SoluAmt as a fixed sum. A matched tier with no SoluAmt throws, because .Value is
+                // read directly.
+                grantAmt = soluDetail == null ? 0 : soluDetail.GiftType == "P" ? soluDetail.SoluAmt.Value / 100 * cardAmt : soluDetail.SoluAmt.Value;
             }
 
             var mbNo = mbInfo.MbNo;
@@ -148,7 +149,7 @@ namespace TorveTor.Events
             MbInfoLog mbLogInfo = new MbInfoLog()
             {
                 Account = account,
-                MbExt = mbCard.MbExt,
+                MbExt = mbCard?.MbExt,
                 MbNo = mbNo,
                 MbRemark = remark,
                 MbState = "退款",
@@ -171,6 +172,7 @@ namespace TorveTor.Events
                     mbCard.CardAddAmt = mbCard.CardAddAmt + cardAmt;
                     mbCard.CardUpFlag += "N";
                 }
+                else return false;
             }
 
             MbCardFlow mbCardFlow = new MbCardFlow();
@@ -194,7 +196,7 @@ namespace TorveTor.Events
             mbCardFlow.CardId = cardId;
             mbCardFlow.MbNo = mbNo;
             mbCardFlow.OperId = LoginUser.UserName;
-            mbCardFlow.MbExt = mbCard.MbExt;
+            mbCardFlow.MbExt = mbCard?.MbExt;
             mbCardFlow.UploadStatus = "N";
             mbCardFlow.PaidFlag = "N";
             mbCardFlow.PayWay = payWay;
@@ -212,7 +214,7 @@ namespace TorveTor.Events
                 result = ServiceBase.StaticGetService<IMbCardService>().RechargeMbCard(cardId, cardAmt);
                 if (result)
                 {
-                    SendMbInfoMsg(mbInfo.MbName, cardAmt, mbCardFlow.LastCardAmt, mbCard.CardCurrScore, mbInfo.MbMobile);
+                    SendMbInfoMsg(mbInfo.MbName, cardAmt, mbCardFlow.LastCardAmt, mbCard?.CardCurrScore, mbInfo.MbMobile);
                     ServiceBase.StaticGetService<IMbCardFlowService>()
                         .AddMbCardFlow(new MbCardFlow()
                         {
@@ -224,14 +226,14 @@ namespace TorveTor.Events
                             AddTcAmt = 0,
                             AddType = "A",
                             CardAmtLeft_b = 0,
-                            LastCardAmt = mbCard.CardCurrAmt,
-                            RemainAmt = mbCard.CardCurrAmt,
+                            LastCardAmt = mbCard?.CardCurrAmt,
+                            RemainAmt = mbCard?.CardCurrAmt,
                             PosNO = posInfo.PosNo,
                             DiscountAmt = 0,
                             CardId = cardId,
                             MbNo = mbNo,
                             OperId = LoginUser.UserName,
-                            MbExt = mbCard.MbExt,
+                            MbExt = mbCard?.MbExt,
                             UploadStatus = "N",
                             PaidFlag = "N",
                             PayWay = payWay,
@@ -247,7 +249,7 @@ namespace TorveTor.Events
                         .AddMbInfoLog(new MbInfoLog()
                         {
                             Account = _wareHouse.Account.GetValueOrDefault(),
-                            MbExt = mbCard.MbExt,
+                            MbExt = mbCard?.MbExt,
                             MbNo = mbNo,
                             MbRemark = string.Format("{0}{1}", amt, "前台退款"),
                             MbState = "退款",
