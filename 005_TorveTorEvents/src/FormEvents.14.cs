@@ -113,7 +113,7 @@ namespace TorveTor.Events
             var mbLog = new MbInfoLog()
             {
                 Account = _wareHouse.Account.GetValueOrDefault(),
-                MbExt = card.MbExt,
+                MbExt = card?.MbExt,
                 MbNo = mbinfo.MbNo,
                 MbRemark = $"{amt}{"前台充值"}",
                 MbState = "充值",//“充值”、“退卡”、“转卡”、“换卡”、“交易”等
@@ -156,7 +156,7 @@ namespace TorveTor.Events
                 CardId = cardId,
                 MbNo = mbinfo.MbNo,
                 OperId = LoginUser.UserName,
-                MbExt = card.MbExt,
+                MbExt = card?.MbExt,
                 UploadStatus = "N",//上传2G状态
                 PaidFlag = "Y",   //是否清分
                 Remark = "前台充值",
@@ -192,9 +192,9 @@ namespace TorveTor.Events
                             AddScore = 0,
                             AddTcAmt = 0,
                             AddType = "A",
-                            CardAmtLeft_b = 0,//卡充值前余额
-                            LastCardAmt = card.CardCurrAmt,
-                            RemainAmt = card.CardCurrAmt,
+                            CardAmtLeft_b = beforAmt,//卡充值前余额
+                            LastCardAmt = cardFlow.LastCardAmt,
+                            RemainAmt = cardFlow.LastCardAmt,
                             PosNO = posinfo.PosNo,
                             DiscountAmt = 0,
                             CardId = cardId,
@@ -226,7 +226,7 @@ namespace TorveTor.Events
                     }
                     var results = JsonConvert.SerializeObject(result);
                     return results;
-                });
+                }).Wait();
             }
             else
             {
