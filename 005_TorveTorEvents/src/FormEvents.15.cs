@@ -218,11 +218,10 @@ namespace TorveTor.Events
                 // Head office receives the synced card and member info together with both flows.
                 // Local tables are updated only after it reports success.
                 ServiceResult<string> serviceResult1 = this.MbTranFlow(mbInfoData.MbCard, mbInfoData.MbInfo, mbInfoLog, mbCardFlows);
-                // The member message is sent before the sync result is checked, so it goes out
-                // whether or not the sync succeeded.
-                this.SendMbInfoMsg(mbInfoById.MbName, d, cardFlow.LastCardAmt, mbCard.CardCurrScore, mbInfoById.MbMobile);
                 if (serviceResult1.IsSucceed)
                 {
+                    // The member message is sent only after the sync has succeeded.
+                    this.SendMbInfoMsg(mbInfoById.MbName, d, cardFlow.LastCardAmt, mbCard.CardCurrScore, mbInfoById.MbMobile);
                     ServiceResult serviceResult2 = serviceResult;
                     IMbCardService mbCardService = ServiceBase.StaticGetService<IMbCardService>();
                     string str19 = cardId;
@@ -397,6 +396,10 @@ namespace TorveTor.Events
                         ServiceBase.StaticGetService<IMbFenviZa>().UpdateFlagByOpenCard(mbinfoId, cardNo);
                         ServiceBase.StaticGetService<IMbCardFlowService>().AddMbCardFlow(mbCardFlow);
                         ServiceBase.StaticGetService<IMbInfoLogService>().AddMbInfoLog(mbInfoLog);
+                    }
+                    else
+                    {
+                        serviceResult.IsSucceed = false;
                     }
                 }
                 else
