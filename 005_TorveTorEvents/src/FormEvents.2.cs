@@ -40,6 +40,7 @@ namespace TorveTor.Events
                 var posTran = ServiceBase.StaticGetService<IPosTranpayService>().GetUpPosTranPayById(id);
                 var payway = ServiceBase.StaticGetService<IScFenviZa>().GetPaywayChannel();
                 Rslt<PayClientResponse> rslt = null;
+                bool refundOk = true;
                 var payment = _payments.Where(p => p.PayNo == posTran.PayWay).FirstOrDefault();
                 // Member card payments, plus the WxMbNoPay channel in this method only, are
                 // refunded as stored value. Coupon payments are returned to the coupon pool.
@@ -91,7 +92,8 @@ namespace TorveTor.Events
                     // physical card was written.
                     result.Entity = ReturnMbCardAmt(posTran.PayAmt.ToString(), posMbInfo.Id, mbCard.CardID, posTran.PayWay);
                     result.Message = result.Entity ? "退款成功" : "退款失败";
-                    if (!result.Entity)
+                    refundOk = result.Entity;
+                    if (!result.Entity && tSSysInfo.PValue == "2")
                     {
                         // If the server update failed, this writes the negated amount back to the
                         // card so the card and server balances stay equal. Its failure is returned
@@ -113,6 +115,7 @@ namespace TorveTor.Events
                     var rs = ServiceBase.StaticGetService<IBasicDataPackageService>().ReturnCoupon(posTran.CoinNo, posTran.Flowno, 1);
                     result.IsSucceed = rs.IsSucceed;
                     result.Message = result.IsSucceed ? "退还成功" : "退还失败";
+                    refundOk = rs.IsSucceed;
                 }
                 else
                 {
@@ -160,8 +163,8 @@ namespace TorveTor.Events
                     }
                 }
                 // A null rslt means no online refund call was made, which covers the member card
-                // and coupon paths. Those cases take this branch too and refresh the web screen.
-                if (rslt == null || rslt.IsDefaultBizSuccess)
+                // and coupon paths. Those cases take this branch only when their own refund succeeded.
+                if (refundOk && (rslt == null || rslt.IsDefaultBizSuccess))
                 {
                     result.IsSucceed = true;
                     if (this._form != null)
@@ -214,6 +217,7 @@ namespace TorveTor.Events
                 PosTranPayHD posTran = ServiceBase.StaticGetServiceByKey<IPosTranPayHDService>(keyName).GetPosTranPayHDById(id);
                 var payway = ServiceBase.StaticGetService<IScFenviZa>().GetPaywayChannel();
                 Rslt<PayClientResponse> rslt = null;
+                bool refundOk = true;
                 var payment = _payments.Where(p => p.PayNo == posTran.PayWay).FirstOrDefault();
                 // Only PayWay "D" takes the member card path here. WxMbNoPay is not checked in
                 // this method.
@@ -262,10 +266,11 @@ namespace TorveTor.Events
                     }
                     result.Entity = ReturnMbCardAmt(posTran.PayAmt.ToString(), posMbInfo.Id, mbCard.CardID, posTran.PayWay);
                     result.Message = result.Entity ? "退款成功" : "退款失败";
-                    if (!result.Entity)
+                    refundOk = result.Entity;
+                    if (!result.Entity && tSSysInfo.PValue == "2" && mbType.MbCardProp != "WX")
                     {
                         // This reverses the card credit when the server balance update failed. The
-                        // record is still deleted below, because rslt is null on this path.
+                        // record is then kept below.
                         var rslt2 = MELMEMEX.SuperMarket.control.IcCardHelper.AddCardAmt(tSSysInfo2.PValue, posTran.CardNo, -posTran.PayAmt, (uint)mbCard.CardCurrAmt.Value);
                         if (!rslt2.IsDefaultBizSuccess)
                         {
@@ -284,6 +289,7 @@ namespace TorveTor.Events
                     result.IsSucceed = rs.IsSucceed;
                     // CoinName prefixes the message so the screen shows which coupon was returned.
                     result.Message = result.IsSucceed ? posTran.CoinName + "退还成功" : posTran.CoinName + "退还失败";
+                    refundOk = rs.IsSucceed;
                 }
                 else
                 {
@@ -332,8 +338,8 @@ namespace TorveTor.Events
                 }
 
                 // The record is deleted only after a successful online refund, or when no online
-                // call was made. A failed online refund keeps the record.
-                if (rslt == null || rslt.IsDefaultBizSuccess)
+                // call was made and any member card or coupon refund succeeded. A failed refund keeps the record.
+                if (refundOk && (rslt == null || rslt.IsDefaultBizSuccess))
                 {
                     // The delete uses the default service registration, not keyName, even on a
                     // server terminal.
