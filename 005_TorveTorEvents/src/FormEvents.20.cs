@@ -93,6 +93,10 @@ namespace TorveTor.Events
                     {
                         int resa = ServiceBase.StaticGetServiceByKey<IPosTranPayHDService>(key).AddSinglePosTranPayHD(entity);
                         res.IsSucceed = resa > 0;
+                        if (!res.IsSucceed)
+                        {
+                            break;
+                        }
                     }
                 }
 
@@ -274,7 +278,7 @@ namespace TorveTor.Events
                         });
                     }
                     //添加餐桌明细表
-                    ServiceBase.StaticGetService<IPosTranFlowHDService>().AddPosTranFlowHD(posTranFlowHDs);
+                    ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).AddPosTranFlowHD(posTranFlowHDs);
                 }
                 ServiceBase.StaticGetService<IDownloadDataService>().IsTask = true;
                 res.Entity = deskRes;
