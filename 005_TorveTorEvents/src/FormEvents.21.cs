@@ -24,9 +24,9 @@ namespace TorveTor.Events
                 var temp = (_form as Form1);
                 if (temp._form != null)
                 {
-                    // The JSON goes into a single-quoted JavaScript string, so a quote in any
-                    // serialized value would end that string early.
-                    temp._form.Browser.ExecuteScriptAsync("callDeskNotifi('"+ JsonConvert.SerializeObject(_currentPosDeskInfo) + "')");  // //通知界面获得数据
+                    // The JSON is passed as an escaped JavaScript string literal, so quotes in any
+                    // serialized value stay inside that string.
+                    temp._form.Browser.ExecuteScriptAsync("callDeskNotifi("+ JsonConvert.SerializeObject(JsonConvert.SerializeObject(_currentPosDeskInfo)) + ")");  // //通知界面获得数据
                 }
             }
 
@@ -193,10 +193,8 @@ namespace TorveTor.Events
             ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).CombinedTranFlowHD(_currentPosDeskInfo.TranFlowno, desks.Select(p => p.TranFlowno).ToArray());
             ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).CombinedOrder(deskNos);
             List<PosTranFlowHD> flowHds = new List<PosTranFlowHD>();
-            if(key == null)
-                flowHds = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
-            // Only the primary store (key null) is re-read here; with the "Secondary" key flowHds
-            // stays empty, so every statistic written is 0. Sums count only SellWay "A" lines; the
+            flowHds = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
+            // The merged flow is re-read from the store selected by key. Sums count only SellWay "A" lines; the
             // last figure further requires Status 1, and a null SaleQty counts as 0.
             ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).SetStatistics(_currentPosDeskInfo.TranFlowno, flowHds.Where(p=>p.SellWay=="A").Sum(p=>p.SaleAmt),
                 flowHds.Where(p => p.SellWay == "A").Sum(p => p.SaleQty.GetValueOrDefault()),

@@ -319,7 +319,7 @@ namespace TorveTor.Events
                             if (_form as Form1 != null)
                             {
                                 var form = _form as Form1;
-                                form.Browser.ExecuteScriptAsync("fastfood.loadICCardPay('" + result2 + "');");
+                                form.Browser.ExecuteScriptAsync("fastfood.loadICCardPay(" + JsonConvert.SerializeObject(result2) + ");");
                             }
                         }
                     }
