@@ -237,6 +237,7 @@ namespace TorveTor.Events
                     var result = new { xs = list.Sum(p => p.SaleQty), hj = list.Sum(p => p.SaleAmt) };
                     // The line with the highest Id is shown as the item just added.
                     var g = list.OrderByDescending(p => p.Id).FirstOrDefault();
+                    if (g == null) return JsonConvert.SerializeObject(secondaryScreenData);
                     secondaryScreenData.UnitPrice = g.UnitPrice;
                     secondaryScreenData.Qty = g.SaleQty;
                     secondaryScreenData.PluName = g.PluName;

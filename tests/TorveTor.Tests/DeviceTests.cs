@@ -161,6 +161,8 @@ namespace TorveTor.Tests
                 Assert.True((bool)paid["IsSucceed"], (string)paid["Message"]);
                 Assert.True(comPrinter.WaitFor(b => Encoding.Default.GetString(b).Contains("红烧肉") && b.Length >= 4 && b[b.Length - 4] == 0x1D), "no bill on the COM printer");
                 Assert.Contains("现金48", Encoding.Default.GetString(comPrinter.Received));
+                // The customer screen shows the next, still empty bill.
+                Assert.Null((string)till.CallJson("formEvents.GetSecondaryScreen(true)")["PluName"]);
             }
             finally
             {
