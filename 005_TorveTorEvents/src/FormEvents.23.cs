@@ -63,7 +63,7 @@ namespace TorveTor.Events
                     //js回调方法
                     formUi._form.Browser.ExecuteScriptAsync(string.Format("callNotifi('{0}')", isFastFood));
                     //点击区域刷新订单信息
-                    formUi._form.Browser.ExecuteScriptAsync("callflowHdNotifi('" + JsonConvert.SerializeObject(result) + "','true')");
+                    formUi._form.Browser.ExecuteScriptAsync("callflowHdNotifi(" + JsonConvert.ToString(JsonConvert.SerializeObject(result), '\'') + ",'true')");
                 }
             }
 
@@ -628,7 +628,7 @@ namespace TorveTor.Events
                 string[] flowIds = flowId.Split(',');
                 ServiceResult<bool> result = new ServiceResult<bool>
                 {
-                    IsSucceed = false
+                    IsSucceed = true
                 };
                 var p = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
                 ipAddress = p.IpAddress;
@@ -669,8 +669,7 @@ namespace TorveTor.Events
                                 ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(posSvrFlag)
                                     .DeletePosTranFlowHDByFoodNo(
                                         data.PluNo, tranflowNo);
-                            // Only the outcome of the last delete is kept, and IsSucceed stays
-                            // false on this path.
+                            // Only the outcome of the last delete is kept.
                             result.Entity = deleteData;
                             #endregion
                         });
