@@ -241,6 +241,9 @@ namespace TorveTor.Events
                     });
                 }
 
+                serviceResult.IsSucceed = operationState;
+                serviceResult.Entity = operationState;
+
                 if (isFastFood)
                 {
                     Task.Factory.StartNew(() =>
