@@ -297,6 +297,9 @@ namespace TorveTor.Events {
                 string connectKey = posInfo.HkSvrFlag == "Y" ? "Secondary" : null;
                 foreach (string t in ids) {
                     var flowHD = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(connectKey).GetPosTranFlowHDById(int.Parse(t));
+                    if (flowHD == null) {
+                        continue;
+                    }
                     var sysInfo = ServiceBase.StaticGetService<ISysFenviZa>().GetSysInfosByNames("dog").FirstOrDefault();
                     var plainText = sysInfo?.PValue + "\t" + _currentPosDeskInfo.DeskNo;
                     var text = Convert.ToBase64String(Encoding.GetEncoding("GB2312").GetBytes(plainText)).Replace("=", "-").Replace("/", ")").Replace("+", "(");
@@ -309,7 +312,7 @@ namespace TorveTor.Events {
                     }
                     #region 商品库存变更
                     // When several tran flows are grouped, the item is deleted by PluNo from each
-                    // grouped flow instead of by id. Stock is reduced once per grouped flow.
+                    // grouped flow instead of by id. Stock is restored once per grouped flow.
                     if (_multipleTranflowNos != null) {
                         _multipleTranflowNos.ForEach(p => {
                             if (flowHD != null) {
@@ -328,8 +331,7 @@ namespace TorveTor.Events {
                         ServiceBase.StaticGetServiceByKey<IFoodDisableService>(connectKey).ModifySingleQty(flowHD.PluNo, -flowHD.SaleQty ?? 0);
                     }
                     bool flag1 = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(connectKey).DeletePosTranFlowHDById(int.Parse(t));
-                    // Entity reflects only the last deletion, and IsSucceed stays false even when
-                    // every step succeeds.
+                    // Entity reflects only the last deletion.
                     result.Entity = flag1;
 
                 }
@@ -346,6 +348,7 @@ namespace TorveTor.Events {
 
                 ServiceBase.StaticGetService<IDownloadDataService>().IsTask = true;
 
+                result.IsSucceed = true;
                 return JsonConvert.SerializeObject(result);
             } catch (CommunicateException) {
                 return JsonConvert.SerializeObject(new ServiceResult<bool> { IsSucceed = false, ErrorCode = 404, Message = $"无法连接到远程云主机[{ipAddress}]" });
@@ -377,15 +380,18 @@ namespace TorveTor.Events {
         ///     自动刷卡
         /// </summary>
         public void AutoICCard() {
-            // The loop polls the card every 3 seconds. Any exception, including the abort from
-            // CloseAutoICCardPay, ends the loop, and the thread must then be started again.
+            // The loop polls the card every 3 seconds. A transient error is skipped and polling
+            // goes on. The abort from CloseAutoICCardPay ends the loop, and the thread must then
+            // be started again.
             while (true) {
                 try {
                     dynamic total = GetOrderTotal(true);
                     ICCardPay(total.SaleAmt);
                     Thread.Sleep(3000);
-                } catch (Exception) {
+                } catch (ThreadAbortException) {
                     break;
+                } catch (Exception) {
+                    Thread.Sleep(3000);
                 }
             }
         }
