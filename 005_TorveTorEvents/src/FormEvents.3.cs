@@ -158,6 +158,7 @@ namespace TorveTor.Events
                         // Printing runs on a background task so the till is not held up; it
                         // captures flows, tranFlowNo and quickflowno taken before the headers are
                         // deleted below. flows[0] is assumed present.
+                        var paiHaos = paiHaoList;
                         Task.Factory.StartNew(() =>
                         {
                             var sendHD = LoginHelper.CopyItemValue<PosTranFlowHD, SendPosTranFlowHD>(flows[0]);
@@ -167,7 +168,7 @@ namespace TorveTor.Events
                                 // For lines with PriceFlag "A0", quantities recorded in paiHaoList
                                 // under the same flow number are added, e.g. a line of 1 with
                                 // entries "2" and "1" prints as 4.
-                                item.Qty += item.PriceFlag == "A0" ? paiHaoList.Where(s1 => s1.Key == item.Flowno).Select(s1 => Convert.ToDecimal(s1.Value)).Sum() : 0;
+                                item.Qty += item.PriceFlag == "A0" ? paiHaos.Where(s1 => s1.Key == item.Flowno).Select(s1 => Convert.ToDecimal(s1.Value)).Sum() : 0;
                                 return item;
                             }).ToList();
                             sendHD.Items = (List<SendPosTranFlowHD>)sends;
