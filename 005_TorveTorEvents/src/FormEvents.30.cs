@@ -50,10 +50,11 @@ namespace TorveTor.Events
                 {
                     result.IsSucceed = false;
                     result.Message = $"连接到读头设备失败,请检查连接端口是否正确({ret})";
+                    return JsonConvert.SerializeObject(result);
                 }
 
                 var disposer = (rfid.Invoke("TryReadRFTag", typeof(TryReadRFTag)) as TryReadRFTag);
-                var result2 = Marshal.PtrToStringAnsi(disposer.Invoke());
+                var result2 = disposer == null ? null : Marshal.PtrToStringAnsi(disposer.Invoke());
                 var tranFlowNo = _currentPosDeskInfo?.TranFlowno;
 
                 //是否快餐
@@ -204,9 +205,11 @@ namespace TorveTor.Events
                 var deleted = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(sse).RemovePlaceOrderTranFlow(_currentPosDeskInfo.TranFlowno);
                 var user = LoginUser;
                 var printCommon = new PrintCommon();
+                var printFlows = JsonConvert.DeserializeObject<List<PosTranFlowHD>>(JsonConvert.SerializeObject(tranflows));
+                var printFlowNo = _currentPosDeskInfo.TranFlowno;
                 Task.Factory.StartNew(() =>
                 {
-                    return ServiceBase.StaticGetServiceByKey<IPrintService>(sse).KitPrintCore(tranflows, null, _currentPosDeskInfo.TranFlowno, user, false, true, tranReason, "", "", "", "");
+                    return ServiceBase.StaticGetServiceByKey<IPrintService>(sse).KitPrintCore(printFlows, null, printFlowNo, user, false, true, tranReason, "", "", "", "");
                 });
                 if (deleted)
                 {
