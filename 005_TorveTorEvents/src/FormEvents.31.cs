@@ -244,9 +244,9 @@ namespace TorveTor.Events
                     }
                     else
                     {
-                        // Without a table discount, the member total is the amount due as it
-                        // stands, and the special reduction is not taken off.
-                        sumAmount = memberTotalDisc;
+                        // Without a table discount, the member total is the amount due, less the
+                        // special reduction.
+                        sumAmount = memberTotalDisc - (specWay?.SpDiscAmt ?? 0);
                     }
 
                 }
