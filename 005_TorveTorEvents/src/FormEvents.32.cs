@@ -61,7 +61,7 @@ namespace TorveTor.Events
                                 return Math.Round(decimal.Parse(amt), MidpointRounding.AwayFromZero).ToString();
                             }
                             // Replaces the first two decimal digits with "00".
-                            smallLenth[1] = smallLenth[1].Remove(0, 2);
+                            smallLenth[1] = smallLenth[1].Remove(0, Math.Min(2, smallLenth[1].Length));
                             smallLenth[1] = smallLenth[1].Insert(0, "0");
                             smallLenth[1] = smallLenth[1].Insert(1, "0");
                         }
@@ -80,7 +80,7 @@ namespace TorveTor.Events
                     case "4":// 舍角
                         if (smallLenth[1].Length >= 1)
                         {
-                            smallLenth[1] = smallLenth[1].Remove(0, 2);
+                            smallLenth[1] = smallLenth[1].Remove(0, Math.Min(2, smallLenth[1].Length));
                             smallLenth[1] = smallLenth[1].Insert(0, "0");
                             smallLenth[1] = smallLenth[1].Insert(1, "0");
                         }
@@ -97,7 +97,7 @@ namespace TorveTor.Events
                             // with ".00".
                             if (smallLenth[1][0] == '0')
                             {
-                                smallLenth[1] = smallLenth[1].Remove(0, 2);
+                                smallLenth[1] = smallLenth[1].Remove(0, Math.Min(2, smallLenth[1].Length));
                                 smallLenth[1] = smallLenth[1].Insert(0, "0");
                                 smallLenth[1] = smallLenth[1].Insert(1, "0");
                             }
@@ -106,7 +106,7 @@ namespace TorveTor.Events
 
                                 // Digits '1' to '5' all go to ".50", so a first digit of '5' stays
                                 // at half a yuan and does not move up.
-                                smallLenth[1] = smallLenth[1].Remove(0, 2);
+                                smallLenth[1] = smallLenth[1].Remove(0, Math.Min(2, smallLenth[1].Length));
                                 smallLenth[1] = smallLenth[1].Insert(0, "5");
                                 smallLenth[1] = smallLenth[1].Insert(1, "0");
                             }
@@ -426,7 +426,7 @@ namespace TorveTor.Events
                         // Otherwise the link sits on a "B" row, meaning flowNo is itself the
                         // reversal. The two numbers are swapped in the message to match.
                         posTranPay1 = posTranPay.Where(p => !string.IsNullOrEmpty(p.RtnFlowNo) && p.SellWay == "B").FirstOrDefault();
-                        result = new ServiceResult() { IsSucceed = false, Message = $"当前交易已经做过反结账，不能重复执行. <br />当前交易号：{posTranPay1.RtnFlowNo}<br />  反结账交易号：{posTranPay1.Flowno}" };
+                        result = new ServiceResult() { IsSucceed = false, Message = $"当前交易已经做过反结账，不能重复执行. <br />当前交易号：{posTranPay1?.RtnFlowNo}<br />  反结账交易号：{posTranPay1?.Flowno}" };
                     }
                 }
                 return JsonConvert.SerializeObject(result);
