@@ -210,12 +210,9 @@ namespace TorveTor.Events
                 }
                 catch (Exception)
                 {
-                    // After any error the loop waits 5 seconds, then starts itself again by a
-                    // recursive call. Each failure adds a stack frame, and the break runs only if
-                    // that inner call returns.
+                    // After any error the loop waits 5 seconds, then polls again in the same loop.
                     Thread.Sleep(5000);
-                    AutoReadCard();
-                    break;
+                    continue;
                 }
             }
         }
