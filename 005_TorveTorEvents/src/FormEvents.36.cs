@@ -61,10 +61,9 @@ namespace TorveTor.Events
             decimal f = appends.Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - breakages.Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - consume.Sum(p => p.PayAmt - (p.OverAmt ?? 0));//总支付额           
-            // Here OverAmt is added without a fallback, so a row with a null OverAmt turns the row
-            // into null. Enumerable.Sum skips nulls, so that row adds nothing.
-            decimal? g = moodNumbers.Sum(p => p.PayAmt + p.OverAmt);
-            decimal? h = mindNumbers.Sum(p => p.PayAmt + p.OverAmt);
+            // Here OverAmt is added, with a null OverAmt counted as 0.
+            decimal? g = moodNumbers.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
+            decimal? h = mindNumbers.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
             decimal i = moodNumbers.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt);
             int j = moodNumbers.Where(p => p.PayAmt < 0).Count();
             decimal k = appends.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0))
@@ -86,7 +85,6 @@ namespace TorveTor.Events
             decimal? averageAmount = custAmt == 0 ? 0 : f / custAmt;
             decimal? appendAmt = otherPay?.PayAmt;
             decimal m = appends.Sum(p => p.OverAmt ?? 0) - breakages.Sum(p => p.OverAmt ?? 0);
-            // If g or h is null, the jine field is null.
             decimal? g2 = f + g;
             decimal? hmm = g2 - h;
             decimal? cheapDecimal = breakageFlow.Sum(p => p.SaleQty * p.SaleAmt);
