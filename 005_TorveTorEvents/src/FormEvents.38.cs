@@ -100,7 +100,7 @@ namespace TorveTor.Events
                 // Guest count works the same way: guests on all sales minus guests on cancelled
                 // bills.
                 var personCount = posTranPayTranAll.Sum(p => p.CustNumber) - posTranPayCancelled.Sum(p => p.CustNumber);//接待人数
-                var workAmount = posTranPayCancelled.Sum(p => p.PayAmt); //营业款
+                var workAmount = posTranPayTranAll.Sum(p => p.PayAmt) - posTranPayCancelled.Sum(p => p.PayAmt); //营业款
                 serviceResult.Entity = new
                 {
                     ReceptionNumber = personCount,

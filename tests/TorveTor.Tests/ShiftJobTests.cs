@@ -30,6 +30,7 @@ namespace TorveTor.Tests
             Assert.Equal(new[] { "O", "200.00", "午市" }, new[] { (string)open["SellWay"], (string)open["PayAmt"], (string)open["Reason"] });
             till.Order("F101", true);
             till.Ok("formEvents.TakeOrderPay('28', 'A')");
+            Assert.Equal("28.00", (string)till.Ok("formEvents.GetShiftStatistics()")["Entity"]["WorkAmount"]);
 
             var report = till.CallJson("formEvents.GetEmployeeShiftReport()")["Entity"];
             Assert.Equal(new object[] { 1, "王芳", "200.00" }, new object[] { (int)report["SellTranNum"], (string)report["StartOperName"], (string)report["SellTranPayAmt"] });
