@@ -80,23 +80,21 @@ namespace TorveTor.Events
                         AccDate = DateTime.Now.ToString("yyyy-MM-dd"),
                         OpenDeskDate = DateTime.Now
                     });
-                    //交班
-                    ServiceBase.StaticGetService<IPosTranpayService>().AddPosTranPay(tranPays);
-                    // The closing payment is saved before this block. An exception while building
-                    // or saving summaries still leaves that payment in place, and the exception
-                    // reaches the caller instead of a JSON result.
+                    // The closing payment is saved inside this block, after every summary has been
+                    // built. An exception while building summaries leaves nothing saved, and the
+                    // exception reaches the caller instead of a JSON result.
                     try
                     {
                         List<Shift> modifyShifts = new List<Shift>();
+                        List<Shift> addShifts = new List<Shift>();
                         #region 读取交班记录集
                         // Each item is read dynamically, so the amount members must be strings
                         // that decimal.Parse accepts and BeginTime and EndTime must be strings
                         // that DateTime.Parse accepts. A null or badly formatted value throws and
-                        // ends the loop. Summaries saved before that point stay saved.
+                        // ends the loop before anything is saved.
                         foreach (dynamic shift in (IEnumerable)_shifts)
                         {
                             //交班记录
-                            IShiftService shiftService = ServiceBase.StaticGetService<IShiftService>();
                             // MinFlowNo is the smallest non-empty Flowno in the shift's payments
                             // under the default string comparison. For example, "0005" sorts
                             // before "0012". If every Flowno is empty, Min returns null and "" is
@@ -143,9 +141,9 @@ namespace TorveTor.Events
                                 RealRmbAmt = 0,
                                 AgentAmt = 0
                             };
-                            // Each summary is saved as soon as it is built, one per item in
+                            // Each summary is kept until every item has been read, one per item in
                             // _shifts. A copy with the same values goes into the print list.
-                            shiftService.AddShift(addShift);
+                            addShifts.Add(addShift);
 
                             //放入可打印的集合
                             modifyShifts.Add(new Shift
@@ -192,6 +190,12 @@ namespace TorveTor.Events
                             });
                         }
                         #endregion
+                        //交班
+                        ServiceBase.StaticGetService<IPosTranpayService>().AddPosTranPay(tranPays);
+                        foreach (Shift savedShift in addShifts)
+                        {
+                            ServiceBase.StaticGetService<IShiftService>().AddShift(savedShift);
+                        }
                         
                         // Printing happens only for exactly "Y". Any other value, including null
                         // or "y", skips it.
