@@ -15,8 +15,8 @@ namespace TorveTor.Events
         /// </summary>
         public string GetEmployeeShiftReport()
         {
-            // IsSucceed is never set to true here, so the serialized result always reports failure
-            // even when Entity is filled; callers must read Entity rather than rely on the flag.
+            // IsSucceed is set to true only once the report is built; otherwise the serialized
+            // result reports failure.
             ServiceResult<object> result = new ServiceResult<object>() { IsSucceed = false };
             // The cached shift number wins over the service lookup; when both are null or empty,
             // no report is built and only the failed result is returned.
@@ -136,6 +136,7 @@ namespace TorveTor.Events
                 // The entries are kept on the form for later use as well as being part of the
                 // returned report.
                 _shifts = shifts;
+                result.IsSucceed = true;
             }
             return JsonConvert.SerializeObject(result);
         }
