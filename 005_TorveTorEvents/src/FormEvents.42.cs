@@ -289,6 +289,7 @@ namespace TorveTor.Events
         {
             var tsPosInfos = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(text);
             ServiceResult result = new ServiceResult { IsSucceed = true };
+            bool scSaved = true;
             // AutoDoCustPlu is a shared setting, not a terminal parameter. It is taken out of the
             // terminal batch and stored separately.
             if (tsPosInfos.ContainsKey("AutoDoCustPlu"))
@@ -300,15 +301,24 @@ namespace TorveTor.Events
                 try
                 {
                     // The cloud is updated first, and the local copy only after the cloud accepts
-                    // it. Any failure is swallowed, and the rest of the terminal settings are
-                    // still saved.
+                    // it. Any failure is reported in the result, and the rest of the terminal
+                    // settings are still saved.
                     ServiceResult resultProxy = ServiceBase.StaticGetService<IBasicDataPackageService>().EditScInfoByPName(sc);
                     if (resultProxy.IsSucceed)
                     {
                         ServiceBase.StaticGetService<IScFenviZa>().EditScInfoByPName(sc);
                     }
+                    else
+                    {
+                        scSaved = false;
+                        result.Message = resultProxy.Message;
+                    }
                 }
-                catch{}
+                catch (Exception ex)
+                {
+                    scSaved = false;
+                    result.Message = ex.Message;
+                }
             }
             PosInfo posInfo =
            ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
@@ -330,7 +340,7 @@ namespace TorveTor.Events
             // Both caches are cleared, because AutoDoCustPlu may have changed shared settings as
             // well as terminal ones.
             _tsPosInfos = null;
-            result.IsSucceed = true;
+            result.IsSucceed = scSaved;
             _sysInfos = null;
             return Newtonsoft.Json.JsonConvert.SerializeObject(result);
         }
