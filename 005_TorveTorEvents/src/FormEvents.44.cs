@@ -326,7 +326,7 @@ namespace TorveTor.Events
             modelText.Add(" , 实收金额:", new KeyValuePair<bool, Color>(false, Color.Black));
             modelText.Add((amt + (decimal)giveAmt).ToString(), new KeyValuePair<bool, Color>(true, Color.Black));
             modelText.Add(" , 余回金额:", new KeyValuePair<bool, Color>(false, Color.Black));
-            modelText.Add(((decimal)giveAmt).ToString(), new KeyValuePair<bool, Color>(true, Color.Black));
+            modelText.Add(((decimal)giveAmt).ToString() + " ", new KeyValuePair<bool, Color>(true, Color.Black));
 
             DialogResult n = ShowMessageHandle.ShowMessage("请查看金额是否正确:", MessageBoxButtons.OK, MessageBoxDefaultButton.Button1, modelText);
             return giveMoney;
