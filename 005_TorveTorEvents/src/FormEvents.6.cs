@@ -71,6 +71,7 @@ namespace TorveTor.Events
 
                     // The settled quick-order number is cleared first; it is only reassigned a few
                     // lines below, after the printer settings and download flag are set.
+                    string settledQuickFlowNo = _quickFlowNo;
                     _quickFlowNo = null;
                     PrintCommon pcommon = new PrintCommon();
 
@@ -101,9 +102,10 @@ namespace TorveTor.Events
                     #endregion
 
                     // A new quick-order number is issued immediately, so the next order never
-                    // reuses the one just settled; the background task captures this value as
+                    // reuses the one just settled; the background task captures the settled number as
                     // quickflowno rather than reading the field, which a later call may change.
-                    string quickflowno = _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
+                    _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
+                    string quickflowno = settledQuickFlowNo;
                     _timeWait = 0;
                     // Printing runs on a background task so the JSON result returns to the page
                     // without waiting for printers; exceptions thrown inside this task do not
@@ -251,17 +253,19 @@ namespace TorveTor.Events
                         // result passes a null card number to the member lookup.
                         string cardNo = MELMEMEX.SuperMarket.control.IcCardHelper.ReadCardID(keyInfo.PValue)?.Data;
                         var VipInfo = ServiceBase.StaticGetService<IMbFenviZa>().GetMbInfoByCardNo(cardNo);
-                        // The member account is debited first through MemberPay; the order and
-                        // payment rows are written only when that succeeds.
-                        var result = JsonConvert.DeserializeObject<Core.Common.ServiceResult<bool>>(MemberPay(VipInfo.MbNo, amt, "D", true));
+                        string shiftNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetCurrentShiftFlowNo();
+
+                        var flows =
+                            ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key)
+                                .GetPosTranFlowHDByFlowNo(_quickFlowNo);
+                        // The member account is debited through MemberPay only after the member, items
+                        // and shift are checked; the order and payment rows are written only when that succeeds.
+                        var result = VipInfo == null ? CardPayFailure("操作失败,会员帐号异常或者会员不存在")
+                            : flows.Count() == 0 ? CardPayFailure("请添加商品！")
+                            : string.IsNullOrEmpty(shiftNo) || ServiceBase.StaticGetService<IPosTranpayService>().IsShift(shiftNo) ? CardPayFailure("未开班，不能进行结账")
+                            : JsonConvert.DeserializeObject<Core.Common.ServiceResult<bool>>(MemberPay(VipInfo.MbNo, amt, "D", true));
                         if (result.IsSucceed)
                         {
-                            string shiftNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetCurrentShiftFlowNo();
-
-                            var flows =
-                                ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key)
-                                    .GetPosTranFlowHDByFlowNo(_quickFlowNo);
-
                             string flowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetFlowNo();
                             ServiceBase.StaticGetService<IPosTranflowService>()
                                 .AddPosTranflow(ConvertPosTranflows(flows, flowNo, shiftNo));
@@ -272,7 +276,8 @@ namespace TorveTor.Events
 
                             var tranflow = ServiceBase.StaticGetService<IPosTranflowService>().GetPosTranFlowByFlowNo(flowNo);
                             var tranPays = ServiceBase.StaticGetService<IPosTranpayService>().GetPosTranPayByFlowNo(flowNo);
-                            var quickqlowno = _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
+                            var quickqlowno = _quickFlowNo;
+                            _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
                             PrintCommon pcommon = new PrintCommon();
 
                             User user = LoginUser;
@@ -329,6 +334,11 @@ namespace TorveTor.Events
             {
                 MELMEMEX.SuperMarket.control.IcCardHelper.CloseConnect();
             }
+        }
+
+        private static Core.Common.ServiceResult<bool> CardPayFailure(string message)
+        {
+            return new Core.Common.ServiceResult<bool> { IsSucceed = false, Message = message };
         }
 
     }
