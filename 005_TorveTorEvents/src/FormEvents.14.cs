@@ -35,6 +35,7 @@ namespace TorveTor.Events
                     case "T": payChannel = 1; break; //天波
                     case "L": payChannel = 2; break;
                     case "S": payChannel = 3; break;
+                    case "X": payChannel = 4; break;
                     default: payChannel = 0; break;//官方
                 }
             }

@@ -313,7 +313,6 @@ namespace TorveTor.Events
                                 case "S"://乐刷支付常规接口退款
                                     rslt = payClient.StartLeshuapayRefund2(dog, posTran.PayAmt.ToString(), _wareHouse.WareHouseName + "退款", posTran.OutTradeNo, "", "", "", posInfo.PosNo, "");
                                     break;
-                                // The "X" channel exists only in this method.
                                 case "X":
                                     rslt = payClient.StartSuiXinFupayRefund2(dog, posTran.PayAmt.ToString(), _wareHouse.WareHouseName + "退款", posTran.OutTradeNo, "", "", "", posInfo.PosNo, "");
                                     break;

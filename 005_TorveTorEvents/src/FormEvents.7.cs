@@ -72,6 +72,9 @@ namespace TorveTor.Events
                         case "S":
                             payTypeValue = (int)PayChannelType.CarefreePayM;
                             break;
+                        case "X":
+                            payTypeValue = (int)PayChannelType.CarefreePayX;
+                            break;
                         default:
                             payTypeValue = 0;
                             break;
@@ -83,7 +86,7 @@ namespace TorveTor.Events
                 var tranFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetPayTranFlowNo();
 
                 Payment pay = null;
-                if (_payments != null || _payments.Count() == 0)
+                if (_payments == null || _payments.Count() == 0)
                 {
                     _payments = ServiceBase.StaticGetService<IPaymentService>().GetPayments();
                 }
@@ -217,9 +220,9 @@ namespace TorveTor.Events
 
                     var posTranflow = ServiceBase.StaticGetService<IPosTranflowService>().GetPosTranFlowByFlowNo(posTranFlowNo);
                     var posTranPay = ServiceBase.StaticGetService<IPosTranpayService>().GetPosTranPayByFlowNo(posTranFlowNo);
+                    var finishedFlowNo = _quickFlowNo;
                     // Clears the finished order's flow number before the next order's number is
-                    // taken below. The deletes at 215 and 216 therefore receive null rather than
-                    // the finished order.
+                    // taken below. The deletes below use the finished order's saved number.
                     _quickFlowNo = null;
                     var print = new PrintCommon();
                     var user = LoginUser;
@@ -241,8 +244,8 @@ namespace TorveTor.Events
                     ServiceBase.StaticGetService<IDownloadDataService>().IsTask = true;
 
                     paiHaoList = new Dictionary<string, string>();
-                    ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).DelPosTranFlowHDByFlowNo(_quickFlowNo);
-                    ServiceBase.StaticGetServiceByKey<IPosTranPayHDService>(key).DelPosTranPayHDByFlowNo(_quickFlowNo);
+                    ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).DelPosTranFlowHDByFlowNo(finishedFlowNo);
+                    ServiceBase.StaticGetServiceByKey<IPosTranPayHDService>(key).DelPosTranPayHDByFlowNo(finishedFlowNo);
                     // Starts a new order number for the terminal, assigning the field and the
                     // local together.
                     var quickflowno = _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
