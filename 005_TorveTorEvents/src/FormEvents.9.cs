@@ -537,13 +537,11 @@ namespace TorveTor.Events
                     GetAllCancelOrder();
                     Thread.Sleep(2000);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // After an error the loop waits 10 seconds and then runs again through a
-                    // nested call; break ends the outer loop only when that call returns.
+                    // After an error the loop logs it, waits 10 seconds and then runs again.
+                    CyvaVel.Core.Logger.Log.Write(ex.Message + ex.StackTrace, CyvaVel.Core.Logger.MessageType.Accessory_Logs);
                     Thread.Sleep(10000);
-                    this.TakewayEventHandler();
-                    break;
                 }
 
 
