@@ -217,7 +217,7 @@ namespace TorveTor.Events
 
                 // When several bills are selected, the same line object is saved once per bill
                 // with only FlowNo changed. operationState ends up holding only the last save's
-                // result. Stock is reduced once in total.
+                // result. Stock is reduced once per bill.
                 if (_multipleTranflowNos != null)
                 {
                     _multipleTranflowNos.ForEach(p =>
@@ -229,7 +229,7 @@ namespace TorveTor.Events
                     {
                         // The stock decrement runs in the background, so its errors do not reach
                         // this result.
-                        ServiceBase.StaticGetServiceByKey<IFoodDisableService>(posVer).ModifySingleQty(posTranFlowHD.PluNo, posTranFlowHD.SaleQty.GetValueOrDefault());
+                        ServiceBase.StaticGetServiceByKey<IFoodDisableService>(posVer).ModifySingleQty(posTranFlowHD.PluNo, posTranFlowHD.SaleQty.GetValueOrDefault() * _multipleTranflowNos.Count);
                     });
                 }
                 else

@@ -113,7 +113,7 @@ namespace TorveTor.Events
 
                 // When _multipleTranflowNos is set, the same record is added once to each flow
                 // number in the list. Only the last add's result is kept in serviceResult, and the
-                // sold-out count is changed once, by qty, not once per flow number.
+                // sold-out count is changed by qty once per flow number.
                 if (_multipleTranflowNos != null)
                 {
                     _multipleTranflowNos.ForEach(p => 
@@ -123,7 +123,7 @@ namespace TorveTor.Events
                         posTranFlowHD.FlowNo = p;
                         serviceResult = ServiceBase.StaticGetServiceByKey<TorveTor.IModuleServices.CookbookOrder.IPosTranFlowHDService>(key).AddSinglePosTranFlowHD(posTranFlowHD);
                     });
-                    ServiceBase.StaticGetServiceByKey<TorveTor.IModuleServices.CookbookOrder.IFoodDisableService>(key).ModifySingleQty(posTranFlowHD.PluNo, posTranFlowHD.SaleQty ?? 0);
+                    ServiceBase.StaticGetServiceByKey<TorveTor.IModuleServices.CookbookOrder.IFoodDisableService>(key).ModifySingleQty(posTranFlowHD.PluNo, (posTranFlowHD.SaleQty ?? 0) * _multipleTranflowNos.Count);
                 }
                 else 
                 {

@@ -155,12 +155,12 @@ namespace TorveTor.Events
                     flowHDs.ForEach(m => m.FlowNo = p);
                     isBol = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(channel).AddPosTranFlowHD(flowHDs);
                 });
-                // Availability is reduced once per dish, not once per table, even when the lines
-                // are saved for several tables.
+                // Availability is reduced for each dish by its quantity times the number of
+                // tables the lines are saved for.
                 flowHDs.ForEach(flowHD =>
                 {
                     ServiceBase.StaticGetServiceByKey<IFoodDisableService>(channel).
-                          ModifySingleQty(flowHD.PluNo, flowHD.SaleQty.GetValueOrDefault());
+                          ModifySingleQty(flowHD.PluNo, flowHD.SaleQty.GetValueOrDefault() * _multipleTranflowNos.Count);
                 });
             }
             else
