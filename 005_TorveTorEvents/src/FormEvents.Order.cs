@@ -97,10 +97,10 @@ namespace TorveTor.Events
                 SalePrice = posTranflows.Sum(p => p.SalePrice),
                 fees = posTranflows.Sum(p => p.SalePrice) - posTranflows.Sum(p => p.SaleAmt),
                 DiscAmt = posTranflows.Sum(p => p.DiscAmt ?? 0),
-                GiftAmt = pay.DiscAmt,
+                GiftAmt = pay?.DiscAmt,
                 Wsfe = 0,
-                pay.GrosalAmt,
-                pay.SaleAmt,
+                GrosalAmt = pay?.GrosalAmt,
+                SaleAmt = pay?.SaleAmt,
                 PosTranPays = posTranPay
             });
         }
