@@ -30,8 +30,8 @@ namespace TorveTor.Events
                         ServiceBase.StaticGetService<IPosTranflowService>()
                             .GetUpPosTranFlowByFlowNos(tranPays.Select(p => p.Flowno).ToArray());
                 // The "O" row supplies the header fields (open time, accounting date, operator,
-                // shift number, pay total); everything below dereferences it, so a shift with no
-                // "O" row throws.
+                // shift number, pay total); they are read null-conditionally, so a shift with no
+                // "O" row leaves them empty.
                 var model = tranPays.FirstOrDefault(p => p.SellWay == "O");
 
                 // "A" rows are added and "B" rows are subtracted throughout the totals, e.g. 10
@@ -78,20 +78,20 @@ namespace TorveTor.Events
                 int shiftCount = 0;
                 //时段
                 var reasonName = ServiceBase.StaticGetService<ICodeFenviZa>().GetReasonNameByTimeBand(model?.TimeBand);
-                // A user lookup that returns nothing leaves user null, and the report then throws
-                // when reading user.Name.
-                var user = ServiceBase.StaticGetService<IUserService>().GetUserByUserName(new[] { model.OperId }).FirstOrDefault();
+                // A user lookup that returns nothing leaves user null, so user.Name is read
+                // null-conditionally.
+                var user = ServiceBase.StaticGetService<IUserService>().GetUserByUserName(new[] { model?.OperId }).FirstOrDefault();
 
                 result.Entity = new
                 {
                     #region 结账信息
 
-                    OpenTime = model.OpenDeskDate?.ToString("yyyy-MM-dd HH:mm"),
+                    OpenTime = model?.OpenDeskDate?.ToString("yyyy-MM-dd HH:mm"),
                     PrintTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
-                    StartAccDate = model.AccDate.ToString(),
+                    StartAccDate = model?.AccDate.ToString(),
                     StartCashTime = reasonName,
-                    StartOperName = user.Name,
-                    StartShiftNo = model.ShiftFlowNo,
+                    StartOperName = user?.Name,
+                    StartShiftNo = model?.ShiftFlowNo,
                     SellTranAspirationAmt = tranD.Sum(p => p.CustNumber) - tranDD.Sum(p => p.CustNumber),
                     SellTranNum = tranD.Count(),
                     SellTranSaleAspirationAmt = (tranD.Sum(p => p.SaleAmt) - tranDD.Sum(p => p.PayAmt))?.ToString("#0.00"),
@@ -105,7 +105,7 @@ namespace TorveTor.Events
                     SellTranPayAmtAA = (sendFee.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt)).ToString("#0.00"),
                     SellTranPayAmtAAA = (sendFee.Where(p => p.PayAmt > 0).Sum(p => p.PayAmt)).ToString("#0.00"),
                     SellTranPayNumberAA = sendFee.Where(p => p.PayAmt < 0).Count(),
-                    SellTranPayAmt = model.PayAmt.ToString("#0.00"),
+                    SellTranPayAmt = model?.PayAmt.ToString("#0.00"),
                     SellTranRecAmtX = tranDD.Sum(p => p.PayAmt).ToString("#0.00"),
                     SellTranIngroomAmt = (tranD.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt) - tranDD.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt)).ToString("#0.00"),
                     SellTranOutgroomAmt = (tranD.Where(p => p.IsInRoom == "N").Sum(p => p.PayAmt) - tranDD.Where(p => p.IsInRoom == "N").Sum(p => p.PayAmt)).ToString("#0.00"),

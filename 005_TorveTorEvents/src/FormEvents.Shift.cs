@@ -22,9 +22,8 @@ namespace TorveTor.Events
             var shifts = new List<Shift>();
             var tranpays = ServiceBase.StaticGetService<IPosTranpayService>().GetPosTranPayByShiftNo(shiftNo);
             var tranflows = ServiceBase.StaticGetService<IPosTranflowService>().GetUpPosTranFlowByFlowNos(tranpays.Select(p => p.Flowno).ToArray());
-            // Only the first "O" row is used. tranPayCur is dereferenced unguarded further down,
-            // so a shift with no "O" row throws NullReferenceException before anything is stored
-            // or printed.
+            // Only the first "O" row is used. tranPayCur is null for a shift with no "O" row,
+            // so its fields are read null-conditionally further down.
             var tranPayCur = tranpays.Where(p => p.SellWay == "O").FirstOrDefault();//本班开始
             var tranPay = tranpays.Where(p => p.SellWay == "F").FirstOrDefault();//备用金
             var tranPayD = tranpays.Where(p => p.SellWay == "A").ToList();
@@ -59,21 +58,20 @@ namespace TorveTor.Events
             int num = 0;
             var o = tranPayCur?.TimeBand;
             var reasonName = ServiceBase.StaticGetService<ICodeFenviZa>().GetReasonNameByTimeBand(o);
-            // FirstOrDefault can return null, and user.Name is read without a check, so an unknown
-            // operator throws here.
-            var user = ServiceBase.StaticGetService<IUserService>().GetUserByUserName(new[] { tranPayCur.OperId }).FirstOrDefault();
+            // FirstOrDefault can return null, so user.Name is read null-conditionally.
+            var user = ServiceBase.StaticGetService<IUserService>().GetUserByUserName(new[] { tranPayCur?.OperId }).FirstOrDefault();
             // Only positive "M" amounts count toward CouponAmt, and the same total is written to
             // every record as CardAddAmt. Negative "M" amounts are summed separately into
             // NotActAmt and NotActNum.
             var mb = tranPayL.Where(p => p.PayAmt > 0).Sum(p => p.PayAmt);
             var items = new
             {
-                OpenDeskTime = tranPayCur.OpenDeskDate?.ToString("yyyy-MM-dd HH:mm"),//开机时间
+                OpenDeskTime = tranPayCur?.OpenDeskDate?.ToString("yyyy-MM-dd HH:mm"),//开机时间
                 OutAccTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),//关机时间
-                BegBusDate = tranPayCur.AccDate.ToString(),//开机营业日
+                BegBusDate = tranPayCur?.AccDate.ToString(),//开机营业日
                 TimeBandName = reasonName,//开机班次名称
-                OperName = user.Name,//员工姓名
-                ShiftFlowNo = tranPayCur.ShiftFlowNo,//班次流水号
+                OperName = user?.Name,//员工姓名
+                ShiftFlowNo = tranPayCur?.ShiftFlowNo,//班次流水号
                 CustNumber = tranPayD.Sum(p => p.CustNumber) - tranPayE.Sum(p => p.CustNumber),//就餐总人数
                 CustActNum = tranPayD.Count(),//结账笔数
                 SaleAmt = (tranPayD.Sum(p => p.SaleAmt) - tranPayE.Sum(p => p.PayAmt))?.ToString("#0.00"),//收款金额
@@ -87,7 +85,7 @@ namespace TorveTor.Events
                 NotActAmt = tranPayL.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt).ToString("#0.00"),
                 CouponAmt = mb.ToString("#0.00"),
                 NotActNum = tranPayL.Count(p => p.PayAmt < 0),
-                PayAmt = tranPayCur.PayAmt.ToString("#0.00"),
+                PayAmt = tranPayCur?.PayAmt.ToString("#0.00"),
                 HandIncomeAmt = tranPayE.Sum(p => p.PayAmt).ToString("#0.00"),
                 RoomAmt = (tranPayD.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt) - tranPayE.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt)).ToString("#0.00"),//客房消费
                 NotRoomAmt = (tranPayD.Where(p => p.IsInRoom == "N").Sum(p => p.PayAmt) - tranPayE.Where(p => p.IsInRoom == "N").Sum(p => p.PayAmt)).ToString("#0.00"),//现金消费
@@ -124,13 +122,13 @@ namespace TorveTor.Events
             #region 更改员工交班数据库
             foreach (var item in list)
             {
-                // Fields are read from the dynamic rows at run time. A missing member or an
-                // unparsable BeginTime or EndTime throws here.
+                // Fields are read from the dynamic rows at run time. A missing member, an
+                // unparsable EndTime or a BeginTime that is set but unparsable throws here.
                 var item2 = new Shift
                 {
                     AccDate = item.AccDate,
                     Account = _wareHouse.Account ?? 0,
-                    BTime = DateTime.Parse(item.BeginTime),
+                    BTime = item.BeginTime == null ? (DateTime?)null : DateTime.Parse(item.BeginTime),
                     ETime = DateTime.Parse(item.EndTime),
                     WarehouseID = _wareHouse.WareHouseID,
                     CustChildNumber = 0,//客户儿童数量
@@ -155,7 +153,7 @@ namespace TorveTor.Events
                     Remark = "",
                     ShiftAmt = Convert.ToDecimal(item.BorrowChange),
                     ShiftUpdateFlag = "N",
-                    TimeBand = tranPayCur.TimeBand,
+                    TimeBand = tranPayCur?.TimeBand,
                     TranInCount = item.TranInCNT,
                     TranOutCount = item.TranOutCNT
                     ,
