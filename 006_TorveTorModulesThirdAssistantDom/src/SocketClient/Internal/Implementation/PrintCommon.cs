@@ -517,7 +517,7 @@ namespace SocketClient.Internal.Implementation
                             foreach (var item2 in item)
                             {
                                 kitMaster.flowno = Core.Common.ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();//流水号
-                                kitList.Add(kitMaster);
+                                kitList.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitMaster>(Newtonsoft.Json.JsonConvert.SerializeObject(kitMaster)));
 
 
                                 KitDetail kitDetail = new KitDetail()
@@ -568,7 +568,7 @@ namespace SocketClient.Internal.Implementation
                                         // of this dish.
                                         kitDetail.QtyMark = iqty.ToString() + "/" + ((int)_qty.Value).ToString();//量米
                                         kitDetail.Qty =1.0m;//串号 1/3 2/3 3/3
-                                        list.Add(kitDetail);
+                                        list.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitDetail>(Newtonsoft.Json.JsonConvert.SerializeObject(kitDetail)));
                                         iqty++;
                                     }
                                 }
@@ -576,7 +576,7 @@ namespace SocketClient.Internal.Implementation
                             break;
                         case 3:
                             kitMaster.flowno = Core.Common.ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();//流水号
-                            kitList.Add(kitMaster);
+                            kitList.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitMaster>(Newtonsoft.Json.JsonConvert.SerializeObject(kitMaster)));
                             foreach (var item2 in item)
                             {
                                 KitDetail kitDetail = new KitDetail();
@@ -611,7 +611,7 @@ namespace SocketClient.Internal.Implementation
                             foreach (var item2 in item)
                             {
                                 kitMaster.flowno = Core.Common.ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();//流水号
-                                kitList.Add(kitMaster);
+                                kitList.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitMaster>(Newtonsoft.Json.JsonConvert.SerializeObject(kitMaster)));
 
                                 KitDetail kitDetail = new KitDetail()
                                 {
@@ -649,7 +649,7 @@ namespace SocketClient.Internal.Implementation
 
                                         kitDetail.QtyMark = iqty.ToString() + "/" + ((int)_qty.Value).ToString();//量米
                                         kitDetail.Qty = 1.0m;//串号 1/3 2/3 3/3
-                                        list.Add(kitDetail);
+                                        list.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitDetail>(Newtonsoft.Json.JsonConvert.SerializeObject(kitDetail)));
                                         iqty++;
                                     }
                                 }
@@ -695,7 +695,7 @@ namespace SocketClient.Internal.Implementation
                                     };
                                     list.Add(kitDetail);
                                 }
-                                kitList.Add(kitMaster);
+                                kitList.Add(Newtonsoft.Json.JsonConvert.DeserializeObject<KitMaster>(Newtonsoft.Json.JsonConvert.SerializeObject(kitMaster)));
                             }
                             break;
                         case 5:
