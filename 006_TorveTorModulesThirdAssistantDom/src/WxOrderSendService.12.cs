@@ -19,7 +19,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
     /// <summary>
     /// 非点单模式下第三方下单下单处理实现
     /// </summary>
-    public class WxOrderSendService : IWxOrderSendService
+    public partial class WxOrderSendService : IWxOrderSendService
     {
 
         private bool IsPureQt(string tranflowNo)
