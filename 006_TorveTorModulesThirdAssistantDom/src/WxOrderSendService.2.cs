@@ -235,38 +235,38 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     {
                         if (mbtype.SellWay == "D")
                         {
-                            // When a discount string exists, only forward "Y" lines are re-priced
-                            // into zhengdaxiang and forward "N" lines into fandaxiang. Return
-                            // lines drop out of both here.
-                            zhengdaxiang = posTranFlowHDsZheng.Where(p => p.SellWay == "A" && p.DiscFlag == "Y").Sum(p =>
+                            // When a discount string exists, "Y" lines are re-priced into
+                            // zhengdaxiang and "N" lines into fandaxiang. Return lines
+                            // ("B" and "D") are subtracted from each.
+                            zhengdaxiang = liushuiInfo.Where(p => (p.SellWay == "A" || p.SellWay == "B" || p.SellWay == "D") && p.DiscFlag == "Y").Sum(p =>
                             {
                                 //方便计算设置的扩大倍数
                                 int expandsSet = 100;
 
                                 if (string.IsNullOrEmpty(p.DiscStr))
                                 {
-                                    return (p.SaleAmt - p.OrgPrice) + (p.OrgPrice * (mbtype.Discount / expandsSet));
+                                    return (p.SellWay == "A" ? 1 : -1) * ((p.SaleAmt - p.OrgPrice) + (p.OrgPrice * (mbtype.Discount / expandsSet)));
                                 }
                                 else
                                 {
-                                    return p.SaleAmt;
+                                    return (p.SellWay == "A" ? 1 : -1) * p.SaleAmt;
                                 }
 
 
                             }) ?? 0;
 
-                            fandaxiang = posTranFlowHDsZheng.Where(p => p.SellWay == "A" && p.DiscFlag == "N").Sum(p =>
+                            fandaxiang = liushuiInfo.Where(p => (p.SellWay == "A" || p.SellWay == "B" || p.SellWay == "D") && p.DiscFlag == "N").Sum(p =>
                             {
                                 //方便计算设置的扩大倍数
                                 int expandsSet = 100;
 
                                 if (string.IsNullOrEmpty(p.DiscStr))
                                 {
-                                    return (p.SaleAmt - p.OrgPrice) + (p.OrgPrice * (mbtype.Discount / expandsSet));
+                                    return (decimal?)((p.SellWay == "A" ? 1 : -1) * p.SaleAmt);
                                 }
                                 else
                                 {
-                                    return p.SaleAmt;
+                                    return (p.SellWay == "A" ? 1 : -1) * p.SaleAmt;
                                 }
 
 
@@ -277,25 +277,25 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                         {
 
                             //正向
-                            zhengdaxiang = (posTranFlowHDsZheng.Where(p => p.SellWay == "A" && p.DiscFlag == "Y").Sum(p =>
+                            zhengdaxiang = (liushuiInfo.Where(p => (p.SellWay == "A" || p.SellWay == "B" || p.SellWay == "D") && p.DiscFlag == "Y").Sum(p =>
                             {
-                                return (p.MemberPrice != 0 && p.MemberPrice != null) ? (p.SaleAmt - p.OrgPrice) + ((p.MemberPrice ?? 0) * p.SaleQty) : p.OrgPrice ?? 0;
+                                return (p.SellWay == "A" ? 1 : -1) * ((p.MemberPrice != 0 && p.MemberPrice != null) ? (p.SaleAmt - p.OrgPrice) + ((p.MemberPrice ?? 0) * p.SaleQty) : p.OrgPrice ?? 0);
                             })) ?? 0;
 
 
                             //反向
-                            fandaxiang = posTranFlowHDsZheng.Where(p => p.SellWay == "A" && p.DiscFlag == "N").Sum(p =>
+                            fandaxiang = liushuiInfo.Where(p => (p.SellWay == "A" || p.SellWay == "B" || p.SellWay == "D") && p.DiscFlag == "N").Sum(p =>
                             {
                                 //方便计算设置的扩大倍数
                                 int expandsSet = 100;
 
                                 if (string.IsNullOrEmpty(p.DiscStr))
                                 {
-                                    return (p.SaleAmt - p.OrgPrice) + (p.OrgPrice * (mbtype.Discount / expandsSet));
+                                    return (decimal?)((p.SellWay == "A" ? 1 : -1) * p.SaleAmt);
                                 }
                                 else
                                 {
-                                    return p.SaleAmt;
+                                    return (p.SellWay == "A" ? 1 : -1) * p.SaleAmt;
                                 }
 
 
@@ -314,9 +314,9 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     }
                     else
                     {
-                        // Without an order discount, the member total stands as the payable and
-                        // SpDiscAmt is not deducted.
-                        youhuihoujine = zhengdaxiang;
+                        // Without an order discount, the member total less SpDiscAmt stands as
+                        // the payable.
+                        youhuihoujine = zhengdaxiang - (yfTotalz?.SpDiscAmt ?? 0);
                     }
 
                 }
