@@ -48,7 +48,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                                 amts[1] = amts[1].Insert(1, "0");
                                 int num1 = Convert.ToInt32(amts[1][0].ToString());
                                 amts[1] = amts[1].Remove(0, 1);
-                                amts[1] = amts[1].Insert(0, (num1 + 1).ToString());
+                                amts[1] = amts[1].Insert(0, ((num1 + 1) % 10).ToString());
+                                if (num1 == 9) amts[0] = CarryOne(amts[0]);
                             }
                         }
                         break;
@@ -57,17 +58,16 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     case "2":
                         if (amts[1].Length >= 1)
                         {
+                            amts[1] = amts[1].PadRight(2, '0');
                             if (amts[1][0] >= '5')
                             {
                                 amts[1] = amts[1].Remove(0, 2);
                                 amts[1] = amts[1].Insert(0, "0");
                                 amts[1] = amts[1].Insert(1, "0");
                              
-                                // The carry goes only into the last integer digit, which is
-                                // replaced by the text of that digit plus one.
-                                int num2 = Convert.ToInt32(amts[0][lens - 1].ToString());
-                                amts[0] = amts[0].Remove(lens - 1, 1);
-                                amts[0] = amts[0].Insert(lens - 1, (num2 + 1).ToString());
+                                // The carry goes into the integer part, moving past any
+                                // trailing 9s.
+                                amts[0] = CarryOne(amts[0]);
                             }
                             else
                             {
@@ -91,6 +91,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     case "4":
                         if (amts[1].Length >= 1)
                         {
+                            amts[1] = amts[1].PadRight(2, '0');
                             amts[1] = amts[1].Remove(0, 2);
                             amts[1] = amts[1].Insert(0, "0");
                             amts[1] = amts[1].Insert(1, "0");
@@ -102,6 +103,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     case "5":
                         if (amts[1].Length >= 1)
                         {
+                            amts[1] = amts[1].PadRight(2, '0');
                             if (amts[1][0] == '0')
                             {
                                 amts[1] = amts[1].Remove(0, 2);
@@ -122,9 +124,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                                     amts[1] = amts[1].Remove(0, 2);
                                     amts[1] = amts[1].Insert(0, "0");
                                     amts[1] = amts[1].Insert(1, "0");
-                                    int num2 = Convert.ToInt32(amts[0][lens - 1].ToString());
-                                    amts[0] = amts[0].Remove(lens - 1, 1);
-                                    amts[0] = amts[0].Insert(lens - 1, (num2 + 1).ToString());
+                                    amts[0] = CarryOne(amts[0]);
                                 }
                             }
                         }
@@ -134,6 +134,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     case "6":
                         if (amts[1].Length >= 1)
                         {
+                            amts[1] = amts[1].PadRight(2, '0');
                             if (amts[1][0] == '0')
                             {
                                 amts[1] = amts[1].Remove(0, 2);
@@ -146,9 +147,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                                 amts[1] = amts[1].Remove(0, 2);
                                 amts[1] = amts[1].Insert(0, "0");
                                 amts[1] = amts[1].Insert(1, "0");
-                                int num2 = Convert.ToInt32(amts[0][lens - 1].ToString());
-                                amts[0] = amts[0].Remove(lens - 1, 1);
-                                amts[0] = amts[0].Insert(lens - 1, (num2 + 1).ToString());
+                                amts[0] = CarryOne(amts[0]);
                             }
                         }
                         break;
@@ -162,6 +161,15 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             {
                 return amt;
             }
+        }
+
+        private static string CarryOne(string s)
+        {
+            var chars = s.ToCharArray();
+            int i = chars.Length - 1;
+            while (i >= 0 && chars[i] == '9') { chars[i] = '0'; i--; }
+            if (i >= 0 && char.IsDigit(chars[i])) { chars[i]++; return new string(chars); }
+            return new string(chars).Insert(i + 1, "1");
         }
 
         /// <summary>
