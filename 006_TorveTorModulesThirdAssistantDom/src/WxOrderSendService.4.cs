@@ -17,7 +17,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
         public ServerResult PlaceWxOrderPack(ClientCommand clientcommand)
         {
             int numInt = 1;
-            ServerResult s = new ServerResult { ReturnCode = "0", ReturnMsg = "返回失败!桌台不存在", SessionId = clientcommand.SessionId, ReturnValue = "" };
+            ServerResult s = new ServerResult { ReturnCode = "-1", ReturnMsg = "返回失败!桌台不存在", SessionId = clientcommand.SessionId, ReturnValue = "" };
             List<FoodInfo> foodInfoItems = ServiceBase.StaticGetService<IFoodFenviZa>().GetFoodInfoByNos(clientcommand.OrderDetail.RowData.Select(p => p.FoodNo).ToList());
             var deskInfo = _posDeskFenviZa.GetPosDeskInfoByNo(clientcommand.DeskNo);
             string flowNo = deskInfo?.TranFlowno;
@@ -56,6 +56,10 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     quickFlag = inUseFlow = "Y";
                     var ordinaryHdItems = ServiceBase.StaticGetService<IPosTranFlowHDService>().GetPosTranFlowHDByQuickFlag();
                     flowNo = ordinaryHdItems.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : ordinaryHdItems.FirstOrDefault().FlowNo;
+                }
+                else if (deskInfo == null)
+                {
+                    return s;
                 }
                 else if (deskInfo != null && string.IsNullOrEmpty(deskInfo.TranFlowno))
                 {
@@ -133,7 +137,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                             var foodSCatItemsCus = ServiceBase.StaticGetService<IFoodSCatService>().GetFoodSCatByNos(foodInfoItemsCus.Select(p => p.CatNo).ToList());
                             foreach (var foodInfo in foodInfoItemsCus)
                             {
-                                if (tranFlowHDItemsCus.FirstOrDefault(t => t.PluNo == foodInfo.FoodNo) == null)
+                                if (tranFlowHDItemsCus.FirstOrDefault(t => t.PluNo == foodInfo.FoodNo) == null && posTranFlowHDItems.FirstOrDefault(t => t.PluNo == foodInfo.FoodNo) == null)
                                 {
                                     var unit = unitItems?.Where(p => p.Unitno == foodInfo?.UnitNo).FirstOrDefault();
                                     var foodSCat = foodSCatItemsCus?.Where(p => p.SCatNo == foodInfo?.CatNo).FirstOrDefault();
@@ -239,6 +243,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 {
                     if (clientcommand.DevType == "FwzlApp")
                     {
+                        s.ReturnCode = "0";
                         s.ReturnMsg = "点单成功!";
                         return s;
                     }
@@ -263,6 +268,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                         }
                         if (response)
                         {
+                            s.ReturnCode = "0";
                             s.ReturnMsg = "点单成功!";
                             string phx = flowNo.Substring(flowNo.Length - 4);
                             s.ReturnValue = phx;
@@ -296,6 +302,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 }
                 else if (responseResult)
                 {
+                    s.ReturnCode = "0";
                     s.ReturnMsg = "点单成功!";
                     Task.Factory.StartNew(() =>
                     {
