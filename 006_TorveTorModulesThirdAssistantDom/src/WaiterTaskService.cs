@@ -82,6 +82,10 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             foreach(var orderDetail in postask.OrderDetail)
             {
                 var foodinfo = foodinfos.Where(p => p.FoodNo == orderDetail.FoodNo).FirstOrDefault();
+                if (foodinfo == null)
+                {
+                    continue;
+                }
                 var unit = units.Where(p => p.Unitno == foodinfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodinfo?.CatNo).FirstOrDefault();
                 posTranFlowHDs.Add(new PosTranFlowHD()
@@ -152,6 +156,10 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             foreach (var orderDetail in postask.OrderDetail)
             {
                 var foodinfo = foodinfos.Where(p => p.FoodNo == orderDetail.FoodNo).FirstOrDefault();
+                if (foodinfo == null)
+                {
+                    continue;
+                }
                 var unit = units.Where(p => p.Unitno == foodinfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodinfo?.CatNo).FirstOrDefault();
                 posTranFlowHDs.Add(new PosTranFlowHD()

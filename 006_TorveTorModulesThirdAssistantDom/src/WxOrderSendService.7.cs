@@ -64,6 +64,10 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     continue;
                 }
                 var foodInfo = foodinfos.Where(p => p.FoodNo == orderDetail.FoodNo).FirstOrDefault();
+                if (foodInfo == null)
+                {
+                    continue;
+                }
                 var unit = posunits.Where(p => p.Unitno == foodInfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodInfo?.CatNo).FirstOrDefault();
 
