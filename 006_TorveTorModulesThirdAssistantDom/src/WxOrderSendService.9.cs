@@ -87,9 +87,9 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             };
 
             // Fraction of the total kept, rounded to two places and scaled to a percentage; a
-            // total of 200 with 30 off gives 0.85 * 100 = 85. A zero total makes this division
-            // throw.
-            var disscount = Math.Round((_ordertotalvalue - discountValue) / _ordertotalvalue, 2) * 100;
+            // total of 200 with 30 off gives 0.85 * 100 = 85. A zero total keeps the whole
+            // amount, giving 100.
+            var disscount = _ordertotalvalue == 0M ? 100M : Math.Round((_ordertotalvalue - discountValue) / _ordertotalvalue, 2) * 100;
 
             //增加整单折扣
             if (clientcommand.OrderDisc.DiscType == "P")
