@@ -116,6 +116,10 @@ namespace TorveTor.DataAccess.CookbookOrder
                 // Logs the inner exception message when one exists, otherwise the outer one,
                 // together with the stack trace.
                 Log.Write(string.Format("服务器异常， 系统信息：{0}\r\n详细信息：{1}", (ex.InnerException ?? ex).Message, ex.StackTrace), MessageType.Error);
+                if (writerLock.IsWriterLockHeld)
+                {
+                    writerLock.ReleaseWriterLock();
+                }
                 return null;
             }
         }
