@@ -15,6 +15,7 @@ namespace TorveTor.Modules.CookbookOrder.Domain
         /// process; the list is held only in memory and starts empty on restart.
         /// </summary>
         private static List<PosAccessRecord> _records = new List<PosAccessRecord>();
+        private static readonly object _recordsLock = new object();
 
 
         public HostFenviZa(HostInfoRepository repository)
@@ -28,21 +29,24 @@ namespace TorveTor.Modules.CookbookOrder.Domain
         /// </summary>
         public void AddPosAccessRecord(string posNo)
         {
-            PosAccessRecord record = _records.Where(p => p.PosNo == posNo)
-                .FirstOrDefault();
+            lock (_recordsLock)
+            {
+                PosAccessRecord record = _records.Where(p => p.PosNo == posNo)
+                    .FirstOrDefault();
 
-            if (record == null)
-            {
-                // The list is changed without a lock, so calls at the same moment can race.
-                _records.Add(new PosAccessRecord()
+                if (record == null)
                 {
-                    PosNo = posNo,
-                    AccessDateTime = DateTime.Now
-                });
-            }
-            else
-            {
-                record.AccessDateTime = DateTime.Now;
+                    // The list is changed only while holding the lock, so calls at the same moment do not race.
+                    _records.Add(new PosAccessRecord()
+                    {
+                        PosNo = posNo,
+                        AccessDateTime = DateTime.Now
+                    });
+                }
+                else
+                {
+                    record.AccessDateTime = DateTime.Now;
+                }
             }
         }
 
@@ -53,7 +57,10 @@ namespace TorveTor.Modules.CookbookOrder.Domain
             {
                 // Counts terminals seen in the last three minutes, for example one at 2.5 minutes
                 // counts and one at 3.1 does not; old entries are never removed, only skipped.
-                hostInfo.PosCount = _records.Count(p => (DateTime.Now - p.AccessDateTime).TotalMinutes <= 3);
+                lock (_recordsLock)
+                {
+                    hostInfo.PosCount = _records.Count(p => (DateTime.Now - p.AccessDateTime).TotalMinutes <= 3);
+                }
             }
             // May be null, in which case no count is set.
             return hostInfo;
