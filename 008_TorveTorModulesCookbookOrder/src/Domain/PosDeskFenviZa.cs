@@ -72,9 +72,9 @@ namespace TorveTor.Modules.CookbookOrder.Domain
                 for (int i = 0; i < tasteNos.Length; i++)
                 {
                     var reason = tasteReasons.Where(m => m.TasteNo == tasteNos[i].Split('\t')[0]).Select(m => m.TasteName).FirstOrDefault();
-                    // When no taste name matches, the whole raw DeskRemark string is appended in
-                    // place of that entry, not just the unmatched item.
-                    remark.AppendFormat("{0},", string.IsNullOrEmpty(reason) ? model.DeskRemark : reason);
+                    // When no taste name matches, the entry's own text (before any tab) is appended
+                    // in place of a taste name.
+                    remark.AppendFormat("{0},", string.IsNullOrEmpty(reason) ? tasteNos[i].Split('\t')[0] : reason);
                 }
 
                 // Drops the trailing comma; the loop always runs at least once because Split
@@ -114,7 +114,7 @@ namespace TorveTor.Modules.CookbookOrder.Domain
                 for (var i = 0; i < tasteNos.Length; i++)
                 {
                     var reason = tasteReasons.Where(m => m.TasteNo == tasteNos[i].Split('\t')[0]).Select(m=>m.TasteName).FirstOrDefault();
-                    remark.AppendFormat("{0},", string.IsNullOrEmpty(reason)?model.DeskRemark:reason);
+                    remark.AppendFormat("{0},", string.IsNullOrEmpty(reason)?tasteNos[i].Split('\t')[0]:reason);
                 }
 
                 remark.Length -= 1;
