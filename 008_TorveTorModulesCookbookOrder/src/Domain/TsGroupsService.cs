@@ -12,8 +12,8 @@ namespace TorveTor.Modules.CookbookOrder.Domain
     public class TsGroupsService : ITsGroupsService
     {
         /// <summary>
-        /// Filled on the first read. Nothing in this class clears it afterward, so later adds or
-        /// removals do not reach IsAuth.
+        /// Filled on the first read. Adds and removals through this class clear it so the next
+        /// read reloads.
         /// </summary>
         private List<TsGroups> _tsGroups;
         private readonly TsGroupsRepository _tsGroupsRepository;
@@ -25,6 +25,7 @@ namespace TorveTor.Modules.CookbookOrder.Domain
 
         public bool AddTsGroups(List<TsGroups> tsGroups)
         {
+            _tsGroups = null;
             return _tsGroupsRepository.AddTsGroups(tsGroups);
         }
 
@@ -51,8 +52,8 @@ namespace TorveTor.Modules.CookbookOrder.Domain
         /// <returns></returns>
         public bool IsAuth(PosGrpAuthType posGrpAuthType, string groupID)
         {
-            // A group ID with no matching group is granted every permission.
-            bool isAuth = true;
+            // A group ID with no matching group is denied every permission.
+            bool isAuth = false;
             var tsGroups = GetTsGroups().Where(p => p.GroupID == groupID).FirstOrDefault();
             if (tsGroups != null)
             {
@@ -68,6 +69,7 @@ namespace TorveTor.Modules.CookbookOrder.Domain
 
         public bool RemoveAllData()
         {
+            _tsGroups = null;
             return _tsGroupsRepository.RemoveAllData();
         }
     }
