@@ -69,10 +69,11 @@ namespace TorveTor.Modules.CookbookOrder.Domain
         }
 
         /// <summary>
-        /// This leaves the cache as it is, unlike AddTsPosInfo.
+        /// This resets the cache, like AddTsPosInfo.
         /// </summary>
         public void AddTsPosInfos(List<TsPosInfo> tsPosInfos)
         {
+            _tsPosInfos = null;
             _tsPosInfoRepository.AddTsPosInfos(tsPosInfos);
         }
 
