@@ -285,7 +285,7 @@ namespace TorveTor.Modules.CookbookOrder
                     foreach (var f in item)
                     {
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                        kitMasterList.Add(kitMaster);
+                        kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                         KitDetail detail = new KitDetail();
                         detail.WarehouseID = ware.WareHouseID;
                         detail.flowno = kitMaster.flowno;
@@ -319,9 +319,10 @@ namespace TorveTor.Modules.CookbookOrder
                             int sum = 1;
                             for (int i = 0; i < f.tranFlow.SaleQty; i++)
                             {
-                                detail.QtyMark = sum.ToString() + "/" + (int)qty.Value;
-                                detail.Qty = 1.0m;
-                                kitDetailList.Add(detail);
+                                KitDetail unit = JsonConvert.DeserializeObject<KitDetail>(JsonConvert.SerializeObject(detail));
+                                unit.QtyMark = sum.ToString() + "/" + (int)qty.Value;
+                                unit.Qty = 1.0m;
+                                kitDetailList.Add(unit);
                                 sum++;
                             }
                         }
@@ -330,7 +331,7 @@ namespace TorveTor.Modules.CookbookOrder
                 else if (kitPrtinfo[0].KitOption == 3)
                 {
                     kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                    kitMasterList.Add(kitMaster);
+                    kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                     foreach (var f in item)
                     {
                         KitDetail detail = new KitDetail();
@@ -362,7 +363,7 @@ namespace TorveTor.Modules.CookbookOrder
                     foreach (var f in item)
                     {
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                        kitMasterList.Add(kitMaster);
+                        kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                         KitDetail detail = new KitDetail();
                         detail.WarehouseID = ware.WareHouseID;
                         detail.flowno = kitMaster.flowno;
@@ -393,9 +394,10 @@ namespace TorveTor.Modules.CookbookOrder
                             int sum = 1;
                             for (int i = 0; i < f.tranFlow.SaleQty; i++)
                             {
-                                detail.QtyMark = sum.ToString() + "/" + (int)qty.Value;
-                                detail.Qty = 1.0m;
-                                kitDetailList.Add(detail);
+                                KitDetail unit = JsonConvert.DeserializeObject<KitDetail>(JsonConvert.SerializeObject(detail));
+                                unit.QtyMark = sum.ToString() + "/" + (int)qty.Value;
+                                unit.Qty = 1.0m;
+                                kitDetailList.Add(unit);
                                 sum++;
                             }
                         }
@@ -407,6 +409,7 @@ namespace TorveTor.Modules.CookbookOrder
                     var sortBcat = item.GroupBy(g => new { g.tranFlow.BcatNo }).Select(g => g.ToList()).ToList();
                     foreach (var f in sortBcat)
                     {
+                        kitMaster = JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster));//值混淆
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
                         kitMaster.CatName = "【" + ServiceBase.StaticGetService<IFoodBCatService>().GetFoodBCatByNo(f[0].tranFlow.BcatNo).BCatName + "】";
                         foreach (var p in f)
@@ -772,7 +775,7 @@ namespace TorveTor.Modules.CookbookOrder
                     foreach (var f in item)
                     {
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                        kitMasterList.Add(kitMaster);
+                        kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                         KitDetail detail = new KitDetail();
                         detail.WarehouseID = ware.WareHouseID;
                         detail.flowno = kitMaster.flowno;
@@ -804,9 +807,10 @@ namespace TorveTor.Modules.CookbookOrder
                             int sum = 1;
                             for (int i = 0; i < f.tranFlow.SaleQty; i++)
                             {
-                                detail.QtyMark = sum.ToString() + "/" + (int)qty.Value;
-                                detail.Qty = 1.0m;
-                                kitDetailList.Add(detail);
+                                KitDetail unit = JsonConvert.DeserializeObject<KitDetail>(JsonConvert.SerializeObject(detail));
+                                unit.QtyMark = sum.ToString() + "/" + (int)qty.Value;
+                                unit.Qty = 1.0m;
+                                kitDetailList.Add(unit);
                                 sum++;
                             }
                         }
@@ -815,7 +819,7 @@ namespace TorveTor.Modules.CookbookOrder
                 else if (kitPrtinfo[0].KitOption == 3)
                 {
                     kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                    kitMasterList.Add(kitMaster);
+                    kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                     foreach (var f in item)
                     {
                         KitDetail detail = new KitDetail();
@@ -847,7 +851,7 @@ namespace TorveTor.Modules.CookbookOrder
                     foreach (var f in item)
                     {
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
-                        kitMasterList.Add(kitMaster);
+                        kitMasterList.Add(JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster)));//值混淆
                         KitDetail detail = new KitDetail();
                         detail.WarehouseID = ware.WareHouseID;
                         detail.flowno = kitMaster.flowno;
@@ -878,9 +882,10 @@ namespace TorveTor.Modules.CookbookOrder
                             int sum = 1;
                             for (int i = 0; i < f.tranFlow.SaleQty; i++)
                             {
-                                detail.QtyMark = sum.ToString() + "/" + (int)qty.Value;
-                                detail.Qty = 1.0m;
-                                kitDetailList.Add(detail);
+                                KitDetail unit = JsonConvert.DeserializeObject<KitDetail>(JsonConvert.SerializeObject(detail));
+                                unit.QtyMark = sum.ToString() + "/" + (int)qty.Value;
+                                unit.Qty = 1.0m;
+                                kitDetailList.Add(unit);
                                 sum++;
                             }
                         }
@@ -892,6 +897,7 @@ namespace TorveTor.Modules.CookbookOrder
                     var sortBcat = item.GroupBy(g => new { g.tranFlow.BcatNo }).Select(g => g.ToList()).ToList();
                     foreach (var f in sortBcat)
                     {
+                        kitMaster = JsonConvert.DeserializeObject<KitMaster>(JsonConvert.SerializeObject(kitMaster));//值混淆
                         kitMaster.flowno = ServiceBase.StaticGetService<IBasicFenviZa>().GetKitMasterFlowNo();
                         kitMaster.CatName = "【" + ServiceBase.StaticGetService<IFoodBCatService>().GetFoodBCatByNo(f[0].tranFlow.BcatNo).BCatName + "】";
                         foreach (var p in f)
