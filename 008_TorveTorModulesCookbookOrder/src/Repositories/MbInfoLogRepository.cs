@@ -111,11 +111,11 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         {
             using (SQLiteDataContext db = new SQLiteDataContext())
             {
-                // This reads MbInfoTable and its UploadFlag, while GetMbInfoLog lists
-                // MbInfoLogTable rows by UploadStatus. An id that is not found makes item null,
+                // This sets UploadStatus on the MbInfoLogTable row, the field GetMbInfoLog
+                // lists pending rows by. An id that is not found makes item null,
                 // and the next line then throws.
-                var item = db.MbInfoTable.Where(p => p.Id == id).FirstOrDefault();
-                item.UploadFlag = "Y";
+                var item = db.MbInfoLogTable.Where(p => p.Id == id).FirstOrDefault();
+                item.UploadStatus = "Y";
 
                 return db.SaveChanges() > 0;
             }
