@@ -75,9 +75,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         {
             using (var db = new SQLiteDataContext())
             {
-                // In SQL a null TranFlowno fails the != "" test, so a row with null here counts as
+                // A null TranFlowno is excluded as well, so a row with null here counts as
                 // free, in line with GetNotPlacedDeskInfoByRoomNo.
-                IQueryable<PosDeskInfo> query = db.PosDeskInfoTable.Where(q => q.TranFlowno != "");
+                IQueryable<PosDeskInfo> query = db.PosDeskInfoTable.Where(q => !string.IsNullOrEmpty(q.TranFlowno));
                 if (!string.IsNullOrEmpty(roomNo))
                 {
                     query = query.Where(p => p.RoomNo == roomNo);
