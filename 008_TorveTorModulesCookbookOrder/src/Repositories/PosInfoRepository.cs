@@ -56,9 +56,12 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         {
             using (var db = new DataAccess.CookbookOrder.SQLiteDataContext())
             {
-                // With no settings row stored, FirstOrDefault gives null and the next line throws
-                // NullReferenceException.
+                // With no settings row stored, FirstOrDefault gives null and nothing is updated.
                 var posInfo = db.PosInfoTable.FirstOrDefault();
+                if (posInfo == null)
+                {
+                    return false;
+                }
                 posInfo.IpAddress = ipAddress;
                 // ">= 0" returns true even when the address was unchanged and nothing was written.
                 return db.SaveChanges() >= 0;
