@@ -1230,10 +1230,10 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                         spDiscAmt = spDiscAmt - item.SpPriceAmt.GetValueOrDefault();
                     }
                 }
-                // The leftover from rounding goes to the last row loaded, whether or not that row
-                // passed the filter. Three rows of 30 take 3.33 each, leaving 0.01 to subtract
+                // The leftover from rounding goes to the last row loaded that passed the filter.
+                // Three rows of 30 take 3.33 each, leaving 0.01 to subtract
                 // from the last row.
-                var model = tranlists.LastOrDefault();
+                var model = tranlists.LastOrDefault(p => p.DiscFlag == "Y" && p.SellWay != "C" && p.SellWay != "B");
                 if (model != null)
                 {
                     model.SaleAmt = model.SaleAmt - spDiscAmt;
@@ -1416,8 +1416,8 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     // a base of 10, DiscAmt is 1 and SalePrice is 9.
                     item.DiscAmt = (orgPrice + spAmt) * ((100 - discount) / 100);
                     item.SalePrice = (orgPrice + spAmt) * (discount / 100);
-                    // SaleAmt is copied before the last-row override, so on the last row it keeps
-                    // the percentage value while SalePrice takes the remainder.
+                    // SaleAmt follows SalePrice, and on the last row both take the remainder
+                    // set below.
                     item.SaleAmt = item.SalePrice;
                     item.DiscStrExt = dscStrExt;
                     if (item.Id == last.Id)
@@ -1426,6 +1426,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                         // takes 1, so the last row gets DiscAmt 2.5 and SalePrice 17.5.
                         item.DiscAmt = incomeDiscount;
                         item.SalePrice = orgPrice + spAmt - incomeDiscount;
+                        item.SaleAmt = item.SalePrice;
                     }
                     // Keeps the amount not yet assigned, so the last row's DiscAmt makes the
                     // bill's discounts add up to discountAmt.
