@@ -67,6 +67,10 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                 // Updates only PayAmt and stamps OperDate with the local clock. The value passed
                 // in replaces the stored amount and is not added to it.
                 var model = db.PosTranPayHDTable.Where(p => p.Id == id).FirstOrDefault();
+                if (model == null)
+                {
+                    return false;
+                }
                 model.PayAmt = payAmt;
                 model.OperDate = DateTime.Now;
 
