@@ -143,8 +143,8 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     .GroupBy(p => p.Flowno)
                     .OrderByDescending(p=>p.Max(m=>m.Id));
                 
-                // PageCount uses whatever Total holds at this point. Total is only assigned after
-                // the items are read.
+                // Total counts distinct shift numbers, not rows, and is set before PageCount.
+                page.Total = t.Count();
                 page.PageCount = page.Total / page.PageSize;
                 if (page.Total % page.PageSize != 0)
                 {
@@ -205,8 +205,6 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                        UploadFlag = p.Max(m => m.UploadFlag),//是否需要上传
                        WarehouseID = p.Max(m => m.WarehouseID)
                    }).ToList();
-                // Total is the number of items on this page, not across all shift numbers.
-                page.Total = page.Items.Count();
                 return page;
             }
 
