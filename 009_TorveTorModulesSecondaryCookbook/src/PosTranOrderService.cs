@@ -28,6 +28,7 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
         {
             try
             {
+                _orderCount = null;
                 //一号位下单 服务器直接下单 调用网络命令
                 PosInfo posInfo = GetService<IPosFenviZa>().GetPosInfo();
 
@@ -58,8 +59,8 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
             try
             {
                 // The count is fetched from the primary terminal once and then served from
-                // _orderCount. PlaceOrder, RemovePosTranOrderByFlowNo and TakeOrder set it back to
-                // null, so the next call asks again.
+                // _orderCount. AddPosTranOrders, PlaceOrder, RemovePosTranOrderByFlowNo and TakeOrder
+                // set it back to null, so the next call asks again.
                 if (!_orderCount.HasValue)
                 {
                     //一号位下单 服务器直接下单 调用网络命令
