@@ -2,7 +2,9 @@
 // which is not served as a package. Only what the program calls: Current.GetInstance<T>() and Current.GetInstance(Type).
 // It holds no registrations of its own: it resolves through the program's one container, whose resolver the
 // program's module loader (TorveTor.Core.System.Module.ModuleLoader) sets once the container is built.
+// A failed resolve raises the service locator's ActivationException (Microsoft.Practices.ServiceLocation).
 using System;
+using Microsoft.Practices.ServiceLocation;
 
 namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
 {
@@ -33,7 +35,24 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
             var resolver = EnterpriseLibraryContainer.Resolver;
             if (resolver == null)
                 throw new InvalidOperationException("No container has been set: the program's modules are not loaded yet.");
-            return resolver(serviceType);
+            try
+            {
+                return resolver(serviceType);
+            }
+            catch (Exception e)
+            {
+                throw new ActivationException("Activation error occurred while trying to get instance of type " + serviceType.Name, e);
+            }
+        }
+    }
+}
+
+namespace Microsoft.Practices.ServiceLocation
+{
+    public class ActivationException : Exception
+    {
+        public ActivationException(string message, Exception innerException) : base(message, innerException)
+        {
         }
     }
 }

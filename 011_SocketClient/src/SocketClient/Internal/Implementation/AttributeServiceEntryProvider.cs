@@ -1,4 +1,5 @@
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
+using Microsoft.Practices.ServiceLocation;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -77,7 +78,14 @@ namespace SocketClient.Internal.Implementation
                                 // container only to test that it exists. Under the Common Service
                                 // Locator contract, a failed resolve raises ActivationException
                                 // instead of returning null.
-                                return EnterpriseLibraryContainer.Current.GetInstance(i) != null;
+                                try
+                                {
+                                    return EnterpriseLibraryContainer.Current.GetInstance(i) != null;
+                                }
+                                catch (ActivationException)
+                                {
+                                    return false;
+                                }
                             }
                         }
                         return false;
