@@ -308,6 +308,11 @@ namespace SocketClient.Transport.Implementation
 			try
 			{
 				int bytesRead = handlerSocket.EndReceive(ar);
+				// Zero bytes means the server closed the connection; the loop stops here.
+				if (bytesRead == 0)
+				{
+					return;
+				}
 				// While IsValid is false, no further receive is posted and the loop stops.
 				if (IsValid)
 				{
