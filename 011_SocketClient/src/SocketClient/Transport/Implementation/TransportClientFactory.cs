@@ -54,10 +54,12 @@ namespace SocketClient.Transport.Implementation
             ChannelHandler channel = new ChannelHandler(listener, _messageSender);
             _transportClient = new TransportClient(socket, _messageSender, _serviceEntryLocate, listener, channel);
             Log.Write(_transportClient.Connected.ToString(), MessageType.Info);
-            // Every call starts a new heartbeat thread, reconnects included, and keeps only the
-            // newest in _thread.
-            _thread = new Thread(ReConnection) {IsBackground = true};
-            _thread.Start();
+            // A heartbeat thread starts only when none exists; reconnects reuse the running loop.
+            if (_thread == null)
+            {
+                _thread = new Thread(ReConnection) {IsBackground = true};
+                _thread.Start();
+            }
             return _transportClient;
         }
 
@@ -66,7 +68,10 @@ namespace SocketClient.Transport.Implementation
         /// </summary>
         public async void ReConnection()
         {
-            while (true)
+            // The loop runs while it is the factory's current loop; Dispose or a restart replaces
+            // _thread, which also stops a loop that an await has moved off its own thread.
+            var self = Thread.CurrentThread;
+            while (_thread == self)
             {
                 try
                 {
@@ -83,7 +88,23 @@ namespace SocketClient.Transport.Implementation
                             // Kept before Dispose, which sets the client's model to null.
                             var model = _transportClient.UserValid;
                             _transportClient.Dispose();
-                            CreateClientAsync(_endPoint);
+                            while (_thread == self)
+                            {
+                                try
+                                {
+                                    CreateClientAsync(_endPoint);
+                                    break;
+                                }
+                                catch (SocketException se)
+                                {
+                                    Log.Write(string.Format("socket接受出错"), MessageType.Error, GetType(), se);
+                                    Thread.Sleep(10000);
+                                }
+                            }
+                            if (_thread != self)
+                            {
+                                break;
+                            }
                             await _transportClient.Init(model);
                             _transportClient.Receive();
                         }
@@ -97,10 +118,14 @@ namespace SocketClient.Transport.Implementation
                 catch (Exception e)
                 {
                     Log.Write(string.Format("socket接受出错"), MessageType.Error, GetType(), e);
-                    // On any other error the loop ends and a fresh thread starts after 10 s.
-                    _thread = new Thread(ReConnection) { IsBackground = true };
+                    // On any other error the loop ends and a fresh thread starts after 10 s, unless
+                    // Dispose or a restart has replaced this loop meanwhile.
+                    var next = new Thread(ReConnection) { IsBackground = true };
                     Thread.Sleep(10000);
-                    _thread.Start();
+                    if (Interlocked.CompareExchange(ref _thread, next, self) == self)
+                    {
+                        next.Start();
+                    }
                     break;
                 }
 
