@@ -32,9 +32,19 @@ namespace SocketClient.Utilities
                 receiveDone.Reset();
                 socket.BeginReceive(buffer, offset, count, SocketFlags.None, asyncResult =>
                 {
-                     resultNum = buffer.Length;
-                     receiveDone.Set();
-                    socket.EndReceive(asyncResult);
+                    try
+                    {
+                        resultNum = socket.EndReceive(asyncResult);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        resultNum = 0;
+                        System.Console.WriteLine(ex.Message);
+                    }
+                    finally
+                    {
+                        receiveDone.Set();
+                    }
                     System.Console.WriteLine(string.Format("客户端发送消息:{0}",
                         Encoding.UTF8.GetString(buffer)));
                 }, null);
