@@ -43,6 +43,8 @@ namespace GuestShowed
             try
             {
                 comPrint com = new comPrint(GSdoc.GSLpt, Convert.ToInt32(GSdoc.GSRate));
+                try
+                {
                 #region VT-LED8C客显
 
                 if (GSdoc.GSType.Contains("VT-LED8C")) //VT-LED8C客显
@@ -102,7 +104,11 @@ namespace GuestShowed
                 }
 
                 #endregion
-                com.ClosePort();
+                }
+                finally
+                {
+                    com.ClosePort();
+                }
             }
             catch (Exception e)
             {

@@ -128,8 +128,14 @@ namespace PosPrint
                     // carry a two-character prefix before the number. Without that prefix,
                     // Convert.ToInt32 throws.
                     comPrint print = new comPrint(kpi.prtPort, Convert.ToInt32(kpi.portRate.Substring(2)));
-                    print.Write(commands);
-                    print.ClosePort();
+                    try
+                    {
+                        print.Write(commands);
+                    }
+                    finally
+                    {
+                        print.ClosePort();
+                    }
                     return "ok";
                 }
                 else if (kpi.kitInter == "LPT")
@@ -1581,9 +1587,10 @@ namespace PosPrint
         /// </summary>
         static string KitSerail()
         {
+            comPrint print = null;
             try
             {
-                comPrint print = new comPrint(kpi.prtPort, Convert.ToInt32(kpi.portRate.Substring(2)));
+                print = new comPrint(kpi.prtPort, Convert.ToInt32(kpi.portRate.Substring(2)));
                 if (isPos)
                 {
                     if (!string.IsNullOrEmpty(model.HeaderEnterCount))
@@ -1619,14 +1626,16 @@ namespace PosPrint
                 }
                 ipPrint = new List<byte[]>();
                 printString = new StringBuilder();
-                print.ClosePort();
                 return "ok";
             }
             catch (Exception er)
             {
-                // Rethrowing with "throw er" resets the stack trace. The port is not closed on
-                // this path.
+                // Rethrowing with "throw er" resets the stack trace.
                 throw er;
+            }
+            finally
+            {
+                print?.ClosePort();
             }
         }
 
