@@ -92,6 +92,12 @@ namespace TorveTor.Tests
             Assert.Contains("扬州炒饭", tickets[2]);
             Assert.Contains("3/3", tickets[2]);
             Assert.DoesNotContain("扬州炒饭", tickets[0]);
+
+            // A second copy of the ticket still has every dish.
+            printer[0].billCount = 2;
+            tickets = PrintAndReceive(() => PrintSetting.KitPrint(KitchenOrder(), printer, "[{\"PName\":\"KitPrintOneByOne\",\"PValue\":\"Y\"}]"), 6);
+            Assert.Contains("宫保鸡丁", tickets[3]);
+            Assert.Contains("1/3", tickets[3]);
         }
 
         static string KitchenOrder()

@@ -37,7 +37,7 @@ namespace PosPrint
         static List<TblPosBill> bottomList;
         /// <summary>
         /// ESC/POS byte chunks waiting to be sent in order. The senders and kitExec reset it after
-        /// each job. Anything left over from a failed or string-only run is sent with the next job.
+        /// each job. Anything left over from a failed run is sent with the next job.
         /// </summary>
         static List<byte[]> ipPrint = new List<byte[]>();
         /// <summary>
@@ -73,8 +73,8 @@ namespace PosPrint
         public static PrintCustomizeModel customizeModel;
         static TagPrintModel tagPrintModel;
         /// <summary>
-        /// Takeaway options for the current checkout. Only Print sets this, so a kitchen job run
-        /// after a checkout still sees the last checkout's value.
+        /// Takeaway options for the current checkout. Print sets this and KitPrint clears it, so a
+        /// kitchen job run after a checkout does not see the last checkout's value.
         /// </summary>
         static WmSet isWmSet = null;
         static float m_pageWidth = 60f;
@@ -252,6 +252,7 @@ namespace PosPrint
                             printString = new StringBuilder();
                             KitPrintNet();
                             message = printString.ToString();
+                            ipPrint = new List<byte[]>();
                         }
                         else
                         {
@@ -339,6 +340,7 @@ namespace PosPrint
                                 printString = new StringBuilder();
                                 KitPrintNet();
                                 message = printString.ToString();
+                                ipPrint = new List<byte[]>();
                             }
                             else
                             {
@@ -356,6 +358,7 @@ namespace PosPrint
                                 printString = new StringBuilder();
                                 KitPrintNet();
                                 message = printString.ToString();
+                                ipPrint = new List<byte[]>();
                             }
                             else
                             {
@@ -372,6 +375,7 @@ namespace PosPrint
                                 printString = new StringBuilder();
                                 KitPrintNet();
                                 message = printString.ToString();
+                                ipPrint = new List<byte[]>();
                             }
                             else
                             {
@@ -1455,6 +1459,7 @@ namespace PosPrint
                 // throws in the filters below instead.
                 kpi = KitPrintInfoList[0];
                 isPos = false;
+                isWmSet = null;
                 KitPosBillModel TModel = JsonConvert.DeserializeObject<KitPosBillModel>(jsonString);
                 // The option list must contain "KitPrintOneByOne" whenever KitOption is 2 or 3, or
                 // isOption throws on a null entry.
@@ -3081,11 +3086,12 @@ namespace PosPrint
         /// <summary>
         /// Splits kitchen output by KitOption. 2 gives one ticket per dish. 3 gives the whole order
         /// plus one ticket per dish. 4 and 5 give one ticket per big or small category. Anything
-        /// else gives one ticket. KitModel.KitCenterList is replaced during the loop and is not
-        /// restored.
+        /// else gives one ticket. KitModel.KitCenterList is replaced during the loop and is
+        /// restored afterwards.
         /// </summary>
         public static void isOption(List<pScInfo> scInfoLists, PrintDocument pd)
         {
+            List<KitBillCenter> allKitCenterList = new List<KitBillCenter>(KitModel.KitCenterList);
             if (kpi.KitOption == 2)
             {
                 // The JSON round-trip makes a detached copy, so clearing KitModel's list does not
@@ -3194,6 +3200,7 @@ namespace PosPrint
             {
                 kitExec(pd);
             }
+            KitModel.KitCenterList = allKitCenterList;
         }
         /// <summary>
         /// Renders and sends one ticket for the current KitModel, then clears the buffers. Any type
