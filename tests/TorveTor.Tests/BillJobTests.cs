@@ -11,7 +11,7 @@ using static TorveTor.Tests.Page;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// A table's bill: discounts (J18), payment lines (J23) and settling with the pre-bill (J26), called as the
+    /// A table's bill: discounts, payment lines and settling with the pre-bill, called as the
     /// page calls them; bills reach the NET printer stand-in. With the rules they rest on: the totals with
     /// discounts and rounding, and a bill that can't close while unpaid.
     /// </summary>
@@ -147,7 +147,7 @@ namespace TorveTor.Tests
     }
 
     /// <summary>
-    /// The fast-food counter: checkout and the pickup-number queue (J27) and the closed bills (J29), called as
+    /// The fast-food counter: checkout and the pickup-number queue and the closed bills, called as
     /// the page calls them; bills reach the NET printer stand-in.
     /// </summary>
     [Collection("Database")]
@@ -236,7 +236,7 @@ namespace TorveTor.Tests
     }
 
     /// <summary>
-    /// The reports (J32) of a day with one sale, called as the page calls them (the period is the accounting
+    /// The reports of a day with one sale, called as the page calls them (the period is the accounting
     /// days it spans); printed reports reach the NET printer stand-in.
     /// </summary>
     [Collection("Database")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// J40: part 001's dog codes, compression and config file watchers.
+    /// Part 001's dog codes, compression and config file watchers.
     /// </summary>
     public class CommonToolTests
     {

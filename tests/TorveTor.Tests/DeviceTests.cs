@@ -15,8 +15,8 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The jobs that use devices (J14 scale, J25 IC card, J28 RFID tray, J33 drawer, pole display and customer
-    /// screen, J39 COM printer), each called as the page calls it, on the sample store, against the device
+    /// The jobs that use devices (scale, IC card, RFID tray, drawer, pole display and customer
+    /// screen, COM printer), each called as the page calls it, on the sample store, against the device
     /// stand-ins: the native libraries of stubs/devices (card, tray and drawer kept in files next to them) and the
     /// serial devices of stubs/StandIns on pseudo-terminals, which the till's settings name as its ports.
     /// </summary>

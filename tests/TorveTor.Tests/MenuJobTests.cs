@@ -8,7 +8,7 @@ using static TorveTor.Tests.Page;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The menu (J8), tastes, remarks and cancel reasons (J9) and the sold-out limits (J10), called as the page
+    /// The menu, tastes, remarks and cancel reasons and the sold-out limits, called as the page
     /// calls them on the sample store's 3 categories and 8 dishes, and the sold-out rule ordering rests on.
     /// </summary>
     [Collection("Database")]

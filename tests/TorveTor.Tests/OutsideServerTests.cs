@@ -151,7 +151,7 @@ namespace TorveTor.Tests
     }
 
     /// <summary>
-    /// The jobs of FormEvents that reach outside servers (J16, J19-J22, J24, J30), each called as the page calls it
+    /// The jobs of FormEvents that reach outside servers, each called as the page calls it
     /// (formEvents.Method(...) through the main window's browser) against the stand-ins of stubs/StandIns.
     /// </summary>
     [Collection("Database")]

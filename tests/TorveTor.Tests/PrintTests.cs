@@ -15,7 +15,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// J39: bills and kitchen tickets sent by PrintSetting as ESC/POS to a "NET" printer, which is a
+    /// Bills and kitchen tickets sent by PrintSetting as ESC/POS to a "NET" printer, which is a
     /// listener on 127.0.0.1:9100 (PrintSetting's fixed port). Text is decoded with
     /// Encoding.Default, the encoding PrintSetting writes with. PrintSetting reads the page
     /// settings of the default printer even for NET printers, so an installed printer is needed

@@ -15,7 +15,7 @@ using CommunicateException = CalraRel.Core.Common.ServicesException.CommunicateE
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// J7: a secondary terminal (the "Secondary" services of part 009) works through the main
+    /// A secondary terminal (the "Secondary" services of part 009) works through the main
     /// terminal's LAN host (HttpServerHost on 127.0.0.1:4050, as FormEvents.RunHost starts it) over
     /// one database; what the secondary sends is checked through the main terminal's own services.
     /// </summary>

@@ -11,7 +11,7 @@ using static TorveTor.Tests.Page;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The session (J4), the store and terminal (J5), the settings (J6) and the screen lock (J34), called as the
+    /// The session, the store and terminal, the settings and the screen lock, called as the
     /// page calls them on the sample store, and the rule the login rests on.
     /// </summary>
     [Collection("Database")]

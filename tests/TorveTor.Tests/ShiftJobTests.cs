@@ -6,7 +6,7 @@ using static TorveTor.Tests.Page;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The cashier's shift (J31): opened, a sale in it, handed over with its report printed on the NET printer
+    /// The cashier's shift: opened, a sale in it, handed over with its report printed on the NET printer
     /// stand-in, then listed and reprinted, called as the page calls them on a store with no shift yet.
     /// </summary>
     [Collection("Database")]

@@ -38,7 +38,7 @@ namespace TorveTor.Tests
         }
 
         /// <summary>
-        /// J1: the program started as the README starts it (its own process, on the tests' display): the start
+        /// The program started as the README starts it (its own process, on the tests' display): the start
         /// registers the services, whose first use creates the database, and the window's message loop keeps it up.
         /// </summary>
         [Fact]

@@ -8,7 +8,7 @@ using static TorveTor.Tests.Page;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The floor plan and the tables (J11, J12), called as the page calls them, on the sample store's two rooms
+    /// The floor plan and the tables, called as the page calls them, on the sample store's two rooms
     /// and six tables; slips reach the NET printer stand-in.
     /// </summary>
     [Collection("Database")]
@@ -77,8 +77,8 @@ namespace TorveTor.Tests
     }
 
     /// <summary>
-    /// Ordering on a table (J13), sending it to the kitchen (J15) and returning, giving and cancelling dishes
-    /// (J17), called as the page calls them; kitchen tickets reach the NET printer stand-in.
+    /// Ordering on a table, sending it to the kitchen and returning, giving and cancelling dishes,
+    /// called as the page calls them; kitchen tickets reach the NET printer stand-in.
     /// </summary>
     [Collection("Database")]
     public class OrderJobTests : IClassFixture<OutsideServers>
