@@ -43,7 +43,7 @@ namespace TorveTor.Events
                 decimal.TryParse(total.SaleAmt, out decimal saleAmt1);
                 var spAmt             = posTranPayHDs.FirstOrDefault(p => p.SellWay == "A" && p.SpDiscAmt > 0 && p.DiscStrCn != null)?.SpDiscAmt;
                 
-                // One payment line per payment (the body as FormEvents.44.cs has it): with a given bill number every
+                // One payment line per payment (the body as FormEvents.PayStatistics.cs has it): with a given bill number every
                 // payment, else the positive ones without a discount string; the first line carries the bill's amounts.
                 posTranPayHDs.Where(p => p.PayAmt > 0 && string.IsNullOrEmpty(p.DiscStr) == true || string.IsNullOrEmpty(tranflowNo) == false).ToList().ForEach(p =>
                 {
