@@ -1,6 +1,6 @@
 // Stands in for the cloud server that keeps the orders guests place from their phones at a table
-// (SaasClientHandler.ashx), written from its callers: 006 WxOrderSendService.WxOrderNotify reads the
-// unconfirmed orders, 005 FormEvents ConfirmOrder / CanelNotConfirmOrder / DelNotConfirmOrder confirm
+// (SaasClientHandler.ashx), written from its callers: TorveTor.Modules.ThirdAssistant WxOrderSendService.WxOrderNotify reads the
+// unconfirmed orders, TorveTor.Events FormEvents ConfirmOrder / CanelNotConfirmOrder / DelNotConfirmOrder confirm
 // or drop them. All are POSTs with the fields in the query:
 //   act=GetUnConfirmOrder&mode=0&t=CERT(dog)                       -> <Orders><Desk DeskNo=..><Data TId=.. .../></Desk></Orders>
 //   act=SubmitDeskOrder&mode=0&t=CERT(dog\tdesk)&ids=1-2&uid=&upwd=&deskNo=&dpwd=   -> "1", else why not

@@ -1,5 +1,5 @@
 // Stands in for the cloud relay that pushes commands to the till over a socket, written from its caller,
-// 011 TransportClient (opened by 005 FormEvents at login and in RunHost, at appSettings RelayHost:RelayPort).
+// SocketClient TransportClient (opened by TorveTor.Events FormEvents at login and in RunHost, at appSettings RelayHost:RelayPort).
 // Every int is 4 bytes, big-endian. Registration: the client sends Version 2 and Partition 3, the relay
 // answers ReadSub 4; the client sends SendData 5, the length and "DES\t" + the encrypted registration
 // (dog number, store name, edition passwords, feature flags, tab-separated); the relay answers a length

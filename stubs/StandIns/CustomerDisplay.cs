@@ -1,5 +1,5 @@
 // Stands in for the customer pole display (a VT-LED8C style LED display) on a serial port, which
-// 013 GSPerforms drives: ESC @ resets it, FF clears it, ESC s n lights a lamp (1 price, 2 total,
+// PosPrint GSPerforms drives: ESC @ resets it, FF clears it, ESC s n lights a lamp (1 price, 2 total,
 // 3 collection, 4 change), ESC Q A followed by text and CR shows that text.
 using System;
 using System.Text;

@@ -1,5 +1,5 @@
-// Stands in for the head-office server (appSettings "ServiceUrl") that part 003 (TorveTor.Modules.DataSync) calls
-// through 004's ServiceStatic, written from those callers:
+// Stands in for the head-office server (appSettings "ServiceUrl") that TorveTor.Modules.DataSync calls
+// through TorveTor.IModuleServices.DataSync's ServiceStatic, written from those callers:
 //   POST /api/Authorization/VerifyOem   AuthorizedUser -> ServiceResult<OemVerify {Token, ProductName}>
 //   POST /api/PosDef/BindPosDef         PosBindDef     -> ServiceResult<PosDefResult {SecurityId, accDate, ...}>
 //        (UserPass is upper MD5(Account + lower(UserID) + password); both are checked against the store's users)

@@ -1,4 +1,4 @@
-// Stands in for the network receipt and kitchen printers ("NET" printers): 013 PrintSetting sends
+// Stands in for the network receipt and kitchen printers ("NET" printers): PosPrint PrintSetting sends
 // raw ESC/POS to port 9100 of the printer's address, one connection a ticket. This listener on
 // 127.0.0.1 keeps each ticket's bytes.
 using System;

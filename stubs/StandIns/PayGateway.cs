@@ -1,5 +1,5 @@
 // Stands in for the pay master server (RouteHandler.ashx, which names the pay host of an account) and the
-// scan-code pay gateway (/pay/*.ashx) that 001 PayClientRouter, MasterSvrClient and PayClient talk to.
+// scan-code pay gateway (/pay/*.ashx) that TorveTor.Core.Common PayClientRouter, MasterSvrClient and PayClient talk to.
 // Written from those callers: form posts with an ActionCmd and an MD5 signature, JSON answers (the till
 // sends no "xml" argument, which would ask for XML ones).
 // No money moves here: every payment stays unpaid; only MarkPaid, called by a test in the same process,

@@ -1,4 +1,4 @@
-// Stands in for the SMS gateway that 001 MELMEMEX.SuperMarket.control.smsSend calls:
+// Stands in for the SMS gateway that TorveTor.Core.Common MELMEMEX.SuperMarket.control.smsSend calls:
 // GET {SmsGatewayUrl}id=USER&pwd=PASS&to=MOBILE&content=TEXT&time= with GB2312 percent-encoded values,
 // answered in GB2312 with "code/..." (smsSend reads the code: -02 user, -03 password, -04 missing
 // parameter, -05 mobile number, ...). It sends nothing: it keeps each message it accepts.

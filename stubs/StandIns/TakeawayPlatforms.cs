@@ -1,4 +1,4 @@
-// Stands in for the takeaway relay of the delivery platforms (ele, meituan, ycwm) that 008's
+// Stands in for the takeaway relay of the delivery platforms (ele, meituan, ycwm) that TorveTor.Modules.CookbookOrder's
 // EleTakeawayService, MeituanTakeawayService and YcWmTakeawayService call, written from those callers:
 //   GET /api/api/{platform}/NewOrder?cert=C&cmd=new|cancel|allcanceled   -> one order (or none) as XML
 //   GET /api/api/{platform}/Order?cert=C&cmd=accept|confirm|cancel|agreerefund|disagreerefund|

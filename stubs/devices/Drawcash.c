@@ -1,4 +1,4 @@
-/* Stands in for the cash drawer library (Drawcash.dll) that 013's PrintSetting.OpenMony calls for a
+/* Stands in for the cash drawer library (Drawcash.dll) that PosPrint's PrintSetting.OpenMony calls for a
  * drawer on a driver ("DRV") printer: OpenDriverCash2 sends the drawer-kick bytes it is given
  * (ESC p m t1 t2) to the named printer, which pulses the drawer.
  * Here the drawer is a file: each kick appends a line "<printer> <bytes in hex>".

@@ -1,5 +1,5 @@
 /* Stands in for the Mingwah MTR350 contactless card reader library (mwrf_mtr350.dll) that
- * 001's MWRFMTR350Native loads, with the reader's card in a file instead of a radio field.
+ * TorveTor.Core.Common's MWRFMTR350Native loads, with the reader's card in a file instead of a radio field.
  *
  * The card is a MIFARE Classic 1K: 16 sectors of 4 blocks of 16 bytes. The file holds it as 64
  * lines of 32 hex digits, block 0 first (block 0 = serial number, block 3 of each sector = its
@@ -11,7 +11,7 @@
  * the card, authenticate a sector with the loaded key A (mode 0-2) or B (mode 4-6), read a
  * block, and the value-block operations (init, read, increment, decrement) in the card's value
  * format (value, ~value, value, addr, ~addr, addr, ~addr). Access bits are not enforced.
- * Return codes are those of MoWiCode (001 CL/Hardware/ICCard/MoWiCode.cs).
+ * Return codes are those of MoWiCode (TorveTor.Core.Common/src/CL/Hardware/ICCard/MoWiCode.cs).
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>

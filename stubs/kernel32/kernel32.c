@@ -1,4 +1,4 @@
-/* Stands in for the two INI-file functions of the Windows kernel32 library that 001's ValvovanConfigure
+/* Stands in for the two INI-file functions of the Windows kernel32 library that TorveTor.Core.Common's ValvovanConfigure
  * imports (GetPrivateProfileString, WritePrivateProfileString); Mono finds this libkernel32.so next to
  * the program. The file is plain text: "[section]" lines, then "key=value" lines.
  */

@@ -33,7 +33,7 @@ namespace TorveTor.Tests
     /// The cloud relay's commands and the waiter tasks, on a fresh database with the program's container: the relay stand-in refuses the
     /// registration (the licence check), and behind that check - played here by a relay that answers "ok",
     /// as the real one would for a licensed store - command XML goes through TransportClient's receive path
-    /// to the routes of part 006, whose ServerResult comes back on the link; waiter tasks are applied from PosTasks.
+    /// to the routes of TorveTor.Modules.ThirdAssistant, whose ServerResult comes back on the link; waiter tasks are applied from PosTasks.
     /// </summary>
     [Collection("Database")]
     public class CloudCommandTests : IClassFixture<ProgramDatabase>

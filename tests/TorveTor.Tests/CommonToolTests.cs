@@ -10,7 +10,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// Part 001's dog codes, compression and config file watchers.
+    /// TorveTor.Core.Common's dog codes, compression and config file watchers.
     /// </summary>
     public class CommonToolTests
     {

@@ -78,7 +78,7 @@ namespace TorveTor.Tests
     }
 
     /// <summary>
-    /// The domain rules of part 008 the jobs rest on, reached through ServiceBase after the module
+    /// The domain rules of TorveTor.Modules.CookbookOrder the jobs rest on, reached through ServiceBase after the module
     /// loader has run, on a fresh database seeded through the services themselves.
     /// </summary>
     [Collection("Database")]

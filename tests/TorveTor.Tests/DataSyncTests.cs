@@ -20,7 +20,7 @@ using ProgressInfo = TorveTor.IModuleServices.DataSync.Models.ProgressInfo;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// Part 003 against the head-office stand-in (stubs/StandIns HeadOffice, in-process on 127.0.0.1:8090, the
+    /// TorveTor.Modules.DataSync against the head-office stand-in (stubs/StandIns HeadOffice, in-process on 127.0.0.1:8090, the
     /// program's ServiceUrl) with a fresh copy of its sample store per test: binding, sign-in, the download and
     /// the upload workers, reached through ServiceBase as the program reaches them.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// Part 001's FTP client against a loopback FTP server (passive mode) written here.
+    /// TorveTor.Core.Common's FTP client against a loopback FTP server (passive mode) written here.
     /// </summary>
     public class FtpUtilTests
     {

@@ -221,7 +221,7 @@ namespace TorveTor.Tests
         public void PhoneOrderIsConfirmedOntoItsTable()
         {
             // A guest orders two dishes at table A02 from the phone; the cloud pushes the notice and the till
-            // reads the table's unconfirmed orders from the feed (006 WxOrderNotify).
+            // reads the table's unconfirmed orders from the feed (TorveTor.Modules.ThirdAssistant WxOrderNotify).
             var tids = till.PhoneOrders.AddOrder(till.Dog, "A02",
                 new CloudOrderFeed.Line { FoodNo = "F102", FoodName = "红烧肉", SaleQty = 1, SalePrice = 48, CustomerName = "张先生" },
                 new CloudOrderFeed.Line { FoodNo = "F302", FoodName = "可乐", SaleQty = 2, SalePrice = 6, CustomerName = "张先生" });

@@ -17,7 +17,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// Scan-code payment on the part-001 side: the router asks the master route handler for the pay host, and
+    /// Scan-code payment on the TorveTor.Core.Common side: the router asks the master route handler for the pay host, and
     /// PayClient posts signed forms to that host. Both servers are one HttpListener on 127.0.0.1.
     /// </summary>
     public class PayClientTests

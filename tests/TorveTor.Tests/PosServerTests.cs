@@ -10,7 +10,7 @@ using Xunit;
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// The command XML part 001 builds for the PosServer and the parsers of its replies.
+    /// The command XML TorveTor.Core.Common builds for the PosServer and the parsers of its replies.
     /// </summary>
     public class PosServerTests
     {

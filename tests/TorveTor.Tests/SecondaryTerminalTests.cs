@@ -15,7 +15,7 @@ using CommunicateException = CalraRel.Core.Common.ServicesException.CommunicateE
 namespace TorveTor.Tests
 {
     /// <summary>
-    /// A secondary terminal (the "Secondary" services of part 009) works through the main
+    /// A secondary terminal (the "Secondary" services of TorveTor.Modules.SecondaryCookbookOrder) works through the main
     /// terminal's LAN host (HttpServerHost on 127.0.0.1:4050, as FormEvents.RunHost starts it) over
     /// one database; what the secondary sends is checked through the main terminal's own services.
     /// </summary>
@@ -202,7 +202,7 @@ namespace TorveTor.Tests
         public void CallToAMainTerminalThatIsNotThereRaisesCommunicateException()
         {
             host.Stop();
-            // What part 005 catches: 001's CommunicateException (009's own derives from it).
+            // What TorveTor.Events catches: TorveTor.Core.Common's CommunicateException (TorveTor.Modules.SecondaryCookbookOrder's own derives from it).
             Assert.ThrowsAny<CommunicateException>(() => Secondary<IPosTranFlowHDService>().GetPosTranFlowHDByFlowNo("ANY"));
             Assert.ThrowsAny<CommunicateException>(() => Secondary<IKitDetailService>().GetKitPrintAll());
         }
