@@ -32,11 +32,11 @@ namespace TorveTor.Events
             {
                 switch (s.PValue)
                 {
-                    case "T": payChannel = 1; break; //天波
-                    case "L": payChannel = 2; break;
-                    case "S": payChannel = 3; break;
-                    case "X": payChannel = 4; break;
-                    default: payChannel = 0; break;//官方
+                    case "T": payChannel = (int)PayWayChannel.TaiXing; break; //天波
+                    case "L": payChannel = (int)PayWayChannel.LcsWay; break;
+                    case "S": payChannel = (int)PayWayChannel.ShatlWay; break;
+                    case "X": payChannel = (int)PayWayChannel.XinWa; break;
+                    default: payChannel = (int)PayWayChannel.Offical; break;//官方
                 }
             }
 
