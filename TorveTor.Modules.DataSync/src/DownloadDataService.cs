@@ -1445,14 +1445,13 @@ namespace TorveTor.Modules.DataSync.Domain
                 id = serviceResult.Entity.LastId;
                 // The page's LastId sets the next offset and, with its row count, chooses whether
                 // to fetch again.
-                var checkResult = serviceResult;
-                if (!checkResult.Entity.LastId.HasValue)
+                if (!serviceResult.Entity.LastId.HasValue)
                 {
                     break;
                 }
-                if (checkResult.Entity.Data.Count() >= PageSize)
+                if (serviceResult.Entity.Data.Count() >= PageSize)
                 {
-                    if (checkResult != null && checkResult.IsSucceed)
+                    if (serviceResult != null && serviceResult.IsSucceed)
                     {
                         continue;
                     }
