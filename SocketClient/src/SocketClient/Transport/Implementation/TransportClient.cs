@@ -188,26 +188,26 @@ namespace SocketClient.Transport.Implementation
 				var result = entry.Func(null, dic);
 				if (result != null)
 				{
-					string ssc = "";
+					string typeName = "";
 					Type mType = result.GetType();
 
 					// Primitives and strings resolve by FullName; objects and enums need
 					// AssemblyQualifiedName so Type.GetType can find them outside mscorlib.
 					if (Type.GetTypeCode(mType) != TypeCode.Object && mType.BaseType != typeof (Enum))
 					{
-						ssc = mType.FullName;
+						typeName = mType.FullName;
 					}
 					else
 					{
-						ssc = mType.AssemblyQualifiedName;
+						typeName = mType.AssemblyQualifiedName;
 					}
 
-					string ass = XmlHelper.Serializer(Type.GetType(ssc), result, "gb2312", "");
+					string xml = XmlHelper.Serializer(Type.GetType(typeName), result, "gb2312", "");
 
 
 					// The encrypted text is sent as ASCII; a null result from EncryptData becomes
 					// an empty payload of length 0.
-					byte[] buffer = Encoding.ASCII.GetBytes(NetConvertHelper.EncryptData(ass) ?? "");
+					byte[] buffer = Encoding.ASCII.GetBytes(NetConvertHelper.EncryptData(xml) ?? "");
 
 					sender.SendInt((int) TransportStatusEnum.GetData);
 
@@ -220,10 +220,10 @@ namespace SocketClient.Transport.Implementation
 				// Any service failure still gets an answer: a ServerResult with ReturnCode "-1"
 				// carrying the request's SessionId.
 				var result = new ServerResult {ReturnCode = "-1", ReturnMsg = "网络或操作异常，请重新下单", SessionId = command.SessionId};
-				string ass = XmlHelper.Serializer(typeof (ServerResult), result, "gb2312", "");
+				string xml = XmlHelper.Serializer(typeof (ServerResult), result, "gb2312", "");
 
 
-				byte[] buffer = Encoding.ASCII.GetBytes(NetConvertHelper.EncryptData(ass) ?? "");
+				byte[] buffer = Encoding.ASCII.GetBytes(NetConvertHelper.EncryptData(xml) ?? "");
 
 				sender.SendInt((int) TransportStatusEnum.GetData);
 

@@ -345,10 +345,10 @@ namespace CL.Hardware.ICCard
             {
                 // The 18-byte buffer is filled by the native call and decoded with the system ANSI
                 // code page.
-                byte[] session = new byte[18];
-                int ret = MWRFMTR350Native.GetStatus(icDevice, session);
+                byte[] status = new byte[18];
+                int ret = MWRFMTR350Native.GetStatus(icDevice, status);
 
-                msg = Encoding.Default.GetString(session);
+                msg = Encoding.Default.GetString(status);
 
                 // Only a negative return counts as failure here, unlike the other calls, which
                 // require exactly MI_OK.

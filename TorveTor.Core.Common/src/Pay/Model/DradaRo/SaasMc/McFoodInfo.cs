@@ -301,8 +301,8 @@ namespace TorveTor.Core.Common.Pay.Model.DradaRo.SaasMc
             // Qty-style extras ("P") are per unit and are later multiplied by saleQty.
             // Amount-style extras are added once per line. An AmtStyle of "P" means a percentage
             // of SalePrice, otherwise a flat ReasonAmt.
-            decimal perfectQtyTotal = 0M;
-            decimal perfectAmtTotal = 0M;
+            decimal qtyExtTotal = 0M;
+            decimal amtExtTotal = 0M;
             decimal itemOrgPrice = SalePrice;
 
             if (TasteCates != null && TasteCates.Count > 0)
@@ -317,22 +317,22 @@ namespace TorveTor.Core.Common.Pay.Model.DradaRo.SaasMc
                             {
                                 if (info.AmtStyle == "P")
                                 {
-                                    perfectQtyTotal += itemOrgPrice*info.ReasonAmt/100;
+                                    qtyExtTotal += itemOrgPrice*info.ReasonAmt/100;
                                 }
                                 else
                                 {
-                                    perfectQtyTotal += info.ReasonAmt;
+                                    qtyExtTotal += info.ReasonAmt;
                                 }
                             }
                             else //加钱式
                             {
                                 if (info.AmtStyle == "P")
                                 {
-                                    perfectAmtTotal += itemOrgPrice*info.ReasonAmt/100;
+                                    amtExtTotal += itemOrgPrice*info.ReasonAmt/100;
                                 }
                                 else
                                 {
-                                    perfectAmtTotal += info.ReasonAmt;
+                                    amtExtTotal += info.ReasonAmt;
                                 }
                             }
                         }
@@ -373,11 +373,11 @@ namespace TorveTor.Core.Common.Pay.Model.DradaRo.SaasMc
                                     {
                                         if (info.AmtStyle == "P")
                                         {
-                                            perfectAmtTotal += suitItemOrgPrice*info.ReasonAmt/100;
+                                            amtExtTotal += suitItemOrgPrice*info.ReasonAmt/100;
                                         }
                                         else
                                         {
-                                            perfectAmtTotal += info.ReasonAmt;
+                                            amtExtTotal += info.ReasonAmt;
                                         }
                                     }
                                 }
@@ -387,17 +387,17 @@ namespace TorveTor.Core.Common.Pay.Model.DradaRo.SaasMc
                         // A side dish's per-unit taste extras scale by its own FoodQty before the
                         // line quantity is applied.
                         tmpQty = tmpQty*suit.FoodQty;
-                        perfectQtyTotal += tmpQty;
+                        qtyExtTotal += tmpQty;
                     }
                 }
             }
 
             // Per-unit part times quantity, then the flat part once. Example: per-unit 3, flat 2,
             // qty 4 gives 3×4 + 2 = 14.
-            perfectQtyTotal = perfectQtyTotal*saleQty;
-            perfectQtyTotal += perfectAmtTotal;
+            qtyExtTotal = qtyExtTotal*saleQty;
+            qtyExtTotal += amtExtTotal;
 
-            return perfectQtyTotal;
+            return qtyExtTotal;
         }
 
         /// <summary>
@@ -411,16 +411,16 @@ namespace TorveTor.Core.Common.Pay.Model.DradaRo.SaasMc
             // 5×1 and 3×2, qty 2 gives (5 + 6) × 2 = 22.
             if (Suits == null || Suits.Count == 0) return decimal.Zero;
 
-            decimal perfectTotal = 0M;
+            decimal suitTotal = 0M;
 
             foreach (McFoodInfo suitFoodInfo in Suits)
             {
-                perfectTotal += suitFoodInfo.SalePrice*suitFoodInfo.FoodQty;
+                suitTotal += suitFoodInfo.SalePrice*suitFoodInfo.FoodQty;
             }
 
-            perfectTotal = perfectTotal*saleQty;
+            suitTotal = suitTotal*saleQty;
 
-            return perfectTotal;
+            return suitTotal;
         }
     }
 }
