@@ -57,9 +57,9 @@ namespace TorveTor.Events
                     if (_quickFlowNo == null)
                     {
                         var tranflow = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(posVer).GetPosTranFlowHDByQuickFlag();
-                        var cek = tranflow.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : tranflow.FirstOrDefault().FlowNo;
-                        _quickFlowNo = cek;
-                        flowno = cek;
+                        var quickFlowNo = tranflow.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : tranflow.FirstOrDefault().FlowNo;
+                        _quickFlowNo = quickFlowNo;
+                        flowno = quickFlowNo;
                         _quickFlowNo = _quickFlowNo;
                     }
                     else
@@ -88,9 +88,9 @@ namespace TorveTor.Events
                 {
                     try
                     {
-                        var fock = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WeightDevCom");
+                        var weighDevCom = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WeightDevCom");
                         var comRate = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WeightDevRate");
-                        var fockval = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WtDevRoundOp");
+                        var wtDevRoundOp = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WtDevRoundOp");
                         var priceDev = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WeightDevType");
                         var priceSt = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WeightDevSPValue");
                         var forceConfirm = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("WtManualConfirm");
@@ -100,20 +100,20 @@ namespace TorveTor.Events
                             // The baud rate defaults to 9600 when not configured, and 300 is
                             // passed as the third argument. A failed open only sets the message,
                             // and reading is still attempted.
-                            if (!dev.InitCom(fock.ParaValue, string.IsNullOrEmpty(comRate.ParaValue) ? 9600 : int.Parse(comRate.ParaValue), 300))
+                            if (!dev.InitCom(weighDevCom.ParaValue, string.IsNullOrEmpty(comRate.ParaValue) ? 9600 : int.Parse(comRate.ParaValue), 300))
                             {
                                 serviceResult.Message = "计价秤连接失败,请检查配置";
                             }
 
                             var weightInfos = dev.ReadInfo(priceDev.ParaValue);
 
-                            if (!string.IsNullOrEmpty(fockval.ParaValue))
+                            if (!string.IsNullOrEmpty(wtDevRoundOp.ParaValue))
                             {
                                 // The number of decimals is the length of WtDevRoundOp minus 2, so
                                 // "0.00" keeps 2 places. A value shorter than 2 characters gives a
                                 // negative digit count. Math.Round then throws, and the catch
                                 // below sets the quantity to 0.
-                                amt = Math.Round(decimal.Parse(weightInfos.WData), fockval.ParaValue.Length - 2);
+                                amt = Math.Round(decimal.Parse(weightInfos.WData), wtDevRoundOp.ParaValue.Length - 2);
                             }
                             else
                             {

@@ -42,10 +42,10 @@ namespace TorveTor.Events
             PosTranPay feeTrans = posTranpays.Where(p => p.SellWay == "F").FirstOrDefault();
             List<PosTranPay> appends = posTranpays.Where(p => p.SellWay == "A").ToList();
             List<PosTranPay> breakages = posTranpays.Where(p => p.SellWay == "B").ToList();
-            List<PosTranPay> moodNumbers = posTranpays.Where(p => p.SellWay == "M").ToList();
-            List<PosTranPay> mindNumbers = posTranpays.Where(p => p.SellWay == "N").ToList();
+            List<PosTranPay> rechargePays = posTranpays.Where(p => p.SellWay == "M").ToList();
+            List<PosTranPay> cardReturnPays = posTranpays.Where(p => p.SellWay == "N").ToList();
             List<PosTranPay> premiumNumbers = posTranpays.Where(p => p.SellWay == "I").ToList();
-            List<PosTranPay> awardNumbers = posTranpays.Where(p => p.SellWay == "U").ToList();
+            List<PosTranPay> paidOutPays = posTranpays.Where(p => p.SellWay == "U").ToList();
             List<PosTranflow> breakageFlow = flows.Where(p => p.SellWay == "B").ToList();
             List<PosTranPay> consume = posTranpays.Where(p => p.SellWay == "D").ToList();
 
@@ -62,10 +62,10 @@ namespace TorveTor.Events
                 - breakages.Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - consume.Sum(p => p.PayAmt - (p.OverAmt ?? 0));//总支付额           
             // Here OverAmt is added, with a null OverAmt counted as 0.
-            decimal? g = moodNumbers.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
-            decimal? h = mindNumbers.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
-            decimal i = moodNumbers.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt);
-            int j = moodNumbers.Where(p => p.PayAmt < 0).Count();
+            decimal? g = rechargePays.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
+            decimal? h = cardReturnPays.Sum(p => p.PayAmt + (p.OverAmt ?? 0));
+            decimal i = rechargePays.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt);
+            int j = rechargePays.Where(p => p.PayAmt < 0).Count();
             decimal k = appends.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - breakages.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - consume.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0));//消费金额
@@ -78,7 +78,7 @@ namespace TorveTor.Events
             decimal premiumAmt = premiumNumbers.Sum(p => p.PayAmt);
             decimal premiumTotal = premiumNumbers.Sum(p => p.PayAmt);
             // Guards against division by zero. With no orders the per-order average is 0.
-            decimal averageaverage = e == 0 ? 0 : f / (decimal)e;
+            decimal averagePerOrder = e == 0 ? 0 : f / (decimal)e;
             decimal num = breakages.Sum(p => -p.PayAmt);
             int num_c = breakages.Count();
             // A null custAmt compares unequal to 0 and divides to null, so danAmt becomes null.
@@ -86,8 +86,8 @@ namespace TorveTor.Events
             decimal? appendAmt = otherPay?.PayAmt;
             decimal m = appends.Sum(p => p.OverAmt ?? 0) - breakages.Sum(p => p.OverAmt ?? 0);
             decimal? g2 = f + g;
-            decimal? hmm = g2 - h;
-            decimal? cheapDecimal = breakageFlow.Sum(p => p.SaleQty * p.SaleAmt);
+            decimal? netReceivedAmt = g2 - h;
+            decimal? rtnFoodAmt = breakageFlow.Sum(p => p.SaleQty * p.SaleAmt);
 
             #region
             List<object> lists = new List<object>();
@@ -99,7 +99,7 @@ namespace TorveTor.Events
                     + premiumNumbers.Where(t => t.PayWay == item.PayNo).Sum(p => (p.PayAmt - (p.OverAmt ?? 0)))
                     - breakages.Where(t => t.PayWay == item.PayNo).Sum(p => (p.PayAmt - (p.OverAmt ?? 0)))
                     - consume.Where(t => t.PayWay == item.PayNo).Sum(p => (p.PayAmt - (p.OverAmt ?? 0)))
-                    - awardNumbers.Where(t => t.PayWay == item.PayNo).Sum(p => (p.PayAmt - (p.OverAmt ?? 0)));
+                    - paidOutPays.Where(t => t.PayWay == item.PayNo).Sum(p => (p.PayAmt - (p.OverAmt ?? 0)));
 
                 lists.Add(new { k = item.PayName, v = key });
             }
@@ -112,13 +112,13 @@ namespace TorveTor.Events
             {
                 orderCount = e,
                 custNumber = custAmt,
-                cross = averageaverage.ToString("#0.00"),
+                cross = averagePerOrder.ToString("#0.00"),
                 danAmt = averageAmount == null ? null : averageAmount.Value.ToString("#0.00"),
                 saleAmt = saleAmt == null ? null : saleAmt.Value.ToString("#0.00"),
                 giveAmt = giveAmt == null ? null : giveAmt.Value.ToString("#0.00"),
                 discAmt = discAmt.ToString("#0.00"),
                 payAmt = f.ToString("#0.00"),
-                jine = hmm == null ? null : hmm.Value.ToString("#0.00"),
+                jine = netReceivedAmt == null ? null : netReceivedAmt.Value.ToString("#0.00"),
                 premiumNumbers = premiumAmt.ToString("#0.00"),
                 premiumTotal = premiumTotal.ToString("#0.00"),
                 payRefund = i.ToString("#0.00"),
@@ -129,7 +129,7 @@ namespace TorveTor.Events
                 date = DateTime.Now.ToString("yyyy-MM-dd"),
                 name = LoginUser.Name,
                 fuhCount = breakageFlow.Count(),
-                cheapDecimal = cheapDecimal,
+                cheapDecimal = rtnFoodAmt,
                 appendAmt = appendAmt.GetValueOrDefault(),
                 payConsume = k.ToString("#0.00"),
                 payConsumeCount = l,

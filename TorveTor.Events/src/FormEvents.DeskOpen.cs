@@ -49,9 +49,9 @@ namespace TorveTor.Events
                     if (coupon.CouponInfo.cpType == "D")
                     {
                         var orderTotal = GetOrderTotal(isFastFood);
-                        decimal costly = 0;
-                        decimal.TryParse(orderTotal.ActualSaleAmt, out costly);
-                        couponPrice = costly * (coupon.CouponInfo.cpAmt / 100);
+                        decimal actualSaleAmt = 0;
+                        decimal.TryParse(orderTotal.ActualSaleAmt, out actualSaleAmt);
+                        couponPrice = actualSaleAmt * (coupon.CouponInfo.cpAmt / 100);
                     }
                     if (coupon.CouponInfo.cpType == "G")
                     {

@@ -465,7 +465,7 @@ namespace TorveTor.Events
         /// </summary>
         private ServiceResult<string> AddMbCard(TorveTor.IModuleServices.CookbookOrder.Models.MbCard card, TorveTor.IModuleServices.CookbookOrder.Models.MbInfoLog log, TorveTor.IModuleServices.CookbookOrder.Models.MbCardFlow mbCardFlow)
         {
-            MbCardData accDate = new MbCardData()
+            MbCardData request = new MbCardData()
             {
                 CardFlow = new TorveTor.IModuleServices.DataSync.Models.MbCardFlow()
                 {
@@ -541,7 +541,7 @@ namespace TorveTor.Events
                     WarehouseID = log.WarehouseID
                 }
             };
-            return ServiceBase.StaticGetService<IBasicDataPackageService>().AddMbCard(accDate);
+            return ServiceBase.StaticGetService<IBasicDataPackageService>().AddMbCard(request);
         }
 
         /// <summary>
@@ -638,7 +638,7 @@ namespace TorveTor.Events
         /// </summary>
         private ServiceResult<string> MbUp(TorveTor.IModuleServices.DataSync.Models.MbCard card, TorveTor.IModuleServices.CookbookOrder.Models.MbInfoLog log, TorveTor.IModuleServices.CookbookOrder.Models.MbCardFlow mbCardFlow)
         {
-            MbCardData accDate = new MbCardData()
+            MbCardData request = new MbCardData()
             {
                 CardFlow = new TorveTor.IModuleServices.DataSync.Models.MbCardFlow()
                 {
@@ -693,7 +693,7 @@ namespace TorveTor.Events
                     WarehouseID = log.WarehouseID
                 }
             };
-            return ServiceBase.StaticGetService<IBasicDataPackageService>().MbUp(accDate);
+            return ServiceBase.StaticGetService<IBasicDataPackageService>().MbUp(request);
         }
     }
 }

@@ -70,10 +70,10 @@ namespace TorveTor.Events
             if (_currentMbInfo == null)
             {
                 PosInfo posInfo = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
-                // Only a POS with HkSvrFlag "Y" looks up the secondary pay header; otherwise the
-                // second flow number is null.
-                var tranFlowNoHD = posInfo.HkSvrFlag == "Y" ? "Secondary" : null;
-                var _currentPosTranPayHD = GetPosTranPayHDByFlowNo(_currentPosDeskInfo.TranFlowno, tranFlowNoHD)
+                // Only a POS with HkSvrFlag "Y" looks up the pay header through the "Secondary"
+                // services; otherwise the key is null.
+                var serviceKey = posInfo.HkSvrFlag == "Y" ? "Secondary" : null;
+                var _currentPosTranPayHD = GetPosTranPayHDByFlowNo(_currentPosDeskInfo.TranFlowno, serviceKey)
                     .Where(p => !string.IsNullOrEmpty(p.VipNo))
                     .FirstOrDefault();
                 _currentMbInfo = ServiceBase.StaticGetService<IMbFenviZa>().GetMbInfoByCardNo(_currentPosTranPayHD?.VipNo);

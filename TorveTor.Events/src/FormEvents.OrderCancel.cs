@@ -306,9 +306,9 @@ namespace TorveTor.Events {
                     // Each line is cancelled remotely before it is changed locally. A non-"1"
                     // reply stops the loop and returns that reply as the message, while earlier
                     // lines stay cancelled.
-                    var semaphore = HttpProvider.PostResponse<string>(string.Format(DELCONFIRMORDERURL, text, flowHD.TId), "");
-                    if (semaphore != "1") {
-                        return JsonConvert.SerializeObject(new ServiceResult { IsSucceed = false, ErrorCode = 404, Message = semaphore });
+                    var response = HttpProvider.PostResponse<string>(string.Format(DELCONFIRMORDERURL, text, flowHD.TId), "");
+                    if (response != "1") {
+                        return JsonConvert.SerializeObject(new ServiceResult { IsSucceed = false, ErrorCode = 404, Message = response });
                     }
                     #region 商品库存变更
                     // When several tran flows are grouped, the item is deleted by PluNo from each

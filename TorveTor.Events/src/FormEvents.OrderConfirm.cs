@@ -53,8 +53,8 @@ namespace TorveTor.Events
                     return JsonConvert.SerializeObject(result);
                 }
 
-                var disposer = (rfid.Invoke("TryReadRFTag", typeof(TryReadRFTag)) as TryReadRFTag);
-                var result2 = disposer == null ? null : Marshal.PtrToStringAnsi(disposer.Invoke());
+                var tryReadRfTag = (rfid.Invoke("TryReadRFTag", typeof(TryReadRFTag)) as TryReadRFTag);
+                var result2 = tryReadRfTag == null ? null : Marshal.PtrToStringAnsi(tryReadRfTag.Invoke());
                 var tranFlowNo = _currentPosDeskInfo?.TranFlowno;
 
                 //是否快餐
@@ -185,8 +185,8 @@ namespace TorveTor.Events
             try
             {
 
-                var yp = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
-                var sse = yp.HkSvrFlag == "Y" ? "Secondary" : null;
+                var posInfo = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
+                var sse = posInfo.HkSvrFlag == "Y" ? "Secondary" : null;
                 var tranflows = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(sse).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
                 var foodNos = new Dictionary<string, decimal>();
                 tranflows.ForEach((p) =>
@@ -226,15 +226,15 @@ namespace TorveTor.Events
                     }
                     //归纳取消的菜品
                     List<TsPosInfo> tsPosInfoList = new List<TsPosInfo>();
-                    if (_tsPosInfos == null || !_tsPosInfos.ContainsKey(yp.PosNo))
+                    if (_tsPosInfos == null || !_tsPosInfos.ContainsKey(posInfo.PosNo))
                     {
                         _tsPosInfos = _tsPosInfos == null ? new Dictionary<string, List<TsPosInfo>>() : _tsPosInfos;
-                        tsPosInfoList = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByScat(yp.PosNo);
-                        _tsPosInfos.Add(yp.PosNo, tsPosInfoList);
+                        tsPosInfoList = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByScat(posInfo.PosNo);
+                        _tsPosInfos.Add(posInfo.PosNo, tsPosInfoList);
                     }
                     else
                     {
-                        tsPosInfoList = _tsPosInfos[yp.PosNo];
+                        tsPosInfoList = _tsPosInfos[posInfo.PosNo];
                     }
 
                     foreach (PosTranFlowHD tranFlowHD in tranflows)
@@ -271,8 +271,8 @@ namespace TorveTor.Events
 
             if (!isFastFood)
             {
-                var llj = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
-                var sse = llj.HkSvrFlag == "Y" ? "Secondary" : null;
+                var posInfo = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
+                var sse = posInfo.HkSvrFlag == "Y" ? "Secondary" : null;
                 var tranFlowNo = _currentPosDeskInfo?.TranFlowno;
                 ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(sse).SetStatistics(tranFlowNo, Decimal.Parse(allDesk.ActualSaleAmt), allDesk.QtyTotal, allDesk.QtyTotal);
             }

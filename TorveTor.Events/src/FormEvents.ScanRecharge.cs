@@ -62,9 +62,9 @@ namespace TorveTor.Events
                         result = new ServiceResult() { IsSucceed = false, Message = $"本次支付为支付宝扫码，但在官方通道下未进行设置-{_wareHouse.Account}-{_wareHouse.WareHouseID}" };
                         return JsonConvert.SerializeObject(result);
                     }
-                    var iscusData = scancodepay == PayType.WxPay ? true : false;
+                    var isWechat = scancodepay == PayType.WxPay ? true : false;
                     var payRs = ServiceBase.StaticGetService<IActPayService>().RealPay(_wareHouse.Account.GetValueOrDefault(),
-                        _wareHouse.WareHouseName, _wareHouse.WareHouseID, scancode, amt, payChannel, payTranFlowNo, iscusData);
+                        _wareHouse.WareHouseName, _wareHouse.WareHouseID, scancode, amt, payChannel, payTranFlowNo, isWechat);
                     outTradeNo = payRs?.Data?.ResultVal?.OutTradeNo;
                     if (string.IsNullOrEmpty(outTradeNo))
                     {

@@ -38,8 +38,8 @@ namespace TorveTor.Events
                 // "A" guests and 2 "B" guests report 8.
                 var tranD = tranPays.Where(p => p.SellWay == "A").ToList();
                 var tranDD = tranPays.Where(p => p.SellWay == "B").ToList();
-                var dishFlow = tranPays.Where(p => p.SellWay == "D").ToList();
-                var sendFee = tranPays.Where(p => p.SellWay == "M").ToList();
+                var changePays = tranPays.Where(p => p.SellWay == "D").ToList();
+                var rechargePays = tranPays.Where(p => p.SellWay == "M").ToList();
                
                 var itemAs = tranPays.Where(p => p.SellWay == "I").ToList();
 
@@ -60,7 +60,7 @@ namespace TorveTor.Events
                             // other methods keep their full sum.
                             if (p.Key == "A")
                             {
-                                tranPayDs = dishFlow;
+                                tranPayDs = changePays;
                             }
                             return new
                             {
@@ -102,9 +102,9 @@ namespace TorveTor.Events
                     SellTranFavorAmt = posTranFlows.Where(p => p.SellWay == "B").Sum(p => p.SaleAmt).ToString("#0.00"),
                     SellTranRecAmt = itemAs.Sum(p => p.PayAmt).ToString("#0.00"),
                     SellTranRecAmtA = itemUs.Sum(p => p.PayAmt).ToString("#0.00"),
-                    SellTranPayAmtAA = (sendFee.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt)).ToString("#0.00"),
-                    SellTranPayAmtAAA = (sendFee.Where(p => p.PayAmt > 0).Sum(p => p.PayAmt)).ToString("#0.00"),
-                    SellTranPayNumberAA = sendFee.Where(p => p.PayAmt < 0).Count(),
+                    SellTranPayAmtAA = (rechargePays.Where(p => p.PayAmt < 0).Sum(p => p.PayAmt)).ToString("#0.00"),
+                    SellTranPayAmtAAA = (rechargePays.Where(p => p.PayAmt > 0).Sum(p => p.PayAmt)).ToString("#0.00"),
+                    SellTranPayNumberAA = rechargePays.Where(p => p.PayAmt < 0).Count(),
                     SellTranPayAmt = model?.PayAmt.ToString("#0.00"),
                     SellTranRecAmtX = tranDD.Sum(p => p.PayAmt).ToString("#0.00"),
                     SellTranIngroomAmt = (tranD.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt) - tranDD.Where(p => p.IsInRoom == "Y").Sum(p => p.PayAmt)).ToString("#0.00"),

@@ -250,7 +250,7 @@ namespace TorveTor.Events
                 {
                     // 根据名称转换为客享来菜品编码
                     var foodsortTo = ServiceBase.StaticGetService<IFoodSCatService>().GetFoodSCatByNo(foodInfo.CatNo);
-                    var unto = ServiceBase.StaticGetService<IUnitService>().GetUnitByNo(foodInfo.UnitNo);
+                    var unit = ServiceBase.StaticGetService<IUnitService>().GetUnitByNo(foodInfo.UnitNo);
                     posTranFlowHds.Add(new PosTranFlowHD()
                     {
                         FlowNo = flowNo,
@@ -266,13 +266,13 @@ namespace TorveTor.Events
                         SellWay = "A",
                         BcatNo = foodsortTo.BCatNo,
                         ScatNo = foodsortTo.SCatNo,
-                        UnitName = (unto == null ? " " : unto.Unitname),
+                        UnitName = (unit == null ? " " : unit.Unitname),
                         Status = status
                     });
                 }
                 else
                 {
-                    var unto = ServiceBase.StaticGetService<IUnitService>().GetUnitByNo(replaceFoodInfo?.UnitNo);
+                    var unit = ServiceBase.StaticGetService<IUnitService>().GetUnitByNo(replaceFoodInfo?.UnitNo);
                     var foodsortTo =
                         ServiceBase.StaticGetService<IFoodSCatService>().GetFoodSCatByNo(replaceFoodInfo?.CatNo);
                     posTranFlowHds.Add(new PosTranFlowHD()
@@ -290,7 +290,7 @@ namespace TorveTor.Events
                         SellWay = "A",
                         BcatNo = foodsortTo?.BCatNo,
                         ScatNo = foodsortTo?.SCatNo,
-                        UnitName = (unto?.Unitname),
+                        UnitName = (unit?.Unitname),
                         Status = status
                     });
                 }
