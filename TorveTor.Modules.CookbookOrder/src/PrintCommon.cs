@@ -220,8 +220,8 @@ namespace TorveTor.Modules.CookbookOrder
                             if (s.IndexOf("-") == -1)
                             {
                                 //只有备注数据时的去除：
-                                string[] stopA = s.Split('：');
-                                strList.Add(stopA.Length > 1 ? stopA[1] : stopA[0]);
+                                string[] tasteParts = s.Split('：');
+                                strList.Add(tasteParts.Length > 1 ? tasteParts[1] : tasteParts[0]);
                                 continue;
                             }
                             //没有赋单数据只有备注数据
@@ -722,8 +722,8 @@ namespace TorveTor.Modules.CookbookOrder
                             if (s.IndexOf("-") == -1)
                             {
                                 //只有备注数据时的去除：
-                                string[] stopA = s.Split('：');
-                                strList.Add(stopA.Length > 1 ? stopA[1] : stopA[0]);
+                                string[] tasteParts = s.Split('：');
+                                strList.Add(tasteParts.Length > 1 ? tasteParts[1] : tasteParts[0]);
                                 continue;
                             }
                             //没有赋单数据只有备注数据
@@ -1294,8 +1294,8 @@ namespace TorveTor.Modules.CookbookOrder
                             if (s.IndexOf("-") == -1)
                             {
                                 //只有备注数据时的去除：
-                                string[] stopA = s.Split('：');
-                                strList.Add(stopA.Length > 1 ? stopA[1] : stopA[0]);
+                                string[] tasteParts = s.Split('：');
+                                strList.Add(tasteParts.Length > 1 ? tasteParts[1] : tasteParts[0]);
                                 continue;
                             }
                             //没有赋单数据只有备注数据
@@ -1431,7 +1431,7 @@ namespace TorveTor.Modules.CookbookOrder
         {
             // A payment whose itemseq equals 1 is treated as the primary payment for the member
             // lookup below.
-            int siteNo = 1;
+            int primaryItemSeq = 1;
             // The payments are copied into the print model through a JSON round trip. Newtonsoft
             // matches property names without regard to case, which is how fields such as PayWay
             // reach payWay.
@@ -1446,7 +1446,7 @@ namespace TorveTor.Modules.CookbookOrder
                     // looked up by cardNo only.
                     if (item.payWay == "D" || item.payWay == "E")//会员记账 || 会员充值
                     {
-                        if (item.itemseq == siteNo)
+                        if (item.itemseq == primaryItemSeq)
                         {
                             if (!string.IsNullOrEmpty(item.vipNo) || !string.IsNullOrEmpty(item.cardNo))
                             {

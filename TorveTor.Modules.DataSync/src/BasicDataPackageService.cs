@@ -144,8 +144,8 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Models.WareHouse> GetWareHousePackage(decimal? tid = null, Action<CookbookOrder.Models.WareHouse> action = null)
         {
-            var tabletID = tid ?? _wareHouseService.GetWareHousePackageId();
-            if (tabletID > 0)
+            var lastId = tid ?? _wareHouseService.GetWareHousePackageId();
+            if (lastId > 0)
             {
                 return new ServiceResult<Models.WareHouse> { IsSucceed = true };
 
@@ -157,7 +157,7 @@ namespace TorveTor.Modules.DataSync.Domain
             // The server pages by lastId: it returns rows after that id, up to pageSize (1000)
             // rows per call. One call fetches one page only; callers that need the whole table
             // must call again with the new last id.
-            var result = ServiceStatic.GetWareHousePackage($"tableName=tbl_warehouse&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetWareHousePackage($"tableName=tbl_warehouse&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             // Only a 401 triggers a token refresh and a single retry. Any other error code is
             // returned to the caller unchanged, and a second 401 is returned as is.
             if (result != null && result.ErrorCode == 401)
@@ -165,7 +165,7 @@ namespace TorveTor.Modules.DataSync.Domain
                 _authorizedService.RefreshToken();
                 // The retry sends the same query with the refreshed token. lastId is not re-read,
                 // so both attempts ask for the same page.
-                result = ServiceStatic.GetWareHousePackage($"tableName=tbl_warehouse&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetWareHousePackage($"tableName=tbl_warehouse&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             // A null result or a failed result skips the local write, so the stored package id
@@ -235,15 +235,15 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // An explicit tid overrides the last id remembered in the local store. This lets a
             // caller restart from any point, for example 0 for the first page.
-            var tabletID = tid ?? _posFoodPicDefService.GetPosFoodPicDefPackageId();
+            var lastId = tid ?? _posFoodPicDefService.GetPosFoodPicDefPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosFoodPicDefPackage($"tableName=tbl_foodPicDef&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosFoodPicDefPackage($"tableName=tbl_foodPicDef&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosFoodPicDefPackage($"tableName=tbl_foodPicDef&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosFoodPicDefPackage($"tableName=tbl_foodPicDef&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -286,15 +286,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.PosDeskCat>>> GetPosDeskCatPackage(decimal? tid = null, Action<List<CookbookOrder.Models.PosDeskCat>> action = null)
         {
             // The page id comes from the local desk-category store unless a tid is passed in.
-            var tabletID = tid ?? _posDeskCatService.GetPosDeskCatPackageId();
+            var lastId = tid ?? _posDeskCatService.GetPosDeskCatPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosDeskCatPackage($"tableName=pos_deskcat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosDeskCatPackage($"tableName=pos_deskcat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosDeskCatPackage($"tableName=pos_deskcat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosDeskCatPackage($"tableName=pos_deskcat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -350,15 +350,15 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Member rows carry the stored password and the card and contact fields as the server
             // sends them. This mapping passes them through without change.
-            var tabletID = tid ?? _mbFenviZa.GetMbInfoPackageId();
+            var lastId = tid ?? _mbFenviZa.GetMbInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetMbInfo($"tableName=pos_mbInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetMbInfo($"tableName=pos_mbInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetMbInfo($"tableName=pos_mbInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetMbInfo($"tableName=pos_mbInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -424,15 +424,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.PosDeskInfo>>> GetPosDeskInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.PosDeskInfo>> action = null)
         {
             // The page id comes from the local desk store unless a tid is passed in.
-            var tabletID = tid ?? _posDeskFenviZa.GetPosDeskInfoPackageId();
+            var lastId = tid ?? _posDeskFenviZa.GetPosDeskInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosDeskInfoPackage($"tableName=pos_deskInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosDeskInfoPackage($"tableName=pos_deskInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosDeskInfoPackage($"tableName=pos_deskInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosDeskInfoPackage($"tableName=pos_deskInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -499,15 +499,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.PosRoomInfo>>> GetPosRoomInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.PosRoomInfo>> action = null)
         {
             // The page id comes from the local room store unless a tid is passed in.
-            var tabletID = tid ?? _posRoomFenviZa.GetPosRoomInfoPackageId();
+            var lastId = tid ?? _posRoomFenviZa.GetPosRoomInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosRoomInfoPackage($"tableName=pos_roomInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosRoomInfoPackage($"tableName=pos_roomInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosRoomInfoPackage($"tableName=pos_roomInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosRoomInfoPackage($"tableName=pos_roomInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -546,15 +546,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.User>>> GetUserPackage(decimal? tid = null, Action<List<CookbookOrder.Models.User>> action = null)
         {
             // The page id comes from the local user store unless a tid is passed in.
-            var tabletID = tid ?? _userService.GetUserPackageId();
+            var lastId = tid ?? _userService.GetUserPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetUserPackage($"tableName=tbl_users&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetUserPackage($"tableName=tbl_users&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetUserPackage($"tableName=tbl_users&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetUserPackage($"tableName=tbl_users&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -594,15 +594,15 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Sales headers take no tid and no action: paging always resumes from the local
             // store's id, and rows are always written to the store.
-            var tabletID = _posTranFlowHDService.GetPosTranFlowHDPackageId();
+            var lastId = _posTranFlowHDService.GetPosTranFlowHDPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosTranFlowHDPackage($"tableName=pos_tranflowhd&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosTranFlowHDPackage($"tableName=pos_tranflowhd&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosTranFlowHDPackage($"tableName=pos_tranflowhd&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosTranFlowHDPackage($"tableName=pos_tranflowhd&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -705,15 +705,15 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Payment headers page from the locally stored id only, in the same way as the sales
             // headers.
-            var tabletID = _posTranPayHDService.GetPosTranPayHDPackageId();
+            var lastId = _posTranPayHDService.GetPosTranPayHDPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosTranPayHDPackage($"tableName=pos_tranpayhd&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosTranPayHDPackage($"tableName=pos_tranpayhd&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosTranPayHDPackage($"tableName=pos_tranpayhd&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosTranPayHDPackage($"tableName=pos_tranpayhd&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -767,15 +767,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.FoodInfo>>> GetFoodInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodInfo>> action = null)
         {
             // Food rows page from the local food store's id unless a tid is given.
-            var tabletID = tid ?? _foodFenviZa.GetFoodInfoPackageId();
+            var lastId = tid ?? _foodFenviZa.GetFoodInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodInfoPackage($"tableName=tbl_foodinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodInfoPackage($"tableName=tbl_foodinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodInfoPackage($"tableName=tbl_foodinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodInfoPackage($"tableName=tbl_foodinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -869,15 +869,15 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<CookbookOrder.Models.FoodItemSize>>> GetFoodItemSizePackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodItemSize>> action = null)
         {
-            var tabletID = tid ?? _foodItemSizeService.GetFoodItemSizePackageId();
+            var lastId = tid ?? _foodItemSizeService.GetFoodItemSizePackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodItemSizePackage($"tableName=tbl_fooditemsize&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodItemSizePackage($"tableName=tbl_fooditemsize&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodItemSizePackage($"tableName=tbl_fooditemsize&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodItemSizePackage($"tableName=tbl_fooditemsize&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -904,15 +904,15 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<CookbookOrder.Models.FoodTaste>>> GetFoodTastePackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodTaste>> action = null)
         {
-            var tabletID = tid ?? _foodItemSizeService.GetFoodItemSizePackageId();
+            var lastId = tid ?? _foodItemSizeService.GetFoodItemSizePackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodTastePackage($"tableName=tbl_foodtaste&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodTastePackage($"tableName=tbl_foodtaste&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodTastePackage($"tableName=tbl_foodtaste&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodTastePackage($"tableName=tbl_foodtaste&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -940,16 +940,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.FoodBCat>>> GetFoodBCatPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodBCat>> action = null)
         {
             // Big categories page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _foodBCatService.GetFoodBCatPackageId();
+            var lastId = tid ?? _foodBCatService.GetFoodBCatPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodBCatPackage($"tableName=tbl_foodbcat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodBCatPackage($"tableName=tbl_foodbcat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodBCatPackage($"tableName=tbl_foodbcat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodBCatPackage($"tableName=tbl_foodbcat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -991,16 +991,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.FoodSCat>>> GetFoodSCatPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodSCat>> action = null)
         {
             // Small categories page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _foodSCatService.GetFoodSCatPackageId();
+            var lastId = tid ?? _foodSCatService.GetFoodSCatPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodSCatPackage($"tableName=tbl_foodscat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodSCatPackage($"tableName=tbl_foodscat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodSCatPackage($"tableName=tbl_foodscat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodSCatPackage($"tableName=tbl_foodscat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1045,16 +1045,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.TasteReason>>> GetTasteReasonPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TasteReason>> action = null)
         {
             // Taste reasons page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _tasteReasonService.GetTasteReasonPackageId();
+            var lastId = tid ?? _tasteReasonService.GetTasteReasonPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetTasteReasonPackage($"tableName=tbl_tasteReason&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetTasteReasonPackage($"tableName=tbl_tasteReason&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetTasteReasonPackage($"tableName=tbl_tasteReason&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetTasteReasonPackage($"tableName=tbl_tasteReason&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1095,16 +1095,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.TasteReasonCat>>> GetTasteReasonCatPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TasteReasonCat>> action = null)
         {
             // Taste categories page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _tasteReasonCatService.GetTasteReasonCatPackageId();
+            var lastId = tid ?? _tasteReasonCatService.GetTasteReasonCatPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetTasteReasonCatPackage($"tableName=tbl_tasteReasonCat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetTasteReasonCatPackage($"tableName=tbl_tasteReasonCat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetTasteReasonCatPackage($"tableName=tbl_tasteReasonCat&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetTasteReasonCatPackage($"tableName=tbl_tasteReasonCat&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1146,16 +1146,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.Payment>>> GetPaymentPackage(decimal? tid = null, Action<List<CookbookOrder.Models.Payment>> action = null)
         {
             // Payment methods page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _paymentService.GetPaymentPackageId();
+            var lastId = tid ?? _paymentService.GetPaymentPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPaymentPackage($"tableName=tbl_payment&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPaymentPackage($"tableName=tbl_payment&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPaymentPackage($"tableName=tbl_payment&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPaymentPackage($"tableName=tbl_payment&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1197,16 +1197,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.ScInfo>>> GetScInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.ScInfo>> action = null)
         {
             // System parameter rows page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _scFenviZa.GetScInfoPackageId();
+            var lastId = tid ?? _scFenviZa.GetScInfoPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetScInfoPackage($"tableName=ts_scInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetScInfoPackage($"tableName=ts_scInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetScInfoPackage($"tableName=ts_scInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetScInfoPackage($"tableName=ts_scInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1240,16 +1240,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.PosTranflow>>> GetPosTranflowPackage()
         {
             // Sales lines page from the locally stored id only. There is no override and no hook.
-            var tabletID = _posTranflowService.GetPosTranflowPackageId();
+            var lastId = _posTranflowService.GetPosTranflowPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosTranflowPackage($"tableName=pos_tranflow&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosTranflowPackage($"tableName=pos_tranflow&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosTranflowPackage($"tableName=pos_tranflow&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosTranflowPackage($"tableName=pos_tranflow&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1335,16 +1335,16 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Payment lines page from the locally stored id only. There is no override and no
             // hook.
-            var tabletID = _posTranpayService.GetPosTranPayPackageId();
+            var lastId = _posTranpayService.GetPosTranPayPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosTranPayPackage($"tableName=pos_tranpay&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosTranPayPackage($"tableName=pos_tranpay&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosTranPayPackage($"tableName=pos_tranpay&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosTranPayPackage($"tableName=pos_tranpay&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1539,15 +1539,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.CodeInfo>>> GetCodeInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.CodeInfo>> action = null)
         {
             // Code rows page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _codeFenviZa.GetCodeInfoPackageId();
+            var lastId = tid ?? _codeFenviZa.GetCodeInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetCodeInfoPackage($"tableName=tbl_codeInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetCodeInfoPackage($"tableName=tbl_codeInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetCodeInfoPackage($"tableName=tbl_codeInfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetCodeInfoPackage($"tableName=tbl_codeInfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1590,15 +1590,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.Unit>>> GetUnitPackage(decimal? tid = null, Action<List<CookbookOrder.Models.Unit>> action = null)
         {
             // Units page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _unitService.GetUnitPackageId();
+            var lastId = tid ?? _unitService.GetUnitPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetUnitPackage($"tableName=tbl_unit&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetUnitPackage($"tableName=tbl_unit&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetUnitPackage($"tableName=tbl_unit&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetUnitPackage($"tableName=tbl_unit&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1634,17 +1634,17 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.KitPrtInfo>>> GetKitPrtInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.KitPrtInfo>> action = null)
         {
-            var tabletID = tid ?? _kitPrtFenviZa.GetKitPrtInfoPackageId();
+            var lastId = tid ?? _kitPrtFenviZa.GetKitPrtInfoPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
             // Printer rows are fetched through a Post call with the same query string that the Get
             // calls use.
-            var result = ServiceStatic.PostKitPrtInfoPackage($"tableName=tbl_kitprtinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.PostKitPrtInfoPackage($"tableName=tbl_kitprtinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.PostKitPrtInfoPackage($"tableName=tbl_kitprtinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.PostKitPrtInfoPackage($"tableName=tbl_kitprtinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1697,15 +1697,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.PosBill>>> GetPosBillPackage(decimal? tid = null, Action<List<CookbookOrder.Models.PosBill>> action = null)
         {
             // Bill-layout rows page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _posBillService.GetPosBillPackageId();
+            var lastId = tid ?? _posBillService.GetPosBillPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetPosBillPackage($"tableName=tbl_posBill&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetPosBillPackage($"tableName=tbl_posBill&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetPosBillPackage($"tableName=tbl_posBill&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetPosBillPackage($"tableName=tbl_posBill&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1767,16 +1767,16 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Member change logs page from the locally stored id only, and are always written to
             // the store.
-            var tabletID = _mbInfoLogService.GetMbInfoLogPackageId();
+            var lastId = _mbInfoLogService.GetMbInfoLogPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetMbInfoLogPackage($"tableName=pos_mbInfo_log&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetMbInfoLogPackage($"tableName=pos_mbInfo_log&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetMbInfoLogPackage($"tableName=pos_mbInfo_log&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetMbInfoLogPackage($"tableName=pos_mbInfo_log&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1807,16 +1807,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.MbType>>> GetPosMbTypePackage(decimal? tid = null, Action<List<CookbookOrder.Models.MbType>> action = null)
         {
             // Member types page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _mbTypeService.GetMbTypePackageId();
+            var lastId = tid ?? _mbTypeService.GetMbTypePackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetMbTypePackage($"tableName=pos_mbtype&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetMbTypePackage($"tableName=pos_mbtype&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetMbTypePackage($"tableName=pos_mbtype&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetMbTypePackage($"tableName=pos_mbtype&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1901,16 +1901,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.MbCard>>> GetPosMbCardPackage(decimal? tid = null, Action<List<CookbookOrder.Models.MbCard>> action = null)
         {
             // Member cards page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _mbCardService.GetMbCardPackageId();
+            var lastId = tid ?? _mbCardService.GetMbCardPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetMbCardPackage($"tableName=pos_mbCard&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetMbCardPackage($"tableName=pos_mbCard&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetMbCardPackage($"tableName=pos_mbCard&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetMbCardPackage($"tableName=pos_mbCard&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -1987,16 +1987,16 @@ namespace TorveTor.Modules.DataSync.Domain
         {
             // Stored-value flows page from the locally stored id only, and are always written to
             // the store.
-            var tabletID = _mbCardFlowService.GetMbCardFlowPackageId();
+            var lastId = _mbCardFlowService.GetMbCardFlowPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetMbCardFlowPackage($"tableName=pos_mbCardFlow&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetMbCardFlowPackage($"tableName=pos_mbCardFlow&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetMbCardFlowPackage($"tableName=pos_mbCardFlow&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetMbCardFlowPackage($"tableName=pos_mbCardFlow&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2091,18 +2091,18 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.TsPosInfo>>> GetTsPosInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TsPosInfo>> action = null)
         {
-            var tabletID = tid ?? _tsSysFenviZa.GetTSSysInfoPackageId();
+            var lastId = tid ?? _tsSysFenviZa.GetTSSysInfoPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
             // This query adds pos, the terminal number, so the server returns only the control
             // rows for this terminal.
-            var result = ServiceStatic.GetTsPosInfoPackage($"tableName=ts_posinfo&pageSize=1000&lastId={tabletID}&pos={_authorizedService.PosNo}", _authorizedService.Token);
+            var result = ServiceStatic.GetTsPosInfoPackage($"tableName=ts_posinfo&pageSize=1000&lastId={lastId}&pos={_authorizedService.PosNo}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetTsPosInfoPackage($"tableName=ts_posinfo&pageSize=1000&lastId={tabletID}&pos={_authorizedService.PosNo}", _authorizedService.Token);
+                result = ServiceStatic.GetTsPosInfoPackage($"tableName=ts_posinfo&pageSize=1000&lastId={lastId}&pos={_authorizedService.PosNo}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2149,16 +2149,16 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.TSSysInfo>>> GetTSSysInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TSSysInfo>> action = null)
         {
             // System info pages from the local store's id unless a tid is given.
-            var tabletID = tid ?? _tsSysFenviZa.GetTSSysInfoPackageId();
+            var lastId = tid ?? _tsSysFenviZa.GetTSSysInfoPackageId();
 
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetTSSysInfoPackage($"tableName=ts_sysinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetTSSysInfoPackage($"tableName=ts_sysinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetTSSysInfoPackage($"tableName=ts_sysinfo&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetTSSysInfoPackage($"tableName=ts_sysinfo&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2379,16 +2379,16 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.SpPrice>>> GetSpPricePackage(decimal? tid = null, Action<List<CookbookOrder.Models.SpPrice>> action = null)
         {
-            var tabletID = tid ?? _spPriceService.GetSpPricePackageId();
+            var lastId = tid ?? _spPriceService.GetSpPricePackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
             // Promotion prices are also filtered by this terminal's number.
-            var result = ServiceStatic.GetSpPricePackage($"tableName=pm_spprice&pageSize=1000&lastId={tabletID}&pos={_authorizedService.PosNo}", _authorizedService.Token);
+            var result = ServiceStatic.GetSpPricePackage($"tableName=pm_spprice&pageSize=1000&lastId={lastId}&pos={_authorizedService.PosNo}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetSpPricePackage($"tableName=pm_spprice&pageSize=1000&lastId={tabletID}&pos={_authorizedService.PosNo}", _authorizedService.Token);
+                result = ServiceStatic.GetSpPricePackage($"tableName=pm_spprice&pageSize=1000&lastId={lastId}&pos={_authorizedService.PosNo}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2435,15 +2435,15 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.SoluDetail>>> GetSoluDetailPackage(decimal? tid = null, Action<List<CookbookOrder.Models.SoluDetail>> action = null)
         {
-            var tabletID = tid ?? _soluDetailService.GetSoluDetailPackageId();
+            var lastId = tid ?? _soluDetailService.GetSoluDetailPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetSoluDetailPackage($"tableName=tbl_soludetail&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetSoluDetailPackage($"tableName=tbl_soludetail&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetSoluDetailPackage($"tableName=tbl_soludetail&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetSoluDetailPackage($"tableName=tbl_soludetail&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2530,15 +2530,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.TsGroups>>> GetTsGroupsPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TsGroups>> action = null)
         {
             // User groups page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _tsGroupsService.GetTsGroupsPackageId();
+            var lastId = tid ?? _tsGroupsService.GetTsGroupsPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetTsGroupsPackage($"tableName=ts_groups&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetTsGroupsPackage($"tableName=ts_groups&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetTsGroupsPackage($"tableName=ts_groups&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetTsGroupsPackage($"tableName=ts_groups&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2581,15 +2581,15 @@ namespace TorveTor.Modules.DataSync.Domain
         public ServiceResult<Package<IEnumerable<Models.FoodSuit>>> GetFoodSuitPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodSuit>> action = null)
         {
             // Set-menu rows page from the local store's id unless a tid is given.
-            var tabletID = tid ?? _foodSuitService.GetFoodSuitPackageId();
+            var lastId = tid ?? _foodSuitService.GetFoodSuitPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodSuitPackage($"tableName=tbl_foodSuit&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodSuitPackage($"tableName=tbl_foodSuit&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodSuitPackage($"tableName=tbl_foodSuit&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodSuitPackage($"tableName=tbl_foodSuit&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)
@@ -2632,15 +2632,15 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.FoodSuitExt>>> GetFoodSuitExtPackage(decimal? tid = null, Action<List<CookbookOrder.Models.FoodSuitExt>> action = null)
         {
-            var tabletID = tid ?? _foodSuitExtService.GetFoodSuitPackageId();
+            var lastId = tid ?? _foodSuitExtService.GetFoodSuitPackageId();
 
             if (_authorizedService.Token == null)
                 _authorizedService.RefreshToken();
-            var result = ServiceStatic.GetFoodSuitExtPackage($"tableName=tbl_foodsuitExt&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+            var result = ServiceStatic.GetFoodSuitExtPackage($"tableName=tbl_foodsuitExt&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             if (result != null && result.ErrorCode == 401)
             {
                 _authorizedService.RefreshToken();
-                result = ServiceStatic.GetFoodSuitExtPackage($"tableName=tbl_foodsuitExt&pageSize=1000&lastId={tabletID}", _authorizedService.Token);
+                result = ServiceStatic.GetFoodSuitExtPackage($"tableName=tbl_foodsuitExt&pageSize=1000&lastId={lastId}", _authorizedService.Token);
             }
 
             if (result != null && result.IsSucceed)

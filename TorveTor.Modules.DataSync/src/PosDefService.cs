@@ -65,9 +65,9 @@ namespace TorveTor.Modules.DataSync.Domain
             {
                 //创建MD5类的默认实例：MD5CryptoServiceProvider
                 var m5 = MD5.Create();
-                var inputBye = m5.ComputeHash(Encoding.UTF8.GetBytes(encypStr));
+                var hashBytes = m5.ComputeHash(Encoding.UTF8.GetBytes(encypStr));
                 var sb = new StringBuilder();
-                foreach (var t in inputBye)
+                foreach (var t in hashBytes)
                 {
                     sb.Append(t.ToString("X2"));
                 }

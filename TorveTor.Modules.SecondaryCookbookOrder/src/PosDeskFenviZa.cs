@@ -462,7 +462,7 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
                             i++;
                             //先获取菜品，在设置
                             //获取菜品
-                            ServiceResult<List<PosTranFlowHD>> posServices = ServiceStatic.GetPosTranFlowHDByFlowNo(posinfo.IpAddress, addressHeader, JsonConvert.SerializeObject(new
+                            ServiceResult<List<PosTranFlowHD>> flowHDResult = ServiceStatic.GetPosTranFlowHDByFlowNo(posinfo.IpAddress, addressHeader, JsonConvert.SerializeObject(new
                             {
                                 flowNo = flowNo
 
@@ -470,16 +470,16 @@ namespace TorveTor.Modules.SecondaryCookbookOrder.Domain
                             // The set step runs only when the read of the flow's item rows
                             // succeeds. A failed read skips it and goes on to the next pass
                             // without any delay between passes.
-                            if (posServices.IsSucceed)
+                            if (flowHDResult.IsSucceed)
                             {
                                 //设置
                                 res = ServiceStatic.SetStatistics(posinfo.IpAddress, addressHeader, JsonConvert.SerializeObject(new
                                 {
                                     flowNo = flowNo,
                                     totalAmt = totalAmt,
-                                    foodCount = posServices.Entity.Where(m => m.SellWay == "A").Sum(m => m.SaleQty.GetValueOrDefault()),
+                                    foodCount = flowHDResult.Entity.Where(m => m.SellWay == "A").Sum(m => m.SaleQty.GetValueOrDefault()),
                                     okFoodCount =
-                                    posServices.Entity.Where(m => m.SellWay == "A" && m.Status == 1).Sum(m => m.SaleQty.GetValueOrDefault())
+                                    flowHDResult.Entity.Where(m => m.SellWay == "A" && m.Status == 1).Sum(m => m.SaleQty.GetValueOrDefault())
                                 }));
                                 //退出
                                 if (res.IsSucceed)

@@ -606,53 +606,53 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
         public Payment GetPayment(string payNo)
         {
             var payments = ServiceBase.StaticGetService<IPaymentService>().GetPayments();
-            var payformcom = new Payment();
+            var payment = new Payment();
             switch (payNo)
             {
                 case "ALI":
-                    payformcom = payments.Where(p => p.NetPay == "Alipay" || p.NetPay == "AliBarcode").FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "Alipay" || p.NetPay == "AliBarcode").FirstOrDefault();
                     break;
                 case "WX":
-                    payformcom = payments.Where(p => p.NetPay == "WxPay" || p.NetPay == "WxBarcode").FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "WxPay" || p.NetPay == "WxBarcode").FirstOrDefault();
                     break;
                 case "MC":
-                    payformcom = payments.Where(p => p.PayNo == "D").FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "D").FirstOrDefault();
                     break;
                 case "SCA":
-                    payformcom = payments.Where(p => p.PayNo == "A").FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "A").FirstOrDefault();
                     break;
                 case "DLB":
                     string[] paies = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payformcom = payments.Where(p => paies.Contains(p.NetPay)).FirstOrDefault();
+                    payment = payments.Where(p => paies.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "LCSB":
                     string[] paies1 = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payformcom = payments.Where(p => paies1.Contains(p.NetPay)).FirstOrDefault();
+                    payment = payments.Where(p => paies1.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "SXF":
                     string[] paies2 = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payformcom = payments.Where(p => paies2.Contains(p.NetPay)).FirstOrDefault();
+                    payment = payments.Where(p => paies2.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "LS":
                     string[] paies3 = { "Alipay", "WxPay", "AliBarcode", "WxBarcode" };
-                    payformcom = payments.Where(p => paies3.Contains(p.NetPay)).FirstOrDefault();
+                    payment = payments.Where(p => paies3.Contains(p.NetPay)).FirstOrDefault();
                     break;
                 case "SCD":
-                    payformcom = payments.Where(p => p.PayNo == "D").FirstOrDefault();
+                    payment = payments.Where(p => p.PayNo == "D").FirstOrDefault();
                     break;
                 case "CP":
-                    payformcom = payments.Where(p => p.NetPay == "yccp").FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "yccp").FirstOrDefault();
                     break;
                 case "ELE":
-                    payformcom = payments.Where(p => p.NetPay == "EleWm").FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "EleWm").FirstOrDefault();
                     break;
                 case "MT":
-                    payformcom = payments.Where(p => p.NetPay == "MtWm").FirstOrDefault();
+                    payment = payments.Where(p => p.NetPay == "MtWm").FirstOrDefault();
                     break;
                 default:
                     break;
             }
-            return payformcom;
+            return payment;
         }
         private object GetOrderTotal(List<PosTranFlowHD> posTranFlowHDs, string flowNo)
         {

@@ -28,23 +28,23 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             var md5UserPwd = GetMD5(string.Format("{0}{1}{2}", _posinfo.Account, clientcommand.UserID.ToLower(), clientcommand.UserPass)).ToUpper();
             var tsposinfo_list = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByScat(_posinfo.PosNo);
             var flowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetCurrentShiftFlowNo();
-            var foodInfos = _posDeskFenviZa.GetPosDeskInfoByNo(clientcommand.DeskNo);
-            if (foodInfos != null && clientcommand.QuickMode == "N")
+            var deskInfo = _posDeskFenviZa.GetPosDeskInfoByNo(clientcommand.DeskNo);
+            if (deskInfo != null && clientcommand.QuickMode == "N")
             {
 
                 PrintCommon pc = new PrintCommon();
                 var userinfo = ServiceBase.StaticGetService<IUserService>().GetUserInfo(new User { UserName = clientcommand.UserID, Password = md5UserPwd });
 
                 //构建支付方式
-                var tranpayhd = ConvertTranPayHD(clientcommand.OrderPay, foodInfos.TranFlowno);
+                var tranpayhd = ConvertTranPayHD(clientcommand.OrderPay, deskInfo.TranFlowno);
                 _posTranPayHDService.AddPosTranPayHD(tranpayhd);
                 //构建支付方式end   
-                var tranpayhdlist = ServiceBase.StaticGetService<IPosTranPayHDService>().GetPosTranPayHDByFlowNo(foodInfos.TranFlowno);
+                var tranpayhdlist = ServiceBase.StaticGetService<IPosTranPayHDService>().GetPosTranPayHDByFlowNo(deskInfo.TranFlowno);
 
-                var posTranFlowHDlst = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(foodInfos.TranFlowno);
-                string cashamt;
-                var tranpaylist = ConvertPosTranPays(tranpayhdlist, posTranFlowHDlst, out cashamt, userinfo, foodInfos, foodInfos.TranFlowno);
-                var tranflowlist = ConvertPosTranflows(posTranFlowHDlst, cashamt, flowNo, userinfo, foodInfos);
+                var posTranFlowHDlst = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(deskInfo.TranFlowno);
+                string payFlowNo;
+                var tranpaylist = ConvertPosTranPays(tranpayhdlist, posTranFlowHDlst, out payFlowNo, userinfo, deskInfo, deskInfo.TranFlowno);
+                var tranflowlist = ConvertPosTranflows(posTranFlowHDlst, payFlowNo, flowNo, userinfo, deskInfo);
 
                 if (clientcommand.PrintDriverName == "NeedResultDataList")
                 {
@@ -68,7 +68,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 //构建支付方式end   
 
                 var posTranFlowHDlst = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(tranflowNo);
-                var tranflowlist = ConvertPosTranflows(posTranFlowHDlst, tranflowNo, flowNo, userinfo, foodInfos);
+                var tranflowlist = ConvertPosTranflows(posTranFlowHDlst, tranflowNo, flowNo, userinfo, deskInfo);
 
                 if (clientcommand.PrintDriverName == "NeedResultDataList")
                 {
@@ -88,7 +88,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
         }
         public string PrintBill(PosDeskInfo deskInfo, User user, List<TsPosInfo> tsPosInfoItems)
         {
-            int iu05datenowbit = 1;
+            int coinRate = 1;
             PosInfo posInfoModel = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
             string hkSvrFlagtemp = null;
             if (posInfoModel.HkSvrFlag == "Y")
@@ -116,7 +116,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     PayAmt = 0,
                     PayWay = "",
                     SellWay = "A",
-                    CoinRate = iu05datenowbit,
+                    CoinRate = coinRate,
                     CoinName = "人民币",
                     OperDate = DateTime.Now,
                     IsDirectDisc = "N",
@@ -127,8 +127,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     ItemSeq = 1
                 });//初始化，假设消费未打印结账单也未进行结账，则需要初始化一条记录，以便打印
             }
-            string cashamt;
-            var tranpaylist = ConvertPosTranPays(posTranpayHDlist, posTranFlowHDlst, out cashamt, user, deskInfo, tranflowNo);
+            string payFlowNo;
+            var tranpaylist = ConvertPosTranPays(posTranpayHDlist, posTranFlowHDlst, out payFlowNo, user, deskInfo, tranflowNo);
             PrintCommon pc = new PrintCommon();
 
             var printdevice = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByParaName("PrinterType");

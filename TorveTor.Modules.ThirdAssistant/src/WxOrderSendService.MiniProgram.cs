@@ -159,7 +159,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 ReturnMsg = "用户登录成功！",
                 SessionId = clientcommand.SessionId,
             };
-            var tranFlow = _posRoomFenviZa.GetPosRoomInfos();
+            var roomInfos = _posRoomFenviZa.GetPosRoomInfos();
             var user = _userService.GetUserByUserName(new[] { clientcommand.UserID }).FirstOrDefault();
             if (user == null)
             {

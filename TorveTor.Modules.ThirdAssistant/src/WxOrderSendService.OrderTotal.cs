@@ -83,7 +83,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             {
                 // Sum of SaleAmt on lines with DiscFlag "N". These lines keep their full amount
                 // and the order discount rate is not applied to them.
-                var flag = posTranFlowHDsZheng.Sum(p => (p.DiscFlag == "N") ? p.SaleAmt : 0)
+                var noDiscSaleAmt = posTranFlowHDsZheng.Sum(p => (p.DiscFlag == "N") ? p.SaleAmt : 0)
                                       - posTranFlowHDsFan1.Sum(p => (p.DiscFlag == "N") ? p.SaleAmt : 0)
                                       - posTranFlowHDsFan2.Sum(p => (p.DiscFlag == "N") ? p.SaleAmt : 0);
 
@@ -111,7 +111,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
 
                 // DiscStr is read as a percentage. For example, rate 90, "Y" original 200 and "N"
                 // 50 give 200 * 0.9 + 50 = 230.
-                var zhekouhoujine = zhekouyuanjia * ((decimal)zhekoulvn / 100) + flag;
+                var zhekouhoujine = zhekouyuanjia * ((decimal)zhekoulvn / 100) + noDiscSaleAmt;
                 #endregion
 
                 youhuihoujine = zhekouhoujine - (yfTotalz?.SpDiscAmt ?? 0);

@@ -53,9 +53,9 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 List<PosTranPayHD> hdpays = ServiceBase.StaticGetService<IPosTranPayHDService>().GetPosTranPayHDByFlowNo(TranFlowNo);
                 List<PosTranFlowHD> hdlsit = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(TranFlowNo);
                 //转换支付信息
-                string addByOperateNo = null;
-                List<PosTranPay> posTranPays1 = ConvertPosTranPays(hdpays, hdlsit,out addByOperateNo,user,posDesk,null);
-                List<PosTranflow> flowList = ConvertPosTranflows(hdlsit,addByOperateNo, curShiftFlowNo,user, posDesk);
+                string payFlowNo = null;
+                List<PosTranPay> posTranPays1 = ConvertPosTranPays(hdpays, hdlsit,out payFlowNo,user,posDesk,null);
+                List<PosTranflow> flowList = ConvertPosTranflows(hdlsit,payFlowNo, curShiftFlowNo,user, posDesk);
 
                 if (ServiceBase.StaticGetService<IPosTranflowService>().AddPosTranflow(flowList))
                 {
@@ -63,7 +63,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 }
                 List<TsPosInfo> tsPosInfos = ServiceBase.StaticGetService<ITsPosFenviZa>().GetTsPosInfoByScat(_posinfo.PosNo);
                 new SocketClient.Internal.Implementation.PrintCommon();
-                posTranPays1 = ConvertPosTranPays(hdpays, hdlsit, out addByOperateNo, user, posDesk,TranFlowNo);
+                posTranPays1 = ConvertPosTranPays(hdpays, hdlsit, out payFlowNo, user, posDesk,TranFlowNo);
                 if(clientcommand.PrintDriverName == "NeedResultDataList")
                 {
                     serverResult.ReturnMsg = ServiceBase.StaticGetService<IPrintService>().PosPrintCore(flowList, posTranPays1, (string)null, user ?? new User(), tsPosInfos, _posinfo.PosNo, true, "结账单", "", hdlsit, true);

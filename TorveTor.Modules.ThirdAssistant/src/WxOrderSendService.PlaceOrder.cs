@@ -54,8 +54,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 if (clientcommand.QuickMode == "Y")
                 {
                     quickFlag = inUseFlow = "Y";
-                    var ordinaryHdItems = ServiceBase.StaticGetService<IPosTranFlowHDService>().GetPosTranFlowHDByQuickFlag();
-                    flowNo = ordinaryHdItems.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : ordinaryHdItems.FirstOrDefault().FlowNo;
+                    var quickFlowHDs = ServiceBase.StaticGetService<IPosTranFlowHDService>().GetPosTranFlowHDByQuickFlag();
+                    flowNo = quickFlowHDs.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : quickFlowHDs.FirstOrDefault().FlowNo;
                 }
                 else if (deskInfo == null)
                 {
@@ -254,9 +254,9 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                         var tranPayHDItems = ServiceBase.StaticGetService<IPosTranPayHDService>().GetPosTranPayHDByFlowNo(flowNo);
                         var tranFlowHD1s = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(flowNo);
                         var user = ServiceBase.StaticGetService<IUserService>().GetUserInfo(new IModuleServices.CookbookOrder.Models.User() { UserName = clientcommand.UserID });
-                        string errTranNo;
-                        var tranPaies = ConvertPosTranPays(tranPayHDItems, tranFlowHD1s, out errTranNo, user, deskInfo);
-                        var flow1 = ConvertPosTranflows(tranFlowHD1s, errTranNo, shiftFlowNo, user, deskInfo);
+                        string payFlowNo;
+                        var tranPaies = ConvertPosTranPays(tranPayHDItems, tranFlowHD1s, out payFlowNo, user, deskInfo);
+                        var flow1 = ConvertPosTranflows(tranFlowHD1s, payFlowNo, shiftFlowNo, user, deskInfo);
                         bool response = ServiceBase.StaticGetService<IPosTranflowService>().AddPosTranflow(flow1);
                         if (response)
                         {

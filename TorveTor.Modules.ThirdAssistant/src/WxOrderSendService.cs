@@ -101,7 +101,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
             };
             var desk = _posDeskFenviZa.GetPosDeskInfoByNo(clientcommand.DeskNo);
             string TranFlowno = "";
-            var negaotivePost = new List<PosTranFlowHD>();
+            var posTranFlowHDs = new List<PosTranFlowHD>();
             if (desk == null)
             {
                 // No table matched the number, so the request falls back to the quick-order bill.
@@ -111,7 +111,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 TranFlowno = posflows.Count == 0 ? ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo() : posflows.FirstOrDefault().FlowNo;
                 // Read again through the injected service; when the list is empty, the totals are
                 // built from no rows against the new flow number.
-                negaotivePost = _posTranFlowHDService.GetPosTranFlowHDByQuickFlag();
+                posTranFlowHDs = _posTranFlowHDService.GetPosTranFlowHDByQuickFlag();
             }
             else
             {
@@ -120,14 +120,14 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 if (desk != null && !string.IsNullOrEmpty(desk.TranFlowno))
                 {
                     TranFlowno = desk.TranFlowno;
-                    negaotivePost =
+                    posTranFlowHDs =
                         _posTranFlowHDService.GetPosTranFlowHDByFlowNo(desk.TranFlowno);
                 }
             }
             if (!string.IsNullOrEmpty(TranFlowno))
             {
                 // Totals come from the flow rows, with the flow number passed alongside.
-                var Data = GetOrderTotal(negaotivePost, TranFlowno);
+                var Data = GetOrderTotal(posTranFlowHDs, TranFlowno);
 
                 // Both discount fields carry the same discounted amount, and Value and ShouldAmt
                 // both carry the actual sale amount.

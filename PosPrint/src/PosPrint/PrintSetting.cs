@@ -539,13 +539,13 @@ namespace PosPrint
                         PropertyInfo pro = prInfo.Where(t => t.Name == item.itemno).FirstOrDefault();
                         // The payment list leaves out change lines (sellWay "D") and rounding
                         // lines (payWay "0"). Both are shown through their own fields instead.
-                        var nameValue = payList.Where(t => t.sellWay != "D" && t.payWay != "0").ToList();
+                        var printedPays = payList.Where(t => t.sellWay != "D" && t.payWay != "0").ToList();
                         // When any member payment (payWay D or E) exists, vipNo is blanked on all
                         // other payments, so only member payments get the member detail block.
                         // This changes the shared pay records.
-                        if (nameValue.Where(t => t.payWay == "D" || t.payWay == "E").FirstOrDefault() != null)
+                        if (printedPays.Where(t => t.payWay == "D" || t.payWay == "E").FirstOrDefault() != null)
                         {
-                            foreach (PosBillPayInfo mm in nameValue)
+                            foreach (PosBillPayInfo mm in printedPays)
                             {
                                 if (mm.payWay != "D" && mm.payWay != "E")
                                 {
@@ -554,7 +554,7 @@ namespace PosPrint
                             }
                         }
 
-                        foreach (PosBillPayInfo pay in nameValue)
+                        foreach (PosBillPayInfo pay in printedPays)
                         {
                             string value = "";
                             if (pay.payWay == "D" || pay.payWay == "E" || !string.IsNullOrEmpty(pay.vipNo))
@@ -2003,10 +2003,10 @@ namespace PosPrint
                         if (item.itemno == "PosBillPayInfo")
                         {
                             PropertyInfo pro = prInfo.Where(t => t.Name == item.itemno).FirstOrDefault();
-                            var nameValue = payList.Where(t => t.sellWay != "D" && t.payWay != "0").ToList();
-                            if (nameValue.Where(t => t.payWay == "D" || t.payWay == "E").FirstOrDefault() != null)
+                            var printedPays = payList.Where(t => t.sellWay != "D" && t.payWay != "0").ToList();
+                            if (printedPays.Where(t => t.payWay == "D" || t.payWay == "E").FirstOrDefault() != null)
                             {
-                                foreach (PosBillPayInfo mm in nameValue)
+                                foreach (PosBillPayInfo mm in printedPays)
                                 {
                                     if (mm.payWay != "D" && mm.payWay != "E")
                                     {
@@ -2015,7 +2015,7 @@ namespace PosPrint
                                 }
                             }
 
-                            foreach (PosBillPayInfo pay in nameValue)
+                            foreach (PosBillPayInfo pay in printedPays)
                             {
                                 string value = "";
                                 if (pay.payWay == "D" || pay.payWay == "E" || !string.IsNullOrEmpty(pay.vipNo))
@@ -2821,9 +2821,9 @@ namespace PosPrint
                 pd.PrintController = new StandardPrintController();
 
                 //驱动打印机是否存在
-                PrinterSettings.StringCollection ipPrint = PrinterSettings.InstalledPrinters;
+                PrinterSettings.StringCollection printers = PrinterSettings.InstalledPrinters;
                 bool isHas = false;
-                foreach (string p in ipPrint)
+                foreach (string p in printers)
                 {
                     if (model.PrinterName == p)
                     {
@@ -3042,17 +3042,17 @@ namespace PosPrint
 
                     // The box height equals the current y, so rows further down get taller boxes.
                     // The box only affects clipping.
-                    var dialogBox = new Rectangle(e.MarginBounds.Left, height, w, height);
+                    var textRect = new Rectangle(e.MarginBounds.Left, height, w, height);
 
-                    e.Graphics.DrawString(text, font, Brushes.Black, dialogBox, stringFormat);
+                    e.Graphics.DrawString(text, font, Brushes.Black, textRect, stringFormat);
                     height += 20;
 
                 }
                 else if (item.spLineStyle.ToLower().Equals("b"))
                 {
-                    var dialogBox = new Rectangle(e.MarginBounds.Left, height, w, height);
+                    var textRect = new Rectangle(e.MarginBounds.Left, height, w, height);
 
-                    e.Graphics.DrawString(text, font, Brushes.Black, dialogBox, stringFormat);
+                    e.Graphics.DrawString(text, font, Brushes.Black, textRect, stringFormat);
                     height += 20;
                     e.Graphics.DrawLine(Pens.Black, 0, height, w, height);
                     height += 2;
@@ -3064,9 +3064,9 @@ namespace PosPrint
                     e.Graphics.DrawLine(Pens.Black, 0, height, w, height);
                     height += 2;
 
-                    var dialogBox = new Rectangle(e.MarginBounds.Left, height, w, height);
+                    var textRect = new Rectangle(e.MarginBounds.Left, height, w, height);
 
-                    e.Graphics.DrawString(text, font, Brushes.Black, dialogBox, stringFormat);
+                    e.Graphics.DrawString(text, font, Brushes.Black, textRect, stringFormat);
 
                     height += 20;
                     e.Graphics.DrawLine(Pens.Black, 0, height, w, height);
@@ -3074,8 +3074,8 @@ namespace PosPrint
                 }
                 else
                 {
-                    var dialogBox = new Rectangle(e.MarginBounds.Left, height, w, height);
-                    e.Graphics.DrawString(text, font, Brushes.Black, dialogBox, stringFormat);
+                    var textRect = new Rectangle(e.MarginBounds.Left, height, w, height);
+                    e.Graphics.DrawString(text, font, Brushes.Black, textRect, stringFormat);
 
                     height += 20;
                 }

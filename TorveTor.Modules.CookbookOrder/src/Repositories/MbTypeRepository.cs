@@ -255,8 +255,8 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
             {
                 // RemoveRange first loads the matching rows into the context, then deletes them
                 // one by one when SaveChanges runs.
-                var ordDevices = db.MbTypeTable.Where(p => p.Id != 0);
-                db.MbTypeTable.RemoveRange(ordDevices);
+                var mbTypes = db.MbTypeTable.Where(p => p.Id != 0);
+                db.MbTypeTable.RemoveRange(mbTypes);
                 var result = db.SaveChanges();
                 var isSuccess = result > 0;
                 return isSuccess;

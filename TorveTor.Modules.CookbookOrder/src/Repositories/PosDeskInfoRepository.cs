@@ -448,14 +448,14 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         {
             using (var db = new SQLiteDataContext())
             {
-                foreach (var deskNo in db.PosDeskInfoTable.Where(p => deskNos.Contains(p.DeskNo)).ToList())
+                foreach (var desk in db.PosDeskInfoTable.Where(p => deskNos.Contains(p.DeskNo)).ToList())
                 {
-                    deskNo.TranFlowno = "";
-                    deskNo.DeskRemark = "";
-                    deskNo.CustNumber = 0;
-                    deskNo.CustManNumber = 0;
-                    deskNo.CustChildNumber = 0;
-                    deskNo.LinkFlowNo = "";
+                    desk.TranFlowno = "";
+                    desk.DeskRemark = "";
+                    desk.CustNumber = 0;
+                    desk.CustManNumber = 0;
+                    desk.CustChildNumber = 0;
+                    desk.LinkFlowNo = "";
                 }
                 return db.SaveChanges() > 0;
             }

@@ -799,12 +799,12 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         {
             // SiteNo flips between 1 and 2. A value of 1 becomes 2, and any other value, including
             // null, becomes 1.
-            Int32 dine = 1;
+            Int32 waitSiteNo = 1;
             using (SQLiteDataContext sqlite = new SQLiteDataContext())
             {
 
                 var model = sqlite.PosTranFlowHDTable.Where(p => p.Id == id).FirstOrDefault();
-                model.SiteNo = model.SiteNo == dine ? 2 : 1;
+                model.SiteNo = model.SiteNo == waitSiteNo ? 2 : 1;
                 // Status is reset to 0 whichever way SiteNo flipped.
                 model.Status = 0;
                 return sqlite.SaveChanges() > 0;
@@ -818,13 +818,13 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public bool SetWaitByFlowNo(string flowNo)
         {
-            int dine = 2;
+            int targetSiteNo = 2;
             using (SQLiteDataContext sqlite = new SQLiteDataContext())
             {
                 // Only the first row found for the bill gets SiteNo 2. The other rows keep their
                 // values.
                 var model = sqlite.PosTranFlowHDTable.Where(p => p.FlowNo == flowNo).FirstOrDefault();
-                model.SiteNo = dine;
+                model.SiteNo = targetSiteNo;
                 return sqlite.SaveChanges() > 0;
             }
         }

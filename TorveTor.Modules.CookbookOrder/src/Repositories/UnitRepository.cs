@@ -19,9 +19,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public bool AddUnit(List<Unit> units)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                uselessContext.UnitTable.AddRange(units.Select(p => new DataAccess.CookbookOrder.Entities.Unit()
+                dbContext.UnitTable.AddRange(units.Select(p => new DataAccess.CookbookOrder.Entities.Unit()
                 {
                     Account = p.Account,
                     CreateDate = p.CreateDate,
@@ -33,7 +33,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     Unitname = p.Unitname,
                     Unitno = p.Unitno
                 }));
-                return uselessContext.SaveChanges() > 0;
+                return dbContext.SaveChanges() > 0;
             }
         }
         /// <summary>
@@ -43,9 +43,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public Unit GetUnitByNo(string no)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                return uselessContext.UnitTable.Where(p => p.Unitno == no).
+                return dbContext.UnitTable.Where(p => p.Unitno == no).
                     Select(p => new Unit()
                 {
                     Account = p.Account,
@@ -66,9 +66,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>菜单单位列表</returns>
         public List<Unit> GetUnit()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                return uselessContext.UnitTable.
+                return dbContext.UnitTable.
                     Select(p => new Unit()
                     {
                         Account = p.Account,
@@ -90,11 +90,11 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>是否删除成功</returns>
         public bool RemoveAllData()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var units = uselessContext.UnitTable.Where(a=>a.Id!=0);
-                uselessContext.UnitTable.RemoveRange(units);
-                return uselessContext.SaveChanges() > 0;
+                var units = dbContext.UnitTable.Where(a=>a.Id!=0);
+                dbContext.UnitTable.RemoveRange(units);
+                return dbContext.SaveChanges() > 0;
             }
         }
 
@@ -104,9 +104,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>菜品单位下载的包编号</returns>
         public int GetUnitPackageId()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var entity = uselessContext.UnitTable.OrderByDescending(p => p.TId).FirstOrDefault();
+                var entity = dbContext.UnitTable.OrderByDescending(p => p.TId).FirstOrDefault();
                 return entity == null ? 0 : entity.TId;
             }
         }

@@ -17,9 +17,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// </summary>
         public User GetUserInfo(User user)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                return uselessContext.UserTable.Where(p => p.UserName == user.UserName && p.Password == user.Password).
+                return dbContext.UserTable.Where(p => p.UserName == user.UserName && p.Password == user.Password).
                    Select(p => new User()
                     {
                         Account = p.Account,
@@ -41,9 +41,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public List<User> GetUserByUserName(params string[] usernames)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                return uselessContext.UserTable.Where(p => (usernames.Contains(p.UserName))).
+                return dbContext.UserTable.Where(p => (usernames.Contains(p.UserName))).
                    Select(p => new User()
                    {
                        Account = p.Account,
@@ -65,11 +65,11 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>是否删除成功</returns>
         public bool RemoveAllData()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var users = uselessContext.UserTable.Where(a=>a.Id!=0);
-                uselessContext.UserTable.RemoveRange(users);
-                return uselessContext.SaveChanges() > 0;
+                var users = dbContext.UserTable.Where(a=>a.Id!=0);
+                dbContext.UserTable.RemoveRange(users);
+                return dbContext.SaveChanges() > 0;
             }
         }
 
@@ -79,9 +79,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>用户下载的包编号</returns>
         public int GetUserPackageId()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var entity = uselessContext.UserTable.OrderByDescending(p => p.TId).FirstOrDefault();
+                var entity = dbContext.UserTable.OrderByDescending(p => p.TId).FirstOrDefault();
                 return entity == null ? 0 : entity.TId;
             }
         }
@@ -93,9 +93,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public bool AddUser(List<User> users)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                uselessContext.UserTable.AddRange(users.Select(p => new DataAccess.CookbookOrder.Entities.User()
+                dbContext.UserTable.AddRange(users.Select(p => new DataAccess.CookbookOrder.Entities.User()
                 {
                     Account = p.Account,
                     CreateTime = p.CreateTime,
@@ -107,7 +107,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     Name = p.Name,
                     WareHouseID=p.WareHouseID,
                 }));
-                return uselessContext.SaveChanges() > 0;
+                return dbContext.SaveChanges() > 0;
             }
         }
     }

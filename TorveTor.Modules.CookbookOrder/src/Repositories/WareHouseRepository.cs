@@ -15,9 +15,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public bool AddWareHouse(WareHouse wareHouses)
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                uselessContext.WareHouseTable.Add(new DataAccess.CookbookOrder.Entities.WareHouse()
+                dbContext.WareHouseTable.Add(new DataAccess.CookbookOrder.Entities.WareHouse()
                 {
                     Account = wareHouses.Account,
                     BindPcName = wareHouses.BindPcName,
@@ -58,7 +58,7 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
                     WareState = wareHouses.WareState,
                     XfPrice = wareHouses.XfPrice
                 });
-                return uselessContext.SaveChanges() > 0;
+                return dbContext.SaveChanges() > 0;
             }
         }
         /// <summary>
@@ -67,9 +67,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns></returns>
         public WareHouse GetWareHouseById()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                return uselessContext.WareHouseTable.Select(p => new WareHouse()
+                return dbContext.WareHouseTable.Select(p => new WareHouse()
                 {
                     Account = p.Account,
                     BindPcName = p.BindPcName,
@@ -118,11 +118,11 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>是否删除成功</returns>
         public bool RemoveAllData()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var wareHouses = uselessContext.WareHouseTable.Where(a=>a.Id!=0);
-                uselessContext.WareHouseTable.RemoveRange(wareHouses);
-                return uselessContext.SaveChanges() > 0;
+                var wareHouses = dbContext.WareHouseTable.Where(a=>a.Id!=0);
+                dbContext.WareHouseTable.RemoveRange(wareHouses);
+                return dbContext.SaveChanges() > 0;
             }
 
         }
@@ -133,9 +133,9 @@ namespace TorveTor.Modules.CookbookOrder.Repositories
         /// <returns>WareHouse下载的包编号</returns>
         public int GetWareHousePackageId()
         {
-            using (SQLiteDataContext uselessContext = new SQLiteDataContext())
+            using (SQLiteDataContext dbContext = new SQLiteDataContext())
             {
-                var entity = uselessContext.WareHouseTable.OrderByDescending(p => p.TId).FirstOrDefault();
+                var entity = dbContext.WareHouseTable.OrderByDescending(p => p.TId).FirstOrDefault();
                 return entity == null ? 0 : entity.TId;
             }
         }

@@ -245,7 +245,7 @@ namespace SocketClient.Internal.Implementation
         public void KitPrintCore(List<PosTranFlowHD> foodInfoList,string key,string flowNo,User LoginUser, bool isWM, bool isRtn = false,string rtnReasons="",string printTypeName="")
         {
             // SiteNo equal to this value marks a dish as waiting on the kitchen ticket.
-            int add = 1;
+            int waitSiteNo = 1;
             List<PosTranFlowHD> data = new List<PosTranFlowHD>();
             // Return tickets take dishes with Status 1 or 2, and every other ticket takes only
             // Status 0. The caller must pass the matching isRtn flag, or the ticket can come out
@@ -359,7 +359,7 @@ namespace SocketClient.Internal.Implementation
                         // SiteNo equal to 1 marks a waiting dish. That prefix wins over the gift,
                         // return and special-price prefixes, so only one marker ever appears on a
                         // line.
-                        if (data2.tranFlow.SiteNo == add)
+                        if (data2.tranFlow.SiteNo == waitSiteNo)
                         {
                             AddPSign = "*（待）";
                         }
