@@ -71,7 +71,7 @@ namespace TorveTor.Events
 
                     // The settled quick-order number is cleared first; it is only reassigned a few
                     // lines below, after the printer settings and download flag are set.
-                    string settledQuickFlowNo = _quickFlowNo;
+                    string quickflowno = _quickFlowNo;
                     _quickFlowNo = null;
                     PrintCommon pcommon = new PrintCommon();
 
@@ -105,7 +105,6 @@ namespace TorveTor.Events
                     // reuses the one just settled; the background task captures the settled number as
                     // quickflowno rather than reading the field, which a later call may change.
                     _quickFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
-                    string quickflowno = settledQuickFlowNo;
                     _timeWait = 0;
                     // Printing runs on a background task so the JSON result returns to the page
                     // without waiting for printers; exceptions thrown inside this task do not

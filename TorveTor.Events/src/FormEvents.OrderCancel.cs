@@ -315,11 +315,9 @@ namespace TorveTor.Events {
                     // grouped flow instead of by id. Stock is restored once per grouped flow.
                     if (_multipleTranflowNos != null) {
                         _multipleTranflowNos.ForEach(p => {
-                            if (flowHD != null) {
-                                // Because of operator precedence this reads (-SaleQty) ?? 0, so a
-                                // null quantity gives 0.
-                                ServiceBase.StaticGetServiceByKey<IFoodDisableService>(connectKey).ModifySingleQty(flowHD.PluNo, -flowHD.SaleQty ?? 0);
-                            }
+                            // Because of operator precedence this reads (-SaleQty) ?? 0, so a
+                            // null quantity gives 0.
+                            ServiceBase.StaticGetServiceByKey<IFoodDisableService>(connectKey).ModifySingleQty(flowHD.PluNo, -flowHD.SaleQty ?? 0);
                             bool flag = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(connectKey).DeletePosTranFlowHDByFoodNo(flowHD.PluNo, p);
                             result.Entity = flag;
                         });
@@ -327,9 +325,7 @@ namespace TorveTor.Events {
                     }
 
                     #endregion
-                    if (flowHD != null) {
-                        ServiceBase.StaticGetServiceByKey<IFoodDisableService>(connectKey).ModifySingleQty(flowHD.PluNo, -flowHD.SaleQty ?? 0);
-                    }
+                    ServiceBase.StaticGetServiceByKey<IFoodDisableService>(connectKey).ModifySingleQty(flowHD.PluNo, -flowHD.SaleQty ?? 0);
                     bool flag1 = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(connectKey).DeletePosTranFlowHDById(int.Parse(t));
                     // Entity reflects only the last deletion.
                     result.Entity = flag1;
