@@ -66,6 +66,10 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 UserName = postask.UserId,
                 Password = pwd
             });
+            if (user == null)
+            {
+                return false;
+            }
 
             var foodinfos = ServiceBase.StaticGetService<IFoodFenviZa>().GetFoodInfoByNos(postask.OrderDetail.Select(p => p.FoodNo).ToList());
             var posdeskinfo = _posDeskFenviZa.GetPosDeskInfoByNo(postask.DeskNo);

@@ -184,9 +184,13 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
 
                 if (isOK)
                 {
-                    returnResult.ReturnCode = "-1";
                     returnResult.ReturnMsg = "并台成功！桌台(" + clientcommand.SourceDeskNo + ")的客人已经并到桌台(" +
                                              clientcommand.DestDeskNo + ")";
+                }
+                else
+                {
+                    returnResult.ReturnCode = "-1";
+                    returnResult.ReturnMsg = "并台失败！";
                 }
             }
             return returnResult;

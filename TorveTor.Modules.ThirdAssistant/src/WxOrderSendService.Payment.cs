@@ -48,6 +48,12 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 string md5psw = GetMD5(string.Format("{0}{1}{2}", _posinfo.Account, clientcommand.UserID.ToLower(), clientcommand.UserPass));
                 md5psw = md5psw.ToUpper();
                 User user = ServiceBase.StaticGetService<IUserService>().GetUserInfo(new User() { UserName = clientcommand.UserID, Password = md5psw });
+                if (user == null)
+                {
+                    serverResult.ReturnCode = "-1";
+                    serverResult.ReturnMsg = "用户密码错误!";
+                    return serverResult;
+                }
                 #endregion
                 _posTranPayHDService.AddPosTranPayHD(ConvertTranPayHD(clientcommand.OrderPay, TranFlowNo));
                 List<PosTranPayHD> hdpays = ServiceBase.StaticGetService<IPosTranPayHDService>().GetPosTranPayHDByFlowNo(TranFlowNo);

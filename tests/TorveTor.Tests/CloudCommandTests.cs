@@ -254,6 +254,10 @@ namespace TorveTor.Tests
                 Assert.Equal("换台成功！桌台(T03)的客人已经换到桌台(T04)", changed.ReturnMsg);
                 Assert.Equal("", Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("T03").TranFlowno);
                 Assert.Equal(flow, Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("T04").TranFlowno);
+
+                var merged = link.Send<ServerResult>(new ClientCommand { Command = "MergeDesk", SourceDeskNo = "T04", DestDeskNo = "T03", SessionId = Guid.NewGuid() });
+                Assert.Equal("0", merged.ReturnCode);
+                Assert.Equal("T04", Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("T03").LinkFlowNo);
             }
         }
 
@@ -290,6 +294,14 @@ namespace TorveTor.Tests
             {
                 link.Send<ServerResult>(Order("T06", "N", Guid.NewGuid(), Line(1, "F801", "宫保鸡丁", 2), Line(2, "F802", "米饭", 1)));
                 var flow = Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("T06").TranFlowno;
+
+                var refused = link.Send<ServerResult>(new ClientCommand
+                {
+                    Command = "PayDesk", DeskNo = "T06", CheckOnly = "N", UserID = Cashier, UserPass = "wrong", SessionId = Guid.NewGuid(),
+                    OrderPay = new Pay { OrderPay = new List<OrderPay> { new OrderPay { PayNo = "SCA", PayAmt = "70", ChangeAmt = "0" } } },
+                });
+                Assert.Equal("-1", refused.ReturnCode);
+                Assert.Equal(flow, Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("T06").TranFlowno);
 
                 var result = link.Send<ServerResult>(new ClientCommand
                 {
@@ -374,6 +386,10 @@ namespace TorveTor.Tests
             Assert.True(tasks.AddTranFlowHD(Waiter(PosTaskBizCode.WxMpOrderSendToClient, new PosTaskDataWxMpOrderSendToClient(PosTaskDataSource.WxMp)
             {
                 DeskNo = "T10", UserId = Cashier, UserPwd = Password, OrdRemarkManual = "靠窗", OrderDetail = new List<PosOrderDetail> { Detail("1", "F801", "宫保鸡丁") },
+            })));
+            Assert.False(tasks.AddTranFlowHD(Waiter(PosTaskBizCode.WxMpOrderSendToClient, new PosTaskDataWxMpOrderSendToClient(PosTaskDataSource.WxMp)
+            {
+                DeskNo = "T10", UserId = Cashier, UserPwd = "wrong", OrderDetail = new List<PosOrderDetail> { Detail("3", "F802", "米饭") },
             })));
             var flow = desks.GetPosDeskInfoByNo("T10").TranFlowno;
             Assert.False(string.IsNullOrEmpty(flow));
