@@ -42,15 +42,16 @@ namespace TorveTor.Tests
         {
             var folder = NewFolder();
             File.WriteAllText(folder + "pos.config", Settings("PosNo", "01"));
-            var changed = 0;
-            var watcher = new XmlSettingConfigWatcher(folder, "pos.config", () => Interlocked.Increment(ref changed));
+            string seen = null; // what the change callback reads
+            XmlSettingConfigWatcher watcher = null;
+            watcher = new XmlSettingConfigWatcher(folder, "pos.config", () => seen = watcher.ReadAppSetting("PosNo"));
             Assert.True(watcher.BeginWatchFile());
             Assert.Equal("01", watcher.ReadAppSetting("PosNo"));
 
             File.WriteAllText(folder + "pos.config", Settings("PosNo", "02"));
 
             Assert.True(WaitFor(() => watcher.ReadAppSetting("PosNo") == "02"));
-            Assert.True(changed > 0);
+            Assert.True(WaitFor(() => seen == "02"));
             Assert.Equal("none", watcher.ReadAppSetting("Missing", "none"));
         }
 

@@ -109,13 +109,10 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Config
                     timerAdd.Elapsed += (timerElapsedSender, timerElapsedArgs) =>
                     {
                         ReadFile();
+                        whenChanged?.Invoke();
                     };
                     timerAdd.Start();
                 }
-
-                // Fires on every Changed event, before the delayed reload, so it still sees the
-                // old content.
-                whenChanged?.Invoke();
             }
         }
     }

@@ -111,12 +111,10 @@ namespace TorveTor.Core.Common.Pay.CommonTool.Config
                         // The whole reference is swapped, so readers see either the old dictionary
                         // or the new one.
                         dictConfig = ReadConfigFile();
+                        whenChanged?.Invoke();
                     };
                     timerAdd.Start();
                 }
-
-                // Runs at once, before the delayed reload, so it sees the previous settings.
-                whenChanged?.Invoke();
             }
         }
 
