@@ -144,17 +144,20 @@ namespace TorveTor.Tests
             return sent;
         }
 
-        /// <summary>Marker 13, then length + Base64 of the zlib-packed command XML; reads the client's DES answer.</summary>
+        /// <summary>Marker 13, then length + Base64 of the zlib-packed command XML; reads the client's DES answer.
+        /// The marker comes in one TCP write with the first half of the frame, the rest later.</summary>
         private static ServerResult SendCommand(NetworkStream stream, ClientCommand command)
         {
-            WriteInt(stream, 13);
-            Thread.Sleep(300); // the client reads the marker and the data frame separately
             var xml = XmlHelper.Serializer(typeof(ClientCommand), command, "gb2312", "");
             var payload = Gb2312.GetBytes(Convert.ToBase64String(ZlibPack(Gb2312.GetBytes(xml))));
             var frame = new MemoryStream();
+            frame.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(13)), 0, 4);
             frame.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(payload.Length)), 0, 4);
             frame.Write(payload, 0, payload.Length);
-            stream.Write(frame.ToArray(), 0, (int)frame.Length);
+            var half = (int)frame.Length / 2;
+            stream.Write(frame.ToArray(), 0, half);
+            Thread.Sleep(300);
+            stream.Write(frame.ToArray(), half, (int)frame.Length - half);
 
             Assert.Equal((int)TransportStatusEnum.GetData, ReadInt(stream));
             var answer = ReadBytes(stream, ReadInt(stream));

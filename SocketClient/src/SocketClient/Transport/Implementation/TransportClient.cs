@@ -36,6 +36,7 @@ namespace SocketClient.Transport.Implementation
 	    public UserValidModel UserValid => _userValid;
 
 		private int socketReceiveValue = 0;
+		private int filled = 0; // bytes in buffer not yet parsed
 		private static IAsyncResult receiveResult = null;
 		private bool bReConSvr = false;
 	    public bool ReConSvr => bReConSvr;
@@ -65,8 +66,9 @@ namespace SocketClient.Transport.Implementation
 		}
 
 		/// <summary>
-		/// Shared 1 MB receive buffer; ReceiveMessage parses one frame from its start on every
-		/// callback, so only one receive may be pending at a time.
+		/// Shared 1 MB receive buffer; ReceiveMessage parses every whole int and frame in it and
+		/// keeps a partial one at its start for the next read, so only one receive may be pending
+		/// at a time.
 		/// </summary>
 		private readonly byte[] buffer = new byte[1024 * 1024];
 
@@ -316,13 +318,11 @@ namespace SocketClient.Transport.Implementation
 				// While IsValid is false, no further receive is posted and the loop stops.
 				if (IsValid)
 				{
-					byte[] bt1 = new byte[bytesRead];
-					MemoryStream ms = new MemoryStream(buffer);
-					// Reads the header from the start of the shared buffer; bt1 must hold at least
-					// 4 bytes, so a read under 4 bytes throws and goes to the catch.
-					ms.Read(bt1, 0, 4);
-					ms.Close();
-					int len = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(bt1, 0));
+					filled += bytesRead;
+					int pos = 0;
+					while (filled - pos >= 4)
+					{
+					int len = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buffer, pos));
 
 					if (len == 1)
 					{
@@ -330,17 +330,21 @@ namespace SocketClient.Transport.Implementation
 					}
 					else if (socketReceiveValue == 13)
 					{
+						// A frame that has not fully arrived waits in the buffer for the next read.
+						if (len >= 0 && len <= buffer.Length - 4 && len > filled - pos - 4)
+						{
+							break;
+						}
 						socketReceiveValue = 0;
-						// The length must fit in this one read: with bytesRead 100, len may be at
-						// most 96. Longer payloads split across reads are dropped with an error.
-						if (len < 0 || len > bytesRead - 4)
+						if (len < 0 || len > buffer.Length - 4)
 						{
 							Log.Write($"socket接收数据长度异常{len}", MessageType.Error);
+							pos = filled - 4;
 						}
 						else
 						{
-							bt1 = new byte[len];
-							byte[] data = ZLibHelper.DecompressData(Convert.FromBase64String(Encoding.GetEncoding("gb2312").GetString(buffer,4,len)));
+							byte[] data = ZLibHelper.DecompressData(Convert.FromBase64String(Encoding.GetEncoding("gb2312").GetString(buffer,pos + 4,len)));
+							pos += len;
 							_messageListener.OnReceived(_messageSender, Encoding.GetEncoding("gb2312").GetString(data));
 						}
 					}
@@ -348,13 +352,18 @@ namespace SocketClient.Transport.Implementation
 					{
 						socketReceiveValue = len;
 					}
+					pos += 4;
+					}
+					Buffer.BlockCopy(buffer, pos, buffer, 0, filled - pos);
+					filled -= pos;
 					Thread.Sleep(10);
-					receiveResult = handlerSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, new AsyncCallback(ReceiveMessage), handlerSocket);
+					receiveResult = handlerSocket.BeginReceive(buffer, filled, buffer.Length - filled, SocketFlags.None, new AsyncCallback(ReceiveMessage), handlerSocket);
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.Write(string.Format("socket接受出错"), MessageType.Error, GetType(), ex);
+				filled = 0;
 				Thread.Sleep(10);
 				if (NetworkInterface.GetIsNetworkAvailable() && _socket.Connected)
 				{
