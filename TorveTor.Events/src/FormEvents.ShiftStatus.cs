@@ -161,7 +161,6 @@ namespace TorveTor.Events
         /// </summary>
         public string GetShifts()
         {
-            // IsSucceed is never set to true here, even when a page is returned.
             var serviceResult = new ServiceResult<Page<Shift>> { IsSucceed = false };
             // Only the first page is requested, with up to 999 shifts, so any older shifts beyond
             // that are not listed.
@@ -176,6 +175,7 @@ namespace TorveTor.Events
                 p.OperName = users.Where(m => m.UserName == p.CashierId).Select(m => m.Name).FirstOrDefault();
             });
             serviceResult.Entity = page;
+            serviceResult.IsSucceed = true;
             return JsonConvert.SerializeObject(serviceResult);
         }
     }

@@ -39,7 +39,7 @@ namespace TorveTor.Tests
 
             Assert.Contains("王芳", till.Printed(printed, t => t.Contains("员工交班报表"), "no shift report"));
             Assert.False((bool)till.CallJson("formEvents.IsShift()")["IsSucceed"]);
-            var shifts = till.CallJson("formEvents.GetShifts()")["Entity"];
+            var shifts = till.Ok("formEvents.GetShifts()")["Entity"];
             Assert.Equal(new[] { 1, 1 }, new[] { (int)shifts["Total"], (int)shifts["PageCount"] });
             var shift = shifts["Items"].Single();
             Assert.Equal(new object[] { "1001", "王芳", 28m }, new object[] { (string)shift["CashierId"], (string)shift["OperName"], (decimal)shift["SaleAmt"] });
