@@ -1020,10 +1020,10 @@ namespace TorveTor.Modules.CookbookOrder
                 {
                     sn++;
                     // When the PrintReturnQty option is on, a normal sale (SellWay "A") with a
-                    // non-negative return quantity is printed as two lines. The first line carries
+                    // positive return quantity is printed as two lines. The first line carries
                     // the full quantity including the returned part. The second is a "B" line
                     // carrying only the returned quantity.
-                    if (item.LdRtnQty >= 0 && item.SellWay == "A")
+                    if (item.LdRtnQty > 0 && item.SellWay == "A")
                     {
                         // The unit price is derived from the amount and rounded half away from
                         // zero. For example, SaleAmt 31 over SaleQty 3 gives 10.33. A zero

@@ -196,7 +196,9 @@ namespace TorveTor.Tests
                 var pay = ctx.PosTranpayTable.Single(p => p.VoucherNo == kept);
                 Assert.Equal(new object[] { 28m, "A", "18" }, new object[] { pay.PayAmt, pay.PayWay, pay.PaiHao });
             }
-            Assert.Contains("宫保鸡丁", till.Printed(printed, t => t.Contains("现金28"), "no bill"));
+            var bill = till.Printed(printed, t => t.Contains("现金28"), "no bill");
+            Assert.Contains("宫保鸡丁", bill);
+            Assert.DoesNotContain("(退)", bill); // nothing was returned
         }
 
         [Fact]
@@ -271,6 +273,7 @@ namespace TorveTor.Tests
             var report = till.Printed(printed, t => t.Contains("品项销售报表"), "no sales report");
             Assert.Contains("拍黄瓜", report);
             Assert.Contains("40.00", report);
+            Assert.Matches(@"交 易 数 +1[^\d.]", report); // one bill
 
             printed = till.Printer.Tickets.Count;
             till.Call($"formEvents.PrintBillReport({period}, 0)");

@@ -1122,7 +1122,7 @@ namespace TorveTor.Print
                 new PosPrint.model.CustomizeList { label = "品项均价", value = it.ItemAvgAmt + "" }
                 );
             customizeModels.Add(
-                new PosPrint.model.CustomizeList { label = "交 易 数", value = it.ItemAvgAmt + "" }
+                new PosPrint.model.CustomizeList { label = "交 易 数", value = it.TranCount + "" }
                 );
             customizeModels.Add(
                 new PosPrint.model.CustomizeList { label = "票 单 价", value = it.TranAmt + "" }
