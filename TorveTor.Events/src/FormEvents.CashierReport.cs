@@ -69,11 +69,10 @@ namespace TorveTor.Events
             decimal k = appends.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - breakages.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0))
                 - consume.Where(p => p.PayWay == "I").Sum(p => p.PayAmt - (p.OverAmt ?? 0));//消费金额
-            // Unlike the amount above, breakage and "D" counts are added here, not subtracted.
             int l = appends.Where(p => p.PayWay == "I")
                 .Count()
-                + breakages.Where(p => p.PayWay == "I").Count()
-                + consume.Where(p => p.PayWay == "I").Count();//消费次数
+                - breakages.Where(p => p.PayWay == "I").Count()
+                - consume.Where(p => p.PayWay == "I").Count();//消费次数
 
             decimal premiumAmt = premiumNumbers.Sum(p => p.PayAmt);
             decimal premiumTotal = premiumNumbers.Sum(p => p.PayAmt);

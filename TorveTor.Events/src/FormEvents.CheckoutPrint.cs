@@ -19,9 +19,8 @@ namespace TorveTor.Events
         public void CheckOutPayAfter(List<PosTranPay> posTranPay, List<PosTranflow> posTranflow, List<PosTranFlowHD> flows, bool isFastFood, string shiftNo, PosInfo posinfo, string key, object total, string flowNo,
             PosTranPayHD discount, PosTranPayHD member, string quickflowno)
         {
-            // Clears the register's running totals for this POS number. Nothing is printed at this
-            // stage.
-            ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).ClearStatistics(posinfo.PosNo);
+            // Frees the table of the settled bill. Nothing is printed at this stage.
+            ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(key).ClearStatistics(flowNo);
         }
 
         /// <summary>

@@ -190,9 +190,9 @@ namespace TorveTor.Events
             // Lists the current member's coupons. The zero passed in is the amount argument of
             // GetCouponsListByMbNo.
             var result = ServiceBase.StaticGetService<IBasicDataPackageService>().GetCouponsListByMbNo(_currentMbInfo.MbNo, 0);
-            var foodInfos = ServiceBase.StaticGetService<IFoodFenviZa>().GetFoodInfoByNos(result.Entity.Select(p => p.CouponInfo.cpFoodNo)?.ToList());
             if (result.Entity != null)
             {
+                var foodInfos = ServiceBase.StaticGetService<IFoodFenviZa>().GetFoodInfoByNos(result.Entity.Select(p => p.CouponInfo.cpFoodNo)?.ToList());
                 foreach (var entity in result.Entity)
                 {
                     var foodInfo = foodInfos.Where(p => p.FoodNo == entity.CouponInfo.cpFoodNo)?.FirstOrDefault(); ;

@@ -428,12 +428,8 @@ namespace TorveTor.Events
                     if (posTranFlowHD.FlowNo == _currentPosDeskInfo.TranFlowno)
                     {
                         List<PosTranFlowHD> posTranFlowHDs = new List<PosTranFlowHD>();
-                        // With a secondary service the list stays empty, so the totals sent below
-                        // are all zero.
-                        if (secondaryId == null)
-                        {//标准版更新缓存数据
-                            posTranFlowHDs = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(secondaryId).GetPosTranFlowHDByFlowNo(posTranFlowHD.FlowNo);
-                        }
+                        //标准版更新缓存数据
+                        posTranFlowHDs = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(secondaryId).GetPosTranFlowHDByFlowNo(posTranFlowHD.FlowNo);
 
                         //同步更改台位
                         ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(secondaryId).SetStatistics(_currentPosDeskInfo.TranFlowno,

@@ -61,14 +61,7 @@ namespace TorveTor.Events
                         if (isSucceed)
                         {
                             List<PosTranFlowHD> deskFoods = new List<PosTranFlowHD>();
-
-                            // Dishes are only reloaded on the default service. With the secondary
-                            // key deskFoods stays empty, and the table totals below are written as
-                            // zeros.
-                            if (serviceKey == null)
-                            {
-                                deskFoods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(p);
-                            }
+                            deskFoods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(p);
 
                             // Totals count only dishes with SellWay "A": amount, quantity, and the
                             // quantity whose Status is 1.
@@ -178,22 +171,13 @@ namespace TorveTor.Events
                 if (flag)
                 {
                     List<PosTranFlowHD> foods = new List<PosTranFlowHD>();
-
-                    // As in PlaceOrder, the secondary service leaves foods empty, so both tables'
-                    // statistics are written as zeros.
-                    if (serviceKey == null)
-                    {
-                        foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
-                    }
+                    foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
 
                     ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(serviceKey).SetStatistics(_currentPosDeskInfo.TranFlowno, foods.Where(p => p.SellWay == "A").Sum(p => p.SaleAmt), foods.Where(p => p.SellWay == "A").Sum(m => m.SaleQty.GetValueOrDefault()), foods.Where(p => p.SellWay == "A" && p.Status == 1).Sum(m => m.SaleQty.GetValueOrDefault()));
 
                     // foods is reused, so without this reload the target would receive the source
                     // table's totals.
-                    if (serviceKey == null)
-                    {
-                        foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(targetFlowNO);
-                    }
+                    foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(targetFlowNO);
 
                     ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(serviceKey).SetStatistics(targetFlowNO, foods.Where(p => p.SellWay == "A").Sum(p => p.SaleAmt), foods.Where(p => p.SellWay == "A").Sum(m => m.SaleQty.GetValueOrDefault()), foods.Where(p => p.SellWay == "A" && p.Status == 1).Sum(m => m.SaleQty.GetValueOrDefault()));
 

@@ -35,7 +35,7 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBWm
         public DateTime CreateTime { get; set; }
 
         /// <summary>
-        /// Merchant-side text for Type; codes 10 to 36 are checked first whatever OpState holds.
+        /// Merchant-side text for Type; with a non-zero OpState, codes 21 to 23 are third-party delivery texts.
         /// </summary>
         public string TypeDesc
         {
@@ -69,15 +69,15 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBWm
                 {
                     return "用户申请取消";
                 }
-                else if (this.Type == 21)
+                else if (this.Type == 21 && this.OpState == 0)
                 {
                     return "用户撤回取消";
                 }
-                else if (this.Type == 22)
+                else if (this.Type == 22 && this.OpState == 0)
                 {
                     return "门店拒绝取消";
                 }
-                else if (this.Type == 23)
+                else if (this.Type == 23 && this.OpState == 0)
                 {
                     return "门店同意取消";
                 }
@@ -123,9 +123,6 @@ namespace TorveTor.Core.Common.Pay.Model.YCDBWm
                 }
                 else
                 {
-                    // The delivery texts are reached only when OpState is non-zero and Type
-                    // matched none of the codes above, so Types 21, 22 and 23 never arrive here;
-                    // they already returned as cancel texts.
                     if (this.OpState != 0)
                     {
                         if (this.Type == 1)
