@@ -427,9 +427,7 @@ namespace TorveTor.Events
                     // currently open desk.
                     if (posTranFlowHD.FlowNo == _currentPosDeskInfo.TranFlowno)
                     {
-                        List<PosTranFlowHD> posTranFlowHDs = new List<PosTranFlowHD>();
-                        //标准版更新缓存数据
-                        posTranFlowHDs = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(secondaryId).GetPosTranFlowHDByFlowNo(posTranFlowHD.FlowNo);
+                        List<PosTranFlowHD> posTranFlowHDs = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(secondaryId).GetPosTranFlowHDByFlowNo(posTranFlowHD.FlowNo);
 
                         //同步更改台位
                         ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(secondaryId).SetStatistics(_currentPosDeskInfo.TranFlowno,

@@ -60,8 +60,7 @@ namespace TorveTor.Events
 
                         if (isSucceed)
                         {
-                            List<PosTranFlowHD> deskFoods = new List<PosTranFlowHD>();
-                            deskFoods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(p);
+                            List<PosTranFlowHD> deskFoods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(p);
 
                             // Totals count only dishes with SellWay "A": amount, quantity, and the
                             // quantity whose Status is 1.
@@ -170,8 +169,7 @@ namespace TorveTor.Events
 
                 if (flag)
                 {
-                    List<PosTranFlowHD> foods = new List<PosTranFlowHD>();
-                    foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
+                    List<PosTranFlowHD> foods = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(serviceKey).GetPosTranFlowHDByFlowNo(_currentPosDeskInfo.TranFlowno);
 
                     ServiceBase.StaticGetServiceByKey<IPosDeskFenviZa>(serviceKey).SetStatistics(_currentPosDeskInfo.TranFlowno, foods.Where(p => p.SellWay == "A").Sum(p => p.SaleAmt), foods.Where(p => p.SellWay == "A").Sum(m => m.SaleQty.GetValueOrDefault()), foods.Where(p => p.SellWay == "A" && p.Status == 1).Sum(m => m.SaleQty.GetValueOrDefault()));
 

@@ -539,7 +539,6 @@ namespace TorveTor.Tests
         public string Send(ClientCommand command)
         {
             CloudRelay.WriteInt(stream, 13);
-            Thread.Sleep(300); // the client reads the marker and the data frame separately
             var xml = XmlHelper.Serializer(typeof(ClientCommand), command, "gb2312", "");
             var payload = Gb2312.GetBytes(Convert.ToBase64String(SocketClientTests.ZlibPack(Gb2312.GetBytes(xml))));
             var frame = new MemoryStream();

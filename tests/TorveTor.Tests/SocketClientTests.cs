@@ -154,10 +154,11 @@ namespace TorveTor.Tests
             frame.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(13)), 0, 4);
             frame.Write(BitConverter.GetBytes(IPAddress.HostToNetworkOrder(payload.Length)), 0, 4);
             frame.Write(payload, 0, payload.Length);
-            var half = (int)frame.Length / 2;
-            stream.Write(frame.ToArray(), 0, half);
+            var bytes = frame.ToArray();
+            var half = bytes.Length / 2;
+            stream.Write(bytes, 0, half);
             Thread.Sleep(300);
-            stream.Write(frame.ToArray(), half, (int)frame.Length - half);
+            stream.Write(bytes, half, bytes.Length - half);
 
             Assert.Equal((int)TransportStatusEnum.GetData, ReadInt(stream));
             var answer = ReadBytes(stream, ReadInt(stream));

@@ -322,37 +322,37 @@ namespace SocketClient.Transport.Implementation
 					int pos = 0;
 					while (filled - pos >= 4)
 					{
-					int len = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buffer, pos));
+						int len = IPAddress.NetworkToHostOrder(BitConverter.ToInt32(buffer, pos));
 
-					if (len == 1)
-					{
-						Recontime = DateTime.Now;
-					}
-					else if (socketReceiveValue == 13)
-					{
-						// A frame that has not fully arrived waits in the buffer for the next read.
-						if (len >= 0 && len <= buffer.Length - 4 && len > filled - pos - 4)
+						if (len == 1)
 						{
-							break;
+							Recontime = DateTime.Now;
 						}
-						socketReceiveValue = 0;
-						if (len < 0 || len > buffer.Length - 4)
+						else if (socketReceiveValue == 13)
 						{
-							Log.Write($"socket接收数据长度异常{len}", MessageType.Error);
-							pos = filled - 4;
+							// A frame that has not fully arrived waits in the buffer for the next read.
+							if (len >= 0 && len <= buffer.Length - 4 && len > filled - pos - 4)
+							{
+								break;
+							}
+							socketReceiveValue = 0;
+							if (len < 0 || len > buffer.Length - 4)
+							{
+								Log.Write($"socket接收数据长度异常{len}", MessageType.Error);
+								pos = filled - 4; // the rest of the buffer is dropped
+							}
+							else
+							{
+								byte[] data = ZLibHelper.DecompressData(Convert.FromBase64String(Encoding.GetEncoding("gb2312").GetString(buffer,pos + 4,len)));
+								pos += len;
+								_messageListener.OnReceived(_messageSender, Encoding.GetEncoding("gb2312").GetString(data));
+							}
 						}
-						else
+						else if (socketReceiveValue == 0 && len == 13)
 						{
-							byte[] data = ZLibHelper.DecompressData(Convert.FromBase64String(Encoding.GetEncoding("gb2312").GetString(buffer,pos + 4,len)));
-							pos += len;
-							_messageListener.OnReceived(_messageSender, Encoding.GetEncoding("gb2312").GetString(data));
+							socketReceiveValue = len;
 						}
-					}
-					else if (socketReceiveValue == 0 && len == 13)
-					{
-						socketReceiveValue = len;
-					}
-					pos += 4;
+						pos += 4;
 					}
 					Buffer.BlockCopy(buffer, pos, buffer, 0, filled - pos);
 					filled -= pos;
