@@ -145,11 +145,13 @@ public class FtpUtil
         SendCommand("LIST ");
         if (!(mRetValue == 150 || mRetValue == 125))
             throw (new IOException(mReply.Substring(4)));
-        mRemoteMessage = "";
+        MemoryStream received = new MemoryStream();
         int i;
-        // The listing ends when the server closes the data connection and Receive returns 0.
+        // The listing ends when the server closes the data connection and Receive returns 0. It
+        // is decoded whole, so a character split between two reads stays intact.
         while ((i = socketData.Receive(mBuffer, mBuffer.Length, 0)) > 0)
-            mRemoteMessage += Encoding.UTF8.GetString(mBuffer, 0, i);
+            received.Write(mBuffer, 0, i);
+        mRemoteMessage = Encoding.UTF8.GetString(received.ToArray());
         char[] seperator = { '\n' };
         string[] mess = mRemoteMessage.Split(seperator);
         ArrayList folderList = new ArrayList();
@@ -181,10 +183,11 @@ public class FtpUtil
         SendCommand("NLST " + iMask);
         if (!(mRetValue == 150 || mRetValue == 125))
             throw (new IOException(mReply.Substring(4)));
-        mRemoteMessage = "";
+        MemoryStream received = new MemoryStream();
         int i;
         while ((i = socketData.Receive(mBuffer, mBuffer.Length, 0)) > 0)
-            mRemoteMessage += Encoding.UTF8.GetString(mBuffer, 0, i);
+            received.Write(mBuffer, 0, i);
+        mRemoteMessage = Encoding.UTF8.GetString(received.ToArray());
         char[] seperator = { '\n' };
         string[] mess = mRemoteMessage.Split(seperator);
         ArrayList folderList = new ArrayList();
@@ -280,9 +283,8 @@ public class FtpUtil
         {
             File.Create(iLocationFileName).Close();
         }
-        // The stream is opened without truncation. When not resuming, writing starts at 0, so a
-        // longer existing file keeps its old tail bytes.
-        FileStream output = new FileStream(iLocationFileName, FileMode.Open);
+        // The stream is truncated unless resuming, so a longer existing file keeps no old tail.
+        FileStream output = new FileStream(iLocationFileName, iResume ? FileMode.Open : FileMode.Create);
         Socket socketData = CreateDataSocket();
         long offset = 0;
         if (iResume)
@@ -337,6 +339,9 @@ public class FtpUtil
             Login();
         }
 
+        // Binary type is set before every upload so that the stored file is byte for byte the
+        // local one.
+        SetBinaryMode(true);
         // The data socket is opened before REST and STOR because both commands use the same
         // passive connection.
         Socket socketData = CreateDataSocket();
@@ -345,7 +350,6 @@ public class FtpUtil
         {
             try
             {
-                SetBinaryMode(true);
                 // When resuming, the remote file size is the offset to restart from. If SIZE fails
                 // for any reason, for example the file is missing, the upload starts from 0.
                 offset = GetFileSize(iFileName);
@@ -644,9 +648,9 @@ public class FtpUtil
 
     private string ChangeUTP8(String str)//解决文件名在程序中显示为乱码的问题
     {
-        // Re-encodes the text with the system ANSI code page and decodes those bytes as UTF-8. The
-        // result depends on the machine's code page.
-        byte[] b = Encoding.Default.GetBytes(str);//Unicode编码格式
+        // The listing is already decoded as UTF-8, so the text is re-encoded as UTF-8 and keeps
+        // its characters on any machine code page.
+        byte[] b = Encoding.UTF8.GetBytes(str);//Unicode编码格式
 
         return Encoding.UTF8.GetString(b);
     }

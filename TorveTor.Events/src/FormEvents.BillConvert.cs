@@ -122,9 +122,9 @@ namespace TorveTor.Events
                 });
                 var data = posTranPayHDs.Where(p => p.SellWay == "A").ToList();
                 var i = data.Sum(p => p.PayAmt);
-                // amt is the first line's sale amount (0 with no line), so a row is added once the "A"
-                // payments sum to more than it minus the total's maLing value: the change.
-                if (i > amt - Convert.ToDecimal(total.maLing))
+                // A row is added once the "A" payments sum to more than the sale amount minus the
+                // total's maLing value: the change.
+                if (i > saleAmt1 - Convert.ToDecimal(total.maLing))
                 {
                     var m = data.FirstOrDefault();
                     // At most one row is added, with SellWay "D". Its PayAmt is what the "A"

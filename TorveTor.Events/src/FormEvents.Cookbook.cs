@@ -19,8 +19,7 @@ namespace TorveTor.Events
         /// <returns></returns>
         private ServiceResult AddPackageDetail(string suitNo, string flowNo, string quickFlag, string changeFoodNo = null)
         {
-            // The result only reports success and an optional message; it ignores whether the
-            // order lines or the stock changes were saved.
+            // The result reports whether the order lines were saved, and an optional message.
             ServiceResult<bool> serviceResult = new ServiceResult<bool>
             {
                 IsSucceed = true
@@ -148,12 +147,13 @@ namespace TorveTor.Events
             if (_multipleTranflowNos != null)
             {
                 // The same line objects are saved once per table, with FlowNo rewritten before
-                // each save. isBol keeps only the result of the last save, and FlowNo is left at
-                // the last table number afterwards.
+                // each save. isBol holds only when every save did, and FlowNo is left at the last
+                // table number afterwards.
+                isBol = _multipleTranflowNos.Count > 0;
                 _multipleTranflowNos.ForEach(p =>
                 {
                     flowHDs.ForEach(m => m.FlowNo = p);
-                    isBol = ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(channel).AddPosTranFlowHD(flowHDs);
+                    isBol &= ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(channel).AddPosTranFlowHD(flowHDs);
                 });
                 // Availability is reduced for each dish by its quantity times the number of
                 // tables the lines are saved for.
@@ -173,6 +173,7 @@ namespace TorveTor.Events
                         ModifySingleQty(flowHD.PluNo, flowHD.SaleQty.GetValueOrDefault());
                 });
             }
+            serviceResult.IsSucceed = isBol;
             return serviceResult;
         }
         #endregion

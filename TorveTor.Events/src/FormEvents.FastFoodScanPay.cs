@@ -349,8 +349,8 @@ namespace TorveTor.Events
                                 payWay = GetWechatPayNo();
                         }
                         // Dine-in and non-fast-pay orders add a PosTranPayHD and return it.
-                        // Fast-pay orders write the fast-food payment record under the current
-                        // shift instead.
+                        // Fast-pay orders write the order's lines and the fast-food payment record
+                        // under a new flow number and the current shift instead.
                         if (!isFastFood)
                         {
                             posTranPayHDServiceResult.Entity = JsonConvert.DeserializeObject<ServiceResult<PosTranPayHD>>(AddPosTranPayHD(payWay, "A", payAmt, seriousNo, 0, isFastFood, "N", "Y", "", "")).Entity;//添加支付记录
@@ -360,7 +360,10 @@ namespace TorveTor.Events
                             if (isFastPay)
                             {
                                 var shiftFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetCurrentShiftFlowNo();//班次流水单号
-                                AddFastFoodTranPay(payWay, "A", payAmt, seriousNo, shiftFlowNo, "N", "Y", "N", "", "");
+                                var flowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetFlowNo();
+                                var key = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo().HkSvrFlag == "Y" ? "Secondary" : null;
+                                ServiceBase.StaticGetService<IPosTranflowService>().AddPosTranflow(ConvertPosTranflows(ServiceBase.StaticGetServiceByKey<IPosTranFlowHDService>(key).GetPosTranFlowHDByFlowNo(_quickFlowNo), flowNo, shiftFlowNo));
+                                AddFastFoodTranPay(payWay, "A", payAmt, seriousNo, shiftFlowNo, flowNo, "N", "Y", "", "");
                             }
                             else
                             {

@@ -36,10 +36,10 @@ namespace TorveTor.Events
                 ServiceResult result = new ServiceResult() { IsSucceed = false };
 
 
-                // In batch mode result.IsSucceed only holds the outcome of the last flow number
-                // processed, so an earlier failure is overwritten.
+                // In batch mode result.IsSucceed holds only when every flow number was sent.
                 if (_multipleTranflowNos != null)
                 {
+                    result.IsSucceed = _multipleTranflowNos.Count > 0;
                     _multipleTranflowNos.ForEach((p) =>
                     {
                         // Kitchen detail rows are added even when marking the flow as sent returns
@@ -69,7 +69,7 @@ namespace TorveTor.Events
                         }
 
 
-                        result.IsSucceed = isSucceed;
+                        result.IsSucceed &= isSucceed;
 
                     });
                 }

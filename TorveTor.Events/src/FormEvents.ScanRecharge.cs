@@ -44,6 +44,12 @@ namespace TorveTor.Events
             var payTranFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetPayTranFlowNo();
             var payment =
                 ServiceBase.StaticGetService<IPaymentService>().GetPaymentsByPayNos(new[] { payWay }).FirstOrDefault();
+            //查询会员信息
+            var mbinfo = ServiceBase.StaticGetService<IMbFenviZa>().GetMbInfoById(mbinfoId);
+            //会员类型 
+            var mbType = ServiceBase.StaticGetService<IMbTypeService>().GetMbTypeByTypeId(mbinfo.Mbtype);
+            if (ServiceBase.StaticGetService<ITSSysFenviZa>().GetTSSysInfoByName("icCard_using").PValue == "2" && mbType.MbCardProp != "WX")
+                return JsonConvert.SerializeObject(new ServiceResult<PosTranPayHD> { IsSucceed = false, Message = "充值失败，前台不支持IC卡充值！" });
             if (!string.IsNullOrEmpty(scancode))
             {
                 //判断是否为微信或支付宝付款码
@@ -83,17 +89,11 @@ namespace TorveTor.Events
             var tranFlowNo = ServiceBase.StaticGetService<IBasicFenviZa>().GetFlowNo();//获取流水号
             var tranFlowNo2 = ServiceBase.StaticGetService<IBasicFenviZa>().GetTranFlowNo();
 
-            //查询会员信息
-            var mbinfo = ServiceBase.StaticGetService<IMbFenviZa>().GetMbInfoById(mbinfoId);
             var mbinfo1 = ServiceBase.StaticGetService<IBasicDataPackageService>().GetMbInfoData(mbinfo.TId);
-            //会员类型 
-            var mbType = ServiceBase.StaticGetService<IMbTypeService>().GetMbTypeByTypeId(mbinfo.Mbtype);
             //会员卡
             var card = ServiceBase.StaticGetService<IMbCardService>().GetMbCardByCardIds(new[] { mbinfo.MbCardNo }).FirstOrDefault();
             var posinfo = ServiceBase.StaticGetService<IPosFenviZa>().GetPosInfo();
             var solu = mbType.AddSolu;
-            if (ServiceBase.StaticGetService<ITSSysFenviZa>().GetTSSysInfoByName("icCard_using").PValue == "2" && mbType.MbCardProp != "WX")
-                return JsonConvert.SerializeObject(new ServiceResult<PosTranPayHD> { IsSucceed = false, Message = "充值失败，前台不支持IC卡充值！" });
             if (!string.IsNullOrEmpty(solu))
             {
                 var soluD = ServiceBase.StaticGetService<ISoluDetailService>().GetSoluDetailBySoluNo(solu, "SLMbA")

@@ -2091,7 +2091,7 @@ namespace TorveTor.Modules.DataSync.Domain
         /// <returns></returns>
         public ServiceResult<Package<IEnumerable<Models.TsPosInfo>>> GetTsPosInfoPackage(decimal? tid = null, Action<List<CookbookOrder.Models.TsPosInfo>> action = null)
         {
-            var lastId = tid ?? _tsSysFenviZa.GetTSSysInfoPackageId();
+            var lastId = tid ?? _tsPosFenviZa.GetTsPosInfoPackageId();
 
 
             if (_authorizedService.Token == null)

@@ -107,11 +107,11 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     DiscFlag = foodinfo.DiscFlag,
                     FlagGroup = foodinfo.FlagGroup,
                     SellWay = "A",
-                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault(),
+                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
                     MemberPrice = foodinfo.MemberPrice,
                     UnitName = unit?.Unitname,
                     SaleQty = decimal.Parse(orderDetail.SaleQty),
-                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault(),
+                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
                     SuitNo = orderDetail.SuitNo,
                     SuitIndex = orderDetail.SuitIndex,
                     TasteList = orderDetail.TasteDef,
@@ -121,7 +121,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     ScatNo = foodscat?.SCatNo,
                     PrintKitAndKC = foodinfo.PrintKitAndKC,
                     PrintName = foodinfo.PrinterName,
-                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault(),
+                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
                     OrgUnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     UnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     DetailDefaultQty = intDetailDefaultQty,
@@ -184,8 +184,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     UnitName = unit?.Unitname,
                     SellWay = "A",
                     SaleQty = decimal.Parse(orderDetail.SaleQty),
-                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault(),
-                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault(),
+                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
                     SuitNo = orderDetail.SuitNo,
                     SuitIndex = orderDetail.SuitIndex,
                     TasteList = orderDetail.TasteDef,
@@ -195,7 +195,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     ScatNo = foodscat?.SCatNo,
                     PrintKitAndKC = foodinfo.PrintKitAndKC,
                     PrintName = foodinfo.PrinterName,
-                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault(),
+                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
                     OrgUnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     UnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     DetailDefaultQty = intDetailDefaultQty,
@@ -682,8 +682,8 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 SaleAmt = discSaleAmt,
                 SaleQty = posTranFlowHDs.Where(p => p.SellWay == "A").Sum(p => p.SaleQty),
                 SalePrice = salePrice,
-                PayAmt = payAmt,
-                PayedAmt = discSaleAmt - payAmt
+                PayAmt = discSaleAmt - payAmt,
+                PayedAmt = payAmt
             };
         }
 

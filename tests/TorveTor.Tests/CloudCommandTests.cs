@@ -396,14 +396,14 @@ namespace TorveTor.Tests
             Assert.Equal("靠窗", desks.GetPosDeskInfoByNo("T10").DeskRemark);
             Assert.True(tasks.AddTranFlowHD1(Waiter(PosTaskBizCode.AppOrderSendToClient, new PosTaskDataAppOrderSendToClient(PosTaskDataSource.FwyzlApp)
             {
-                DeskNo = "T10", UserId = Cashier, UserPwd = Password, OrderDetail = new List<PosOrderDetail> { Detail("2", "F802", "米饭") },
+                DeskNo = "T10", UserId = Cashier, UserPwd = Password, OrderDetail = new List<PosOrderDetail> { Detail("2", "F802", "米饭", "2") },
             })));
             Assert.False(tasks.AddTranFlowHD1(Waiter(PosTaskBizCode.AppOrderSendToClient, new PosTaskDataAppOrderSendToClient(PosTaskDataSource.FwyzlApp)
             {
                 DeskNo = "T10", UserId = Cashier, UserPwd = "wrong", OrderDetail = new List<PosOrderDetail> { Detail("3", "F802", "米饭") },
             })));
             Assert.Equal(new[] { "F801", "F802" }, lines.GetPosTranFlowHDByFlowNo(flow).Select(l => l.PluNo).OrderBy(n => n));
-            Assert.Equal(30m, desks.GetPosDeskInfoByNo("T10").TotalAmt);
+            Assert.Equal(32m, desks.GetPosDeskInfoByNo("T10").TotalAmt);
             Assert.Equal(left - 1, Get<IFoodDisableService>().GetFoodDisablesByFoodNos("F801").Single().LeftQty);
 
             // 结账信息: the waiter's payment lines land on the table's bill.
@@ -415,6 +415,8 @@ namespace TorveTor.Tests
             Assert.Equal("W", pay.PayWay);
             Assert.Equal(30m, pay.PayAmt);
             Assert.Equal("WX0001", pay.OutTradeNo);
+            var owed = JsonConvert.DeserializeObject<PosTaskDataTableBillPaymentInfo>(tasks.GetBillPaymentInfoTask().TaskData).PaymentInfoList.Single(p => p.TableNo == "T10");
+            Assert.Equal(new[] { 30m, 2m }, new[] { owed.HavePaidAmt, owed.ShouldAmt });
 
             // 催菜 needs the waiter's password; 叫起 marks the bill's first line as held (SiteNo 2).
             Assert.False(tasks.Reminder(Waiter(PosTaskBizCode.CuiCai_Tai, new PosTaskDataCuiCai(PosTaskDataSource.FwyzlApp) { TableNo = "T10", UserId = Cashier, UserPwd = "wrong" })));
@@ -459,9 +461,9 @@ namespace TorveTor.Tests
             return new PosTask { TAccount = Account, WarehouseId = Ware, PosNo = ProgramDatabase.PosNo, BizCode = (int)code, TaskData = JsonConvert.SerializeObject(data), CreateTime = DateTime.Now };
         }
 
-        static PosOrderDetail Detail(string seq, string foodNo, string name)
+        static PosOrderDetail Detail(string seq, string foodNo, string name, string qty = "1")
         {
-            return new PosOrderDetail { ItemSeq = seq, FoodNo = foodNo, FoodName = name, FoodType = "A", SaleQty = "1", PrintState = "N" };
+            return new PosOrderDetail { ItemSeq = seq, FoodNo = foodNo, FoodName = name, FoodType = "A", SaleQty = qty, PrintState = "N" };
         }
 
         static ClientCommand Order(string deskNo, string checkOnly, Guid session, params OrderPackDetail[] lines)

@@ -21,15 +21,20 @@ namespace TorveTor.Tests
             using (var server = new LoopbackFtpServer())
             {
                 var local = TempFile("menu.json", "{\"宫保鸡丁\":28}");
+                // A name whose 菜 spans the listing's first two 512-byte reads.
+                var longName = new string('a', 511) + "菜单.txt";
+                server.Files[longName] = new byte[] { 1 };
                 var ftp = server.Client();
 
                 ftp.Upload(local);
                 var names = ftp.GetFileList("*");
-                var copy = TempFile("copy.json", "");
+                var copy = TempFile("copy.json", new string('x', 100));
                 ftp.Download("menu.json", copy);
                 ftp.Close();
 
                 Assert.Contains("menu.json", names.Cast<string>().Select(n => n.Trim()));
+                Assert.Contains(longName, names.Cast<string>().Select(n => n.Trim()));
+                Assert.InRange(server.Commands.IndexOf("TYPE I"), 0, server.Commands.IndexOf("STOR menu.json"));
                 Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(copy));
                 Assert.Contains("CWD /pos", server.Commands);
             }

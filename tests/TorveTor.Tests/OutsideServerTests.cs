@@ -264,6 +264,15 @@ namespace TorveTor.Tests
             var sms = till.Sms.Messages.Single(m => m.Mobile == "13900000002");
             Assert.Equal("pos8001", sms.User);
             Assert.Equal("尊敬的韩梅梅，您的会员卡充值100.00元，余额1100.00元。一号店", sms.Content);
+
+            // A scan-code recharge of an IC-card member is refused before the guest's code is charged.
+            till.OpenShift();
+            var charged = till.Pay.Payments.Count;
+            using (var ctx = new SQLiteDataContext()) { ctx.PaymentTable.Single(p => p.PayNo == "W").NetPay = "WxBarcode"; ctx.SaveChanges(); }
+            var scanned = till.CallJson($"formEvents.ScancodeMbCard('100', {(int)member["Id"]}, 'C0002', 'W', '134567890123456789')");
+            using (var ctx = new SQLiteDataContext()) { ctx.PaymentTable.Single(p => p.PayNo == "W").NetPay = "WxPay"; ctx.SaveChanges(); }
+            Assert.Equal("充值失败，前台不支持IC卡充值！", (string)scanned["Message"]);
+            Assert.Equal(charged, till.Pay.Payments.Count);
         }
 
         [Fact]
@@ -324,6 +333,7 @@ namespace TorveTor.Tests
             {
                 var paid = ctx.PosTranpayTable.Single(p => p.OutTradeNo == payment.OutTradeNo);
                 Assert.Equal(new object[] { 28m, "W", quickFlow }, new object[] { paid.PayAmt, paid.PayWay, paid.VoucherNo });
+                Assert.Equal(new[] { "F101" }, ctx.PosTranflowTable.Where(f => f.Flowno == paid.Flowno).Select(f => f.Pluno).ToArray());
             }
             Assert.Empty(Get<IPosTranFlowHDService>().GetPosTranFlowHDByFlowNo(quickFlow));
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using System.Xml;
 
 namespace TorveTor.Core.Common.Pay.Model.Command
@@ -72,8 +73,8 @@ namespace TorveTor.Core.Common.Pay.Model.Command
         {
             return "<?xml version=\"1.0\" encoding=\"" + responseEncoding + "\"?>" + "<ServerResult>" +
                         "<ReturnCode>" + ReturnCode + "</ReturnCode>" +
-                        "<ReturnValue>" + ReturnValue + "</ReturnValue>" +
-                        "<ReturnMsg>" + ReturnMsg + "</ReturnMsg>" +
+                        "<ReturnValue>" + SecurityElement.Escape(ReturnValue) + "</ReturnValue>" +
+                        "<ReturnMsg>" + SecurityElement.Escape(ReturnMsg) + "</ReturnMsg>" +
                         "<ReturnList>" + ReturnList + "</ReturnList>" +
                     "</ServerResult>";
         }
@@ -88,7 +89,7 @@ namespace TorveTor.Core.Common.Pay.Model.Command
             return XML_DECLARATION + "<ServerResult>" +
                        "<ReturnCode>" + (isSuccess ? "0" : "-1") + "</ReturnCode>" +
                        "<ReturnValue>" + string.Empty + "</ReturnValue>" +
-                       "<ReturnMsg>" + message + "</ReturnMsg>" +
+                       "<ReturnMsg>" + SecurityElement.Escape(message) + "</ReturnMsg>" +
                    "</ServerResult>";
         }
 
