@@ -229,6 +229,7 @@ namespace TorveTor.Tests
             var flow = Get<IPosDeskFenviZa>().GetPosDeskInfoByNo("A02").TranFlowno;
             var lines = Get<IPosTranFlowHDService>().GetPosTranFlowHDByFlowNo(flow).Where(l => l.Status == 2).OrderBy(l => l.TId).ToList();
             Assert.Equal(tids, lines.Select(l => l.TId));
+            Assert.Equal(new[] { 48m, 12m }, lines.Select(l => l.SaleAmt));
 
             // The cashier opens the table, drops the cola and confirms the rest.
             Assert.True((bool)till.CallJson("formEvents.SetCurrentPosDeskInfo('A02')")["IsSucceed"]);
