@@ -37,7 +37,6 @@ namespace TorveTor.Events
                 // The list is copied, so later changes to the list itself do not reach the
                 // caller's list. The row objects are still shared.
                 posTranPayHDs         = posTranPayHDs.ToList();
-                decimal amt           = 0;
                 // If SaleAmt is missing or does not parse, saleAmt1 is 0, and the added row's
                 // PayAmt becomes the whole paid sum.
                 decimal.TryParse(total.SaleAmt, out decimal saleAmt1);
@@ -64,7 +63,7 @@ namespace TorveTor.Events
                         {
                             decimal.TryParse(total.ReductionAmount, out DiscAmt);
                         }
-                        saleAmt1 = amt = SaleAmt;
+                        saleAmt1 = SaleAmt;
                     }
                     else
                     {

@@ -90,6 +90,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 {
                     continue;
                 }
+                var saleQty = decimal.Parse(orderDetail.SaleQty);
                 var unit = units.Where(p => p.Unitno == foodinfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodinfo?.CatNo).FirstOrDefault();
                 posTranFlowHDs.Add(new PosTranFlowHD()
@@ -107,11 +108,11 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     DiscFlag = foodinfo.DiscFlag,
                     FlagGroup = foodinfo.FlagGroup,
                     SellWay = "A",
-                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
                     MemberPrice = foodinfo.MemberPrice,
                     UnitName = unit?.Unitname,
-                    SaleQty = decimal.Parse(orderDetail.SaleQty),
-                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    SaleQty = saleQty,
+                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
                     SuitNo = orderDetail.SuitNo,
                     SuitIndex = orderDetail.SuitIndex,
                     TasteList = orderDetail.TasteDef,
@@ -121,7 +122,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     ScatNo = foodscat?.SCatNo,
                     PrintKitAndKC = foodinfo.PrintKitAndKC,
                     PrintName = foodinfo.PrinterName,
-                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
                     OrgUnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     UnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     DetailDefaultQty = intDetailDefaultQty,
@@ -129,7 +130,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     PrintNameKC = foodinfo.PrinterNameExt2,
                     Status = 1
                 });
-                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, decimal.Parse(orderDetail.SaleQty));
+                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, saleQty);
             }
             var result = _posTranFlowHDService.AddPosTranFlowHD(posTranFlowHDs);
             var flows = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(posdeskinfo.TranFlowno);
@@ -164,6 +165,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 {
                     continue;
                 }
+                var saleQty = decimal.Parse(orderDetail.SaleQty);
                 var unit = units.Where(p => p.Unitno == foodinfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodinfo?.CatNo).FirstOrDefault();
                 posTranFlowHDs.Add(new PosTranFlowHD()
@@ -183,9 +185,9 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     MemberPrice = foodinfo.MemberPrice,
                     UnitName = unit?.Unitname,
                     SellWay = "A",
-                    SaleQty = decimal.Parse(orderDetail.SaleQty),
-                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
-                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    SaleQty = saleQty,
+                    SalePrice = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
+                    SaleAmt = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
                     SuitNo = orderDetail.SuitNo,
                     SuitIndex = orderDetail.SuitIndex,
                     TasteList = orderDetail.TasteDef,
@@ -195,7 +197,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     ScatNo = foodscat?.SCatNo,
                     PrintKitAndKC = foodinfo.PrintKitAndKC,
                     PrintName = foodinfo.PrinterName,
-                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * decimal.Parse(orderDetail.SaleQty),
+                    OrgPrice = foodinfo.SalePrice1.GetValueOrDefault() * saleQty,
                     OrgUnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     UnitPrice = foodinfo.SalePrice1.GetValueOrDefault(),
                     DetailDefaultQty = intDetailDefaultQty,
@@ -203,7 +205,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     PrintNameKC = foodinfo.PrinterNameExt2,
                     Status = 1
                 });
-                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, decimal.Parse(orderDetail.SaleQty));
+                _foodDisableService.ModifySingleQty(orderDetail.FoodNo, saleQty);
             }
             var result = _posTranFlowHDService.AddPosTranFlowHD(posTranFlowHDs);
             var flows = _posTranFlowHDService.GetPosTranFlowHDByFlowNo(posdeskinfo.TranFlowno);

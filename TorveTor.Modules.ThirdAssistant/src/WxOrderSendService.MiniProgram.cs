@@ -68,6 +68,7 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                 {
                     continue;
                 }
+                var saleQty = decimal.Parse(orderDetail.SaleQty);
                 var unit = posunits.Where(p => p.Unitno == foodInfo?.UnitNo).FirstOrDefault();
                 var foodscat = foodscats.Where(p => p.SCatNo == foodInfo?.CatNo).FirstOrDefault();
 
@@ -86,16 +87,16 @@ namespace TorveTor.Modules.ThirdAssistant.Domain
                     DiscFlag = foodInfo.DiscFlag,
                     FlagGroup = foodInfo.FlagGroup,
                     SellWay = "A",
-                    SaleAmt = (foodInfo.SalePrice1 ?? 0) * decimal.Parse(orderDetail.SaleQty),
+                    SaleAmt = (foodInfo.SalePrice1 ?? 0) * saleQty,
                     MemberPrice = foodInfo.MemberPrice,
                     UnitName = unit?.Unitname,
-                    SaleQty = decimal.Parse(orderDetail.SaleQty.ToString()),
-                    SalePrice = (foodInfo.SalePrice1 ?? 0) * decimal.Parse(orderDetail.SaleQty),
+                    SaleQty = saleQty,
+                    SalePrice = (foodInfo.SalePrice1 ?? 0) * saleQty,
                     BcatNo = foodscat?.BCatNo,
                     ScatNo = foodscat?.SCatNo,
                     PrintKitAndKC = foodInfo.PrintKitAndKC,
                     PrintName = foodInfo.PrinterName,
-                    OrgPrice = (foodInfo.SalePrice1 ?? 0) * decimal.Parse(orderDetail.SaleQty),
+                    OrgPrice = (foodInfo.SalePrice1 ?? 0) * saleQty,
                     OrgUnitPrice = foodInfo.SalePrice1 ?? 0,
                     UnitPrice = foodInfo.SalePrice1 ?? 0,
                     DetailDefaultQty = Basenum,//意义不大
